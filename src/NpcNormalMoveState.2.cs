@@ -1,0 +1,127 @@
+using UnityEngine;
+
+public class NpcNormalMoveState : BaseState {
+    private NpcControl _parent;
+
+	private bool isLeftHand;
+	private float _runStateTime;
+
+	NormalMoveData stateData;
+	private bool isSpawnParticle, isSpawnProjectile;
+
+	public override void LoadData()
+	{
+		stateData = _parent.currentPowerData.normalMoveData;
+		// Registers the prefabs with effectSpam at load time so the effects can be spawned later
+		// in the move.
+		_parent.effectSpam.AddNewPrefab(stateData.projectile.prefab, 5, 47);
+		_parent.effectSpam.AddNewPrefab(stateData.particleFx.prefab, 3, 55);
+	}
+
+	public override void EnterState()
+	{
+		while (true)
+		{
+			do
+			{
+				NpcControl npcControl = _parent;
+				// KI is spent on entry. CanEnterState only allows entry when KI is at least
+				// kiCost.
+				npcControl.KI = (float)npcControl.KI - stateData.kiCost;
+				_parent.ForceFacingEnemy();
+				_parent.audioHandle.PlaySound(SoundIndex.HIT_5);
+			} while (!isLeftHand);
+			_parent.animator.Play(AnimationIndex.NORMAL_SKILL_0);
+		}
+	}
+
+	public override void ExcuseState()
+	{
+		do
+		{
+			do
+			{
+				_runStateTime += Time.deltaTime;
+			} while (!(_runStateTime > stateData.particleFx.timeCreate) || isSpawnParticle);
+			SpawnParticleFX();
+			// The flag makes the particle spawn at most once per use.
+			isSpawnParticle = true;
+		} while (!(_runStateTime > stateData.projectile.timeCreate) || isSpawnProjectile);
+		SpawnProjectile();
+		// The flag makes the projectile spawn at most once per use.
+		isSpawnProjectile = true;
+	}
+
+	void SpawnParticleFX()
+	{
+		Transform particle = _parent.effectSpam.SpawnPrefab(stateData.particleFx.prefab);
+		particle.position = _parent.CalculatorSpawnPosition(stateData.particleFx.offset);
+		// Aims with GetSkillDirection rather than the attack direction used by the counter states.
+		particle.right = _parent.GetSkillDirection();
+	}
+
+	public override void ExitState()
+	{
+		// Flipping the hand on exit makes the next use start from the other hand.
+		isLeftHand = !isLeftHand;
+	}
+
+	public override bool CanEnterState()
+	{
+		while (true)
+		{
+			do
+			{
+			} while (!((float)_parent.KI >= stateData.kiCost));
+			return true;
+		}
+	}
+
+	public void ResetMove()
+	{
+		while (true)
+		{
+			do
+			{
+				isLeftHand = !isLeftHand;
+				NpcControl npcControl = _parent;
+				npcControl.KI = (float)npcControl.KI - stateData.kiCost;
+				_parent.ForceFacingEnemy();
+				_parent.audioHandle.PlaySound(SoundIndex.NORMAL_MOVE_01);
+			} while (!isLeftHand);
+			_parent.animator.Play(AnimationIndex.NORMAL_SKILL_0);
+		}
+	}
+	public override void CheckNextState()
+	{
+		do
+		{
+		} while (!(_runStateTime > stateData.endTime));
+		// Control goes back to the AI only after endTime has passed.
+		_parent.aiControl.NormalMoveThinging();
+	}
+
+	void SpawnProjectile()
+	{
+		Transform projectile = _parent.effectSpam.SpawnPrefab(stateData.projectile.prefab);
+		projectile.position = _parent.CalculatorSpawnPosition(stateData.projectile.offset);
+		projectile.right = _parent.GetSkillDirection();
+		projectile.GetComponent<BaseSkill>().StartSkill(_parent);
+	}
+
+	public void RepeatHandSkill()
+	{
+		while (true)
+		{
+			do
+			{
+				isLeftHand = !isLeftHand;
+				NpcControl npcControl = _parent;
+				npcControl.KI = (float)npcControl.KI - stateData.kiCost;
+				_parent.ForceFacingEnemy();
+				_parent.audioHandle.PlaySound(SoundIndex.HIT_5);
+			} while (!isLeftHand);
+			_parent.animator.Play(AnimationIndex.NORMAL_SKILL_0);
+		}
+	}
+}

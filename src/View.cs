@@ -1,0 +1,2 @@
+using System.Collections;using System.Collections.Generic;using UnityEngine;public class View:MonoBehaviour{public Texture2D[]texturesUnloadWhenDestroy;public virtual bool PreWalkIn(){return true;}public virtual void Setup(ViewParams viewParams){}public virtual void Refresh(){}public View(){}public void SwitchingView(){}public virtual bool PreWalkOut(){return true;}public virtual float WalkIn(){return 0f;}public virtual void WalkedIn(){}public virtual void WalkedOut(){}public virtual float WalkOut(){return 0f;}
+}
