@@ -17,3 +17,8 @@ public class AudioCue
 
 	public bool isLoop;
 }
+
+[Serializable]
+public class SoundData : AudioCue
+{
+}

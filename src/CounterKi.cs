@@ -23,7 +23,7 @@ public class CounterKi : BaseSkill
 		hitData = ownerCharacter.GetHitData(HitDataIndexName.COUNTER_ATK);
 	}
 
-	private void SpawnHitEffect(PathologicalGames.SpawnPool pool)
+	private void OnDespawned(PathologicalGames.SpawnPool pool)
 	{
 		if (hasHit)
 		{
@@ -32,7 +32,7 @@ public class CounterKi : BaseSkill
 		}
 	}
 
-	private void ScheduleDespawn(PathologicalGames.SpawnPool pool)
+	private void OnSpawned(PathologicalGames.SpawnPool pool)
 	{
 		hasHit = false;
 		pool.Despawn(base.transform, lifeTime);

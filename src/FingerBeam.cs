@@ -71,7 +71,7 @@ public class FingerBeam : BaseSkill
 		midPoint.localScale = localScale;
 	}
 
-	private void SetSpawnPool(PathologicalGames.SpawnPool pool)
+	private void OnSpawned(PathologicalGames.SpawnPool pool)
 	{
 		spawnPool = pool;
 	}
@@ -102,8 +102,30 @@ public class FingerBeam : BaseSkill
 		midMaterial.mainTextureScale = new Vector2(localScale.x, 1f);
 	}
 
+	/// <summary>
+	/// A box of height over the beam from start to end point; each hitbox takes the ULTIMATE_MOVE_0 hit
+	/// once per StartSkill.
+	/// </summary>
 	private void CheckHits()
 	{
+		Vector3 point = (startPoint.position + endPoint.position) / 2f;
+		Vector2 size = new Vector2(Vector3.Distance(startPoint.position, endPoint.position), height);
+		RaycastHit2D[] hits = Physics2D.BoxCastAll(point, size, startPoint.eulerAngles.z, Vector2.zero, 0f, targetMask);
+		for (int i = 0; i < hits.Length; i++)
+		{
+			HitboxArea component = hits[i].collider.GetComponent<HitboxArea>();
+			if (hits[i].transform.Equals(base.transform) || component == null || hitIds.Contains(component.GetInstanceID()))
+			{
+				continue;
+			}
+			hitIds.Add(component.GetInstanceID());
+			HitData hitData = ownerCharacter.GetHitData(HitDataIndexName.ULTIMATE_MOVE_0);
+			component.parent.OnGetHit(hitData, hits[i].point);
+			if (hitData.hitFx != null)
+			{
+				ownerCharacter.effectSpam.SpawnPrefab(hitData.hitFx).position = hits[i].point;
+			}
+		}
 	}
 
 	private void OnDrawGizmos()

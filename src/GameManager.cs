@@ -22,6 +22,11 @@ public class GameManager : SingletonMono<GameManager> {
 	public bool isPrefectWin;
 	[HideInInspector]
 	public CodeStage.AntiCheat.ObscuredTypes.ObscuredInt totalBonus = 0;
+	[HideInInspector]
+	public GameMode gameMode;
+	[HideInInspector]
+	public ViewIndex defaultViewIndex;
+	public GameDifficult gameDifficult { get { return SingletonMono<DataManager>.I.saveData.gameDifficult; } }
 
 	[HideInInspector]
 	public bool BoostPower;

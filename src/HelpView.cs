@@ -1,9 +1,4 @@
 using UnityEngine;
-#if !UNITY_EDITOR || UNITY_EDITOR_WIN
-using Obfuscator = ObfuscatorRelease;
-#else
-using Obfuscator = ObfuscatorDebug;
-#endif
 
 public class HelpView : View
 {

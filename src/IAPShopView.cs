@@ -1,11 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using DateTimeTools;
-#if !UNITY_EDITOR || UNITY_EDITOR_WIN
-using Obfuscator = ObfuscatorRelease;
-#else
-using Obfuscator = ObfuscatorDebug;
-#endif
 
 public class IAPShopView : View
 {

@@ -34,3 +34,9 @@ public class LoopingSound
 
 	private AudioSource source;
 }
+
+[Serializable]
+public class Music : LoopingSound
+{
+	public MusicIndex musicIndex;
+}

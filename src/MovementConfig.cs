@@ -13,3 +13,10 @@ public class MovementConfig
 	public float friction;
 	public float spdMax;
 }
+
+[Serializable]
+public class SuperMoveData : MovementConfig
+{
+	public SoundIndex pushSound;
+	public SoundIndex atkSound;
+}

@@ -13,3 +13,9 @@ public class MovementTuning
 	public float friction;
 	public float spdMax;
 }
+
+[Serializable]
+public class AtkStateData : MovementTuning
+{
+	public SoundIndex atkSound;
+}

@@ -4,7 +4,7 @@ using UnityEngine;
 /// Counter state for a computer fighter. EnterState arms the counter and plays its wind-up, and
 /// ReloadState fires the counter itself.
 /// </summary>
-public class NpcCounterState : BaseState {
+public class NpcCounterState : BasicState {
     private NpcControl _parent;
     private float _runStateTime;
     private float _counterSpeed;

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Heavy-hit state for a computer fighter, used while it can be followed up by a dash attack.
 /// </summary>
-public class NpcDashHitState : BaseState {
+public class NpcDashHitState : BasicState {
     private NpcControl _parent;
 
 	public HitData hitData;

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class NpcIdleState : BaseState {
+public class NpcIdleState : BasicState {
     private NpcControl _parent;
 	public override void EnterState()
 	{

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class NpcKnockbackState : BaseState {
+public class NpcKnockbackState : BasicState {
     private NpcControl _parent;
 
 	/// <summary>

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class NpcMoveState : BaseState {
+public class NpcMoveState : BasicState {
     private NpcControl _parent;
 
 	private Vector2 _velocity;

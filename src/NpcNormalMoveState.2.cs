@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class NpcNormalMoveState : BaseState {
+public class NpcNormalMoveState : BasicState {
     private NpcControl _parent;
 
 	private bool isLeftHand;

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class NpcSuperMoveState : BaseState {
+public class NpcSuperMoveState : BasicState {
     private NpcControl _parent;
     private float _runStateTime;
 	private float _pushSpeed;

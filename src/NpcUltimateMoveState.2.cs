@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-public class NpcUltimateMoveState : BaseState {
+public class NpcUltimateMoveState : BasicState {
     private NpcControl _parent;
     private float _runStateTime;
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class NpcWinState : BaseState {
+public class NpcWinState : BasicState {
     private NpcControl _parent;
 
 	float gravity;

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class PlayerBlockState2 : BaseState {
+public class PlayerBlockState2 : BasicState {
     private PlayerControl _parent;
     public override void ReloadState(ReloadStateParam reloadData = null)
     {

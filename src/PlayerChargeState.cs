@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class PlayerChargeState : BaseState {
+public class PlayerChargeState : BasicState {
     private PlayerControl _parent;
     bool isActiveCharge;
 	float waitTime;

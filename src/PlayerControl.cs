@@ -39,8 +39,8 @@ public class PlayerControl : BaseCharacter
 
 	public override void InitFighter(CharacterInfo[] _lvPowerInfo)
 	{
-		this.isTraning = (SingletonMono<GameManager>.I.gameMode == GameMode.TRANING);
-		this.lvPowerInfo = _lvPowerInfo;
+		this._isTraining = (SingletonMono<GameManager>.I.gameMode == GameMode.TRANING);
+		this.powerInfos = _lvPowerInfo;
 		this.hub = SingletonMono<InGameGUI>.I.p1Hub;
 		this.inchargeBeam(); 
 		this.adjustComponents();
@@ -50,12 +50,12 @@ public class PlayerControl : BaseCharacter
 	{
 		base.gameObject.name = Obfuscator.DecryptReferenceType.DecryptStringFromBytesReferenceMethod("108,178,199,119,111,13,184,202,5,50,23,50,178,102,89,128,19,191,243,25,225,0,190,237,144,144,45,96,1,7,243,251,36,78,1,10,241,217,158,198,191,190,2,205,138,183,135,242,70,182,123,4,246,217,175,29,182,122,119,59,99,160,143,165,51,42,46,149,110,66,90,95,60,236,119,36,83,79,158,62,174,253,149,51,34,115,234,151,184,118,120,216,196,32,24,46,250,74,175,31,178,127,224,8,31,117,106,224,190,53,97,197,220,75,216,126,2,164,217,97,143,246,106,76,182,246,36,37", true) + this.currentPowerData.fighterName;
 		this._trans = base.transform;
-		this.mainEffect = this._trans.Find(Obfuscator.DecryptReferenceType.DecryptStringFromBytesReferenceMethod("76,138,252,114,169,122,46,58,43,35,223,54,138,215,191,124,227,161,240,65,75,159,117,163,190,245,208,21,75,149,201,5,122,232,14,103,56,142,242,36,158,20,53,211,83,254,70,53,201,221,93,53,149,15,106,110,127,147,41,83,97,192,172,235,184,112,2,207,27,165,77,196,203,254,89,252,143,137,39,225,187,254,51,58,2,19,227,16,33,30,144,164,79,198,94,156,173,20,137,241,79,141,143,226,147,98,56,200,109,174,203,143,148,125,111,45,54,23,79,54,109,222,24,204,40,50,30,161", true));
+		this.pivotTransform = this._trans.Find(Obfuscator.DecryptReferenceType.DecryptStringFromBytesReferenceMethod("76,138,252,114,169,122,46,58,43,35,223,54,138,215,191,124,227,161,240,65,75,159,117,163,190,245,208,21,75,149,201,5,122,232,14,103,56,142,242,36,158,20,53,211,83,254,70,53,201,221,93,53,149,15,106,110,127,147,41,83,97,192,172,235,184,112,2,207,27,165,77,196,203,254,89,252,143,137,39,225,187,254,51,58,2,19,227,16,33,30,144,164,79,198,94,156,173,20,137,241,79,141,143,226,147,98,56,200,109,174,203,143,148,125,111,45,54,23,79,54,109,222,24,204,40,50,30,161", true));
 		GameObject gameObject = new GameObject();
-		gameObject.transform.SetParent(this.mainEffect);
+		gameObject.transform.SetParent(this.pivotTransform);
 		gameObject.transform.localPosition = Vector3.zero;
 		gameObject.transform.localScale = Vector3.one;
-		this.mainController = gameObject.transform;
+		this.rootTransform = gameObject.transform;
 		this.effectSpam = base.GetComponent<FighterEffectSpam>();
 		this.effectSpam.Init();
 		this.audioHandle = base.GetComponent<AudioHandle>();
@@ -64,11 +64,11 @@ public class PlayerControl : BaseCharacter
 		this.animator = base.GetComponent<Animator>();
 		this.moveHandler = base.GetComponent<FighterMoveController2D>();
 		this.inputCtr = new InputManager();
-		this.mainEffect.Find(Obfuscator.DecryptReferenceType.DecryptStringFromBytesReferenceMethod("39,132,155,120,84,205,224,97,183,196,65,195,114,221,153,150,156,151,243,43,147,181,44,116,99,31,200,162,115,191,59,251,170,24,156,211,41,238,57,148,55,91,56,3,67,170,167,226,207,45,37,88,28,201,68,212,71,181,4,157,252,189,14,241,234,16,24,233,235,221,218,42,16,206,36,203,242,83,1,65,25,252,190,244,113,188,97,175,23,116,254,230,227,245,114,16,207,246,154,240,153,184,198,75,88,16,35,82,183,179,215,162,60,158,130,248,114,114,163,2,134,58,87,213,72,207,247,96", true)).localScale = new Vector3(0.3f, 0.3f, 1f);
-		Vector3 localScale = this.mainEffect.localScale;
+		this.pivotTransform.Find(Obfuscator.DecryptReferenceType.DecryptStringFromBytesReferenceMethod("39,132,155,120,84,205,224,97,183,196,65,195,114,221,153,150,156,151,243,43,147,181,44,116,99,31,200,162,115,191,59,251,170,24,156,211,41,238,57,148,55,91,56,3,67,170,167,226,207,45,37,88,28,201,68,212,71,181,4,157,252,189,14,241,234,16,24,233,235,221,218,42,16,206,36,203,242,83,1,65,25,252,190,244,113,188,97,175,23,116,254,230,227,245,114,16,207,246,154,240,153,184,198,75,88,16,35,82,183,179,215,162,60,158,130,248,114,114,163,2,134,58,87,213,72,207,247,96", true)).localScale = new Vector3(0.3f, 0.3f, 1f);
+		Vector3 localScale = this.pivotTransform.localScale;
 		// Keeps the sign of each axis but forces its size to 2. An x of -0.5 becomes -2, so the
 		// left or right facing survives and the size is fixed.
-		this.mainEffect.localScale = new Vector3(localScale.x / Mathf.Abs(localScale.x) * 2f, localScale.y / Mathf.Abs(localScale.y) * 2f, localScale.z);
+		this.pivotTransform.localScale = new Vector3(localScale.x / Mathf.Abs(localScale.x) * 2f, localScale.y / Mathf.Abs(localScale.y) * 2f, localScale.z);
 	}
 
 	private void adjustComponents()
@@ -132,8 +132,8 @@ public class PlayerControl : BaseCharacter
 	{
 		// The index moves first so that currentPowerData refers to the new level and
 		// previousPowerData to the old one.
-		this.currentLvPowerIndex++;
-		if (this.currentLvPowerIndex < this.lvPowerInfo.Length)
+		this.powerLevel++;
+		if (this.powerLevel < this.powerInfos.Length)
 		{
 			// The animator is reloaded only when the controller path differs between the two
 			// levels.
@@ -141,11 +141,11 @@ public class PlayerControl : BaseCharacter
 			{
 				this.loadRunTimeAnimator(this.currentPowerData.animatorController);
 			}
-			this.maxKI = this.currentPowerData.maxKI;
-			this.maxHP = (int)(this.currentPowerData.maxHP * ((!SingletonMono<GameManager>.I.BoostHp) ? 1f : 1.5f));
+			this.kiValue = this.currentPowerData.maxKI;
+			this.maxHitPoints = (int)(this.currentPowerData.maxHP * ((!SingletonMono<GameManager>.I.BoostHp) ? 1f : 1.5f));
 			// HP rises by the growth in max HP, so damage already taken carries over. Without
 			// BoostHp, a max going from 1000 to 1200 turns 600 HP into 800.
-			this.HP += this.maxHP - (int)(this.previousPowerData.maxHP * ((!SingletonMono<GameManager>.I.BoostHp) ? 1f : 1.5f));
+			this.HP += this.maxHitPoints - (int)(this.previousPowerData.maxHP * ((!SingletonMono<GameManager>.I.BoostHp) ? 1f : 1.5f));
 			this.def = (int)this.currentPowerData.def;
 			this.setFighterData();
 			this.audioHandle.LoadAudio(this.currentPowerData.soundData);
@@ -154,18 +154,18 @@ public class PlayerControl : BaseCharacter
 		{
 			// At the top level the index is clamped back to the last entry, and the stats stay as
 			// they were.
-			this.currentLvPowerIndex = this.lvPowerInfo.Length - 1;
+			this.powerLevel = this.powerInfos.Length - 1;
 		}
 	}
 
 	public void LoadLevelPower()
 	{
 		this.loadRunTimeAnimator(this.currentPowerData.animatorController);
-		this.maxKI = this.currentPowerData.maxKI;
+		this.kiValue = this.currentPowerData.maxKI;
 		// KI starts at half of maxKI, or full when BoostKi is on. A maxKI of 100 gives 50, or 100.
-		this.KI = (float)this.maxKI / ((!SingletonMono<GameManager>.I.BoostKi) ? 2f : 1f);
-		this.maxHP = (int)(this.currentPowerData.maxHP * ((!SingletonMono<GameManager>.I.BoostHp) ? 1f : 1.5f));
-		this.HP = this.maxHP;
+		this.KI = (float)this.kiValue / ((!SingletonMono<GameManager>.I.BoostKi) ? 2f : 1f);
+		this.maxHitPoints = (int)(this.currentPowerData.maxHP * ((!SingletonMono<GameManager>.I.BoostHp) ? 1f : 1.5f));
+		this.HP = this.maxHitPoints;
 		// In survival mode a positive HP left from the previous fight replaces full HP. Zero or
 		// less keeps maxHP.
 		if (SingletonMono<GameManager>.I.gameMode == GameMode.SURVIVAL && SingletonMono<GameManager>.I.currentHP > 0)
@@ -208,7 +208,7 @@ public class PlayerControl : BaseCharacter
 			this.isFacingRight = true;
 			// Scale x of 2 or -2 mirrors the fighter, so on the ground both sides use
 			// Vector3.right and the scale sign gives the facing.
-			this.mainEffect.localScale = new Vector3(2f, 2f, 1f);
+			this.pivotTransform.localScale = new Vector3(2f, 2f, 1f);
 			if (this.moveHandler.isGrounded)
 			{
 				direction = Vector3.right;
@@ -221,7 +221,7 @@ public class PlayerControl : BaseCharacter
 		else
 		{
 			this.isFacingRight = false;
-			this.mainEffect.localScale = new Vector3(-2f, 2f, 1f);
+			this.pivotTransform.localScale = new Vector3(-2f, 2f, 1f);
 			if (this.moveHandler.isGrounded)
 			{
 				direction = Vector3.right;
@@ -233,7 +233,7 @@ public class PlayerControl : BaseCharacter
 				direction = (this._trans.position - this._oppenent._trans.position).normalized;
 			}
 		}
-		this.mainEffect.right = direction;
+		this.pivotTransform.right = direction;
 	}
 
 	public void ForceFacingEnemy()
@@ -241,14 +241,14 @@ public class PlayerControl : BaseCharacter
 		// Unlike UpdateFacingEnemy, this aims along the line to the opponent even on the ground,
 		// and it leaves isFacingRight unchanged.
 		bool opponentOnRight = this._oppenent._trans.position.x > this._trans.position.x;
-		this.mainEffect.localScale = new Vector3(opponentOnRight ? 2f : -2f, 2f, 1f);
+		this.pivotTransform.localScale = new Vector3(opponentOnRight ? 2f : -2f, 2f, 1f);
 		Vector3 direction = opponentOnRight ? (this._oppenent._trans.position - this._trans.position) : (this._trans.position - this._oppenent._trans.position);
-		this.mainEffect.right = direction.normalized;
+		this.pivotTransform.right = direction.normalized;
 	}
 
 	public void StopFacingEnemy()
 	{
-		this.mainEffect.right = Vector3.right;
+		this.pivotTransform.right = Vector3.right;
 	}
 
 	public void RecoveryKI()
@@ -259,7 +259,7 @@ public class PlayerControl : BaseCharacter
 	public void ChangeState(BasicState nextState)
 	{
 		// Once the fighter is flagged dead, every state change is ignored, including win.
-		if (this.isCharactorDead)
+		if (this.dead)
 		{
 			return;
 		}
@@ -272,10 +272,10 @@ public class PlayerControl : BaseCharacter
 
 	public Vector3 CalculatorSpawnPosition(Vector3 offset)
 	{
-		// The offset is set on a child of mainEffect, so it follows the facing flip and rotation
-		// of mainEffect. Each call overwrites the previous offset.
-		this.mainController.localPosition = offset;
-		return this.mainController.position;
+		// The offset is set on a child of pivotTransform, so it follows the facing flip and rotation
+		// of pivotTransform. Each call overwrites the previous offset.
+		this.rootTransform.localPosition = offset;
+		return this.rootTransform.position;
 	}
 
 	public Vector3 GetAtkDirection()
@@ -303,7 +303,7 @@ public class PlayerControl : BaseCharacter
 		{
 			return;
 		}
-		HitData hitData = base.GetHitData(this.currentAtkIndex);
+		HitData hitData = base.GetHitData(this._hitDataIndex);
 		// An opponent countering is left to its own OnGetHit, which still runs at the end of this
 		// method.
 		if (this._oppenent.canCounterAtk && this._oppenent.stateID == StateID.CounterStateID && hitData.canCounter)
@@ -337,7 +337,7 @@ public class PlayerControl : BaseCharacter
 			}
 		}
 		// The super push reloads its state whatever the block or counter outcome was.
-		if (this.currentAtkIndex == HitDataIndexName.SUPER_ATK_PUSH)
+		if (this._hitDataIndex == HitDataIndexName.SUPER_ATK_PUSH)
 		{
 			this.currentState.ReloadState(null);
 		}
@@ -348,7 +348,7 @@ public class PlayerControl : BaseCharacter
 	private void minusHp(int amount)
 	{
 		// In training mode damage is skipped, but the hit reactions still play.
-		if (this.isTraning)
+		if (this._isTraining)
 		{
 			return;
 		}
@@ -482,6 +482,6 @@ public class PlayerControl : BaseCharacter
 	{
 		// The body size is read after entering idle, so it reflects the idle sprite.
 		this.ChangeState(this.idleState);
-		this.effectSpam.SetBodySize(this.mainEffect.Find(Obfuscator.DecryptReferenceType.DecryptStringFromBytesReferenceMethod("96,27,221,54,87,226,74,189,232,131,82,176,182,70,91,97,161,172,234,13,26,171,62,234,81,113,67,96,96,33,177,82,218,132,59,70,26,136,206,233,217,255,165,228,7,31,57,10,151,87,48,136,145,48,94,13,46,44,249,146,6,126,89,49,30,182,165,78,135,239,26,41,137,41,197,182,131,32,212,104,88,11,19,173,28,23,191,139,248,118,38,200,102,147,69,181,217,64,52,51,207,140,203,207,19,203,190,5,35,122,182,4,132,96,4,164,23,82,167,125,50,52,188,144,75,13,173,86", true)).GetComponent<SpriteRenderer>().bounds.size);
+		this.effectSpam.SetBodySize(this.pivotTransform.Find(Obfuscator.DecryptReferenceType.DecryptStringFromBytesReferenceMethod("96,27,221,54,87,226,74,189,232,131,82,176,182,70,91,97,161,172,234,13,26,171,62,234,81,113,67,96,96,33,177,82,218,132,59,70,26,136,206,233,217,255,165,228,7,31,57,10,151,87,48,136,145,48,94,13,46,44,249,146,6,126,89,49,30,182,165,78,135,239,26,41,137,41,197,182,131,32,212,104,88,11,19,173,28,23,191,139,248,118,38,200,102,147,69,181,217,64,52,51,207,140,203,207,19,203,190,5,35,122,182,4,132,96,4,164,23,82,167,125,50,52,188,144,75,13,173,86", true)).GetComponent<SpriteRenderer>().bounds.size);
 	}
 }

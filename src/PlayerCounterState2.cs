@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Counter state for the player fighter. EnterState arms the counter, and ReloadState fires it.
 /// </summary>
-public class PlayerCounterState2 : BaseState {
+public class PlayerCounterState2 : BasicState {
     private PlayerControl _parent;
     private float _runStateTime;
 	private float _counterSpeed;

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Heavy-hit state for the player fighter, used while it can be followed up by a dash attack.
 /// </summary>
-public class PlayerHitState : BaseState {
+public class PlayerHitState : BasicState {
     private PlayerControl _parent;
 	public HitData hitData;
 	public Vector2 hitDirection;

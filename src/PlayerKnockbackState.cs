@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class PlayerKnockbackState : BaseState {
+public class PlayerKnockbackState : BasicState {
     private PlayerControl _parent;
     /// <summary>
     /// Filled in by the caller before entry, giving the push time, friction and direction.

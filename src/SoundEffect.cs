@@ -28,3 +28,9 @@ public class SoundEffect
 
 	private AudioSource source;
 }
+
+[Serializable]
+public class MenuSound : SoundEffect
+{
+	public MenuSoundIndex soundIndex;
+}

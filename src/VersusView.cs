@@ -1,4 +1,3 @@
-using Models;
 using Obfuscator;
 using UnityEngine;
 using UnityEngine.UI;

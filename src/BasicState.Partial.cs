@@ -1,0 +1,4 @@
+public abstract partial class BasicState
+{
+    protected StateID _stateID;
+}

@@ -1,0 +1,6 @@
+public enum CurrencyType
+{
+	ZENIE,
+	DIAMOND,
+	ADS
+}

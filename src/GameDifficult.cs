@@ -1,0 +1,6 @@
+public enum GameDifficult
+{
+	EASY,
+	NORMAL,
+	HARD
+}

@@ -1,0 +1,4 @@
+public partial class GameSaveData
+{
+    private GameDifficult difficultyLevel;
+}

@@ -1,0 +1,6 @@
+public enum MenuSoundIndex
+{
+	CLICK,
+	BACK,
+	CHOOSE
+}

@@ -1,0 +1,7 @@
+public enum MusicIndex
+{
+	MAIN,
+	ARCADE,
+	VERUS,
+	BATTLE
+}

@@ -1,0 +1,4 @@
+public partial class PlayerData
+{
+    private GameDifficult difficultyLevel;
+}

@@ -1,0 +1,44 @@
+// Stands in for the Unity engine's UnityEngine.Events (not rebuilt here): listeners added in code, called in order.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+	public delegate void UnityAction();
+	public delegate void UnityAction<T0>(T0 arg0);
+	public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
+
+	[Serializable]
+	public abstract class UnityEventBase
+	{
+		[NonSerialized] internal List<Delegate> listeners = new List<Delegate>();
+		public void RemoveAllListeners() => listeners.Clear();
+		protected void Add(Delegate d) { if (d != null) listeners.Add(d); }
+		protected void Remove(Delegate d) { int i = listeners.LastIndexOf(d); if (i >= 0) listeners.RemoveAt(i); }
+		protected Delegate[] Snapshot() => listeners.ToArray();
+	}
+
+	[Serializable]
+	public class UnityEvent : UnityEventBase
+	{
+		public void AddListener(UnityAction call) => Add(call);
+		public void RemoveListener(UnityAction call) => Remove(call);
+		public void Invoke() { foreach (Delegate d in Snapshot()) ((UnityAction)d)(); }
+	}
+
+	[Serializable]
+	public class UnityEvent<T0> : UnityEventBase
+	{
+		public void AddListener(UnityAction<T0> call) => Add(call);
+		public void RemoveListener(UnityAction<T0> call) => Remove(call);
+		public void Invoke(T0 arg0) { foreach (Delegate d in Snapshot()) ((UnityAction<T0>)d)(arg0); }
+	}
+
+	[Serializable]
+	public class UnityEvent<T0, T1> : UnityEventBase
+	{
+		public void AddListener(UnityAction<T0, T1> call) => Add(call);
+		public void RemoveListener(UnityAction<T0, T1> call) => Remove(call);
+		public void Invoke(T0 arg0, T1 arg1) { foreach (Delegate d in Snapshot()) ((UnityAction<T0, T1>)d)(arg0, arg1); }
+	}
+}

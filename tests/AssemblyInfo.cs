@@ -1,0 +1,4 @@
+using Xunit;
+
+// The stand-in engine is static: one game at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
