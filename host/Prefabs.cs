@@ -210,7 +210,7 @@ public static class Prefabs
 		GameObject small = Child(pivot, SmallChildName);
 		GameObject body = Child(pivot, BodyName);
 		GameObject atk = Child(pivot, AtkColliderName);
-		atk.transform.localPosition = new Vector3(20f, 0f, 0f);
+		atk.transform.localPosition = new Vector3(16f, 0f, 0f);
 		atk.SetActive(false);
 		GameObject hitbox = Child(pivot, "Hitbox");
 		hitbox.layer = isNpc ? NpcBodyLayer : PlayerBodyLayer;
@@ -245,7 +245,7 @@ public static class Prefabs
 
 		CheckAtkCollider check = atk.AddComponent<CheckAtkCollider>();
 		check.opMask = opMask;
-		atk.AddComponent<BoxCollider2D>().size = new Vector2(24f, 24f);
+		atk.AddComponent<BoxCollider2D>().size = new Vector2(48f, 48f);
 
 		hitbox.AddComponent<BoxCollider2D>().size = new Vector2(24f, 48f);
 		hitbox.AddComponent<HitboxArea>().parent = fighter;

@@ -28,9 +28,13 @@ public class Session
 		this.leaks = leaks;
 	}
 
-	/// <summary>Sets up the engine, loads the boot scene and runs a few frames; returns what was logged.</summary>
+	/// <summary>
+	/// Sets up the engine, loads the boot scene and runs a few frames; returns what was logged and
+	/// what the boot made ready (the game itself logs nothing there): configs, save, game.
+	/// </summary>
 	public string Boot()
 	{
+		bool hadSave = Directory.Exists(dataDir) && Directory.EnumerateFileSystemEntries(dataDir).Any();
 		return Capture(() => {
 			EngineHost.Reset();
 			EngineHost.ResourcesFolder = Path.Combine(Path.GetDirectoryName(game.Location), "Resources");
@@ -40,8 +44,23 @@ public class Session
 			EngineHost.RegisterScene(SceneIndex.MainScene, MainScene.Build);
 			EngineHost.RegisterScene(SceneIndex.Battle, BattleScene.Build);
 			Prefabs.Register();
+			MenuPrefabs.RegisterMenu();
 			SceneManager.LoadScene(0);
 			EngineHost.Step(3);
+			if (ConfigDataManager.configDailyMission == null)
+				Console.WriteLine("configs: not loaded");
+			else
+				Console.WriteLine("configs: " + ConfigDataManager.configBattleMap.records.Count + " maps, "
+					+ ConfigDataManager.configFighter.records.Count + " fighters, " + ConfigDataManager.configAI.records.Count + " AI, "
+					+ ConfigDataManager.configGameMode.records.Count + " modes, " + ConfigDataManager.configDailyMission.records.Count + " daily missions");
+			var data = Object.FindObjectOfType(typeof(DataManager)) as DataManager;
+			if (data == null || data.saveData == null)
+				Console.WriteLine("save: not loaded");
+			else
+				Console.WriteLine("save: " + (hadSave ? "read from " : "new in ") + dataDir + " (zeni " + data.zeni + ", diamond "
+					+ data.diamond + ", " + data.saveData.unlockCharacter.Count + " fighters unlocked)");
+			var gm = Object.FindObjectOfType(typeof(GameManager)) as GameManager;
+			Console.WriteLine(gm == null ? "game: not started" : "game: ready, first view " + gm.defaultViewIndex);
 		});
 	}
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using Newtonsoft.Json;
 using UnityEngine;
 
 /// <summary>Starts games on fresh save folders and removes the folders afterwards.</summary>
@@ -11,12 +12,42 @@ public class GameFixture : IDisposable
 	/// <summary>A booted game on a fresh data folder, run until the main menu is up.</summary>
 	public Session StartAtMenu(bool leaks = false)
 	{
-		string dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
-		folders.Add(dir);
+		return StartAtMenu(NewFolder(), leaks);
+	}
+
+	/// <summary>A booted game on the given data folder (a save left there is loaded).</summary>
+	public Session StartAtMenu(string dir, bool leaks = false)
+	{
 		var session = new Session(dir, leaks);
 		session.Boot();
 		for (int frame = 0; frame < 300 && session.ActiveView() != "MenuView"; frame++)
 			EngineHost.Step();
+		return session;
+	}
+
+	/// <summary>A new empty data folder, removed with the fixture.</summary>
+	public string NewFolder()
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(dir);
+		folders.Add(dir);
+		return dir;
+	}
+
+	/// <summary>The save file as the running game last wrote it.</summary>
+	public static GameSaveData ReadSave()
+	{
+		return JsonConvert.DeserializeObject<GameSaveData>(File.ReadAllText(Path.Combine(Application.persistentDataPath, "save.json")));
+	}
+
+	/// <summary>A booted game run from the menu through the mode, the arcade screen and the booster dialog
+	/// into a battle (mode: OnNormal, OnSurvival, OnTraining), until the fight has started.</summary>
+	public Session StartBattle(string mode = "OnNormal")
+	{
+		Session session = StartAtMenu();
+		foreach (string line in new[] { "MenuView.OnPlay", "wait 2", "SelectModeView." + mode, "wait 2", "ArcadeView.OnFight",
+			"BoosterDialog.OnFight", "wait 9" })
+			session.Do(line);
 		return session;
 	}
 
@@ -25,5 +56,24 @@ public class GameFixture : IDisposable
 		foreach (string dir in folders)
 			if (Directory.Exists(dir))
 				Directory.Delete(dir, true);
+	}
+}
+
+public static class SessionSteps
+{
+	/// <summary>Runs the command lines in turn; returns what they printed.</summary>
+	public static string Run(this Session session, params string[] lines)
+	{
+		string output = "";
+		foreach (string line in lines)
+			output += session.Do(line);
+		return output;
+	}
+
+	/// <summary>The shown dialog's type name, or "none".</summary>
+	public static string ActiveDialog(this Session session)
+	{
+		string first = session.Summary().Split('\n')[0];
+		return first.Substring(first.IndexOf("dialog: ") + 8).Trim();
 	}
 }
