@@ -24,7 +24,7 @@ public class Session
 
 	public Session(string dataDir, bool leaks = false)
 	{
-		this.dataDir = Path.GetFullPath(dataDir);
+		this.dataDir = dataDir;
 		this.leaks = leaks;
 	}
 
@@ -39,7 +39,7 @@ public class Session
 			EngineHost.Reset();
 			EngineHost.ResourcesFolder = Path.Combine(Path.GetDirectoryName(game.Location), "Resources");
 			Directory.CreateDirectory(dataDir);
-			EngineHost.PersistentDataPath = dataDir;
+			EngineHost.PersistentDataPath = Path.GetFullPath(dataDir);
 			EngineHost.RegisterScene(0, () => BootScene.Build(leaks));
 			EngineHost.RegisterScene(SceneIndex.MainScene, MainScene.Build);
 			EngineHost.RegisterScene(SceneIndex.Battle, BattleScene.Build);
@@ -58,7 +58,7 @@ public class Session
 				Console.WriteLine("save: not loaded");
 			else
 				Console.WriteLine("save: " + (hadSave ? "read from " : "new in ") + dataDir + " (zeni " + data.zeni + ", diamond "
-					+ data.diamond + ", " + data.saveData.unlockCharacter.Count + " fighters unlocked)");
+					+ data.diamond + ", " + (data.saveData.unlockCharacter == null ? 0 : data.saveData.unlockCharacter.Count) + " fighters unlocked)");
 			var gm = Object.FindObjectOfType(typeof(GameManager)) as GameManager;
 			Console.WriteLine(gm == null ? "game: not started" : "game: ready, first view " + gm.defaultViewIndex);
 		});
