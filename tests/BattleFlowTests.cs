@@ -1,0 +1,242 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+/// <summary>The battle's flow through the host's Battle scene: start, the computer's AI, hubs and camera,
+/// the result, revive, survival's next opponent, pause, and the way back to the menu.</summary>
+public class BattleFlowTests : IClassFixture<GameFixture>
+{
+	readonly GameFixture fixture;
+
+	public BattleFlowTests(GameFixture fixture)
+	{
+		this.fixture = fixture;
+	}
+
+	static PlayerControl Player { get { return (PlayerControl)Object.FindObjectOfType(typeof(PlayerControl)); } }
+	static NpcControl Npc { get { return (NpcControl)Object.FindObjectOfType(typeof(NpcControl)); } }
+	static InGameGUI Gui { get { return (InGameGUI)Object.FindObjectOfType(typeof(InGameGUI)); } }
+
+	/// <summary>Runs frames until done() holds or the seconds are over; returns done().</summary>
+	static bool RunUntil(Func<bool> done, float seconds)
+	{
+		for (int frame = 0; frame * EngineHost.FrameTime < seconds && !done(); frame++)
+			EngineHost.Step();
+		return done();
+	}
+
+	static string StateName(BaseCharacter fighter)
+	{
+		return fighter.currentState.GetType().Name;
+	}
+
+	/// <summary>Walks the player up to the computer and attacks until it is knocked out. For a quick, sure KO
+	/// the computer is held still meanwhile through InGameManager.OnPause (which freezes it; the player's
+	/// OnPause only pauses a sound) and its HP is lowered to 1 through its own HP member, so one landed hit ends it.</summary>
+	static void KnockOutNpc(Session session)
+	{
+		NpcControl npc = Npc;
+		session.Run("InGameManager.OnPause");
+		npc.HP = 1;
+		Assert.True(RunUntil(() => {
+			float dx = npc.transform.position.x - Player.transform.position.x;
+			if (Math.Abs(dx) > 50f)
+				session.Run("move " + Math.Sign(dx) + " 0", "wait 0.1");
+			else
+				session.Run("move 0 0", "press attack", "wait 0.2");
+			return npc.isDead;
+		}, 20f), "the player's attacks never knocked the computer out");
+		session.Run("move 0 0", "InGameManager.OnResume");
+	}
+
+	/// <summary>The player dies: its HP is set to 0 through its own HP member (as a lethal hit would).</summary>
+	static void LoseFight()
+	{
+		Player.HP = 0;
+		Assert.True(RunUntil(() => Gui.losePanel.activeSelf, 10f), "no lose panel after the player died");
+	}
+
+	[Fact]
+	public void TheBattleStartsWithTheMapBothFightersTheIntroAndTheFight()
+	{
+		Session session = fixture.StartAtMenu();
+		session.Run("MenuView.OnPlay", "wait 2", "SelectModeView.OnNormal", "wait 2", "ArcadeView.OnFight", "BoosterDialog.OnFight");
+		bool sawReady = false, sawFight = false, idleBeforeFight = true;
+		Assert.True(RunUntil(() => {
+			sawReady |= Gui != null && Gui.readyFX.activeSelf;
+			sawFight |= Gui != null && Gui.fightFX.activeSelf;
+			if (Gui != null && !Gui.menuBtn.activeSelf && Player != null)
+				idleBeforeFight &= Player.currentState is NullState && Npc.currentState is NullState;
+			return Gui != null && Gui.menuBtn.activeSelf;
+		}, 15f), "the fight never started");
+		Assert.True(sawReady && sawFight, "the intro showed READY and FIGHT");
+		Assert.True(idleBeforeFight, "the fighters acted during the intro");
+		Assert.NotNull(Object.FindObjectOfType(typeof(MapInfo)));
+		Assert.Same(Npc, Player._oppenent);
+		Assert.Same(Player, Npc._oppenent);
+		session.Run("wait 0.5");
+		Assert.IsNotType<NullState>(Player.currentState);
+		Assert.IsNotType<NullState>(Npc.currentState);
+	}
+
+	static bool Alerted(AIControl ai)
+	{
+		return (bool)typeof(AIControl).GetField("isAlertAttack", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ai);
+	}
+
+	[Fact]
+	public void TheComputerActsThroughItsAIAndBeatsAPassivePlayer()
+	{
+		Session session = fixture.StartBattle();
+		NpcControl npc = Npc;
+		PlayerControl player = Player;
+
+		// The player's attack alerts the computer's AI; the alert is cleared once the AI has acted on it.
+		session.Run("press attack");
+		Assert.True(RunUntil(() => !Alerted(npc.aiControl), 5f), "the AI's attack alert was never cleared");
+
+		var states = new HashSet<string>();
+		Assert.True(RunUntil(() => {
+			states.Add(StateName(npc));
+			return Gui.losePanel.activeSelf;
+		}, 120f), "the computer never beat the passive player");
+		Assert.Contains("NPCChargeEnergyState", states);
+		Assert.Contains("NPCAtkComboState", states);
+		Assert.True(player.isDead);
+		Assert.True(Gui.loseFX.activeSelf);
+		Assert.False(Gui.winPanel.activeSelf);
+		Assert.IsType<NPCWinState>(npc.currentState);
+	}
+
+	[Fact]
+	public void TheHubsFollowHPAndKIAndTheCameraFollowsAndShakes()
+	{
+		Session session = fixture.StartBattle();
+		PlayerControl player = Player;
+		NpcControl npc = Npc;
+		Transform rig = SingletonMono<CameraFxHandle>.I.transform;
+		Transform shaker = Camera.main.transform;
+		Assert.Same(rig, shaker.parent);
+		Assert.Equal(1f, Gui.p1Hub.IMG_HP.fillAmount, 3);
+		Assert.NotEqual("", Gui.p1Hub.TXT_KI.text);
+		Assert.NotEqual("", Gui.p2Hub.TXT_KI.text);
+
+		// The camera centres between the fighters; walking the player away to the left takes it along.
+		float middle = (player.transform.position.x + npc.transform.position.x) / 2f;
+		Assert.Equal(middle, rig.position.x, 0);
+		session.Run("move -1 0", "wait 1.5", "move 0 0");
+		Assert.True(rig.position.x < middle - 20f, "the camera stayed behind");
+
+		// The computer's hits cost the passive player HP, the hub's bar follows, and each hit shakes the camera.
+		int fullHp = player.HP;
+		bool shook = false;
+		Assert.True(RunUntil(() => {
+			shook |= shaker.localPosition != Vector3.zero;
+			return player.HP < fullHp;
+		}, 30f));
+		shook |= RunUntil(() => shaker.localPosition != Vector3.zero, 0.2f);
+		Assert.True(shook, "no shake on a hit");
+		Assert.Equal((float)player.HP / fullHp, Gui.p1Hub.IMG_HP.fillAmount, 3);
+		Assert.True(RunUntil(() => shaker.localPosition == Vector3.zero, 1f), "the shake never settled");
+	}
+
+	[Fact]
+	public void AKnockOutEndsTheFightWithTheWinResultAndNextPreparesTheNextOpponent()
+	{
+		Session session = fixture.StartBattle();
+		GameManager game = SingletonMono<GameManager>.I;
+		NpcControl npc = Npc;
+		int beaten = game.npc;
+		KnockOutNpc(session);
+		Assert.False(Gui.menuBtn.activeSelf);
+		Assert.True(Gui.winFX.activeSelf);
+		Assert.False(Gui.loseFX.activeSelf);
+		Assert.True(RunUntil(() => Gui.winPanel.activeSelf, 10f), "no win panel after the KO");
+		Assert.IsType<NPCDeadState>(npc.currentState);
+		Assert.IsType<PlayerWinState>(Player.currentState);
+		Assert.True(Gui.nextBtn.activeSelf);
+		Assert.False(Gui.losePanel.activeSelf);
+
+		// Next in a normal fight: a new opponent, prepared in the menu.
+		session.Run("click BTN_NEXT");
+		Assert.True(RunUntil(() => session.ActiveView() == "PrepareFightView", 6f), "the menu did not prepare the next fight");
+		Assert.Null(Npc);
+		Assert.NotEqual(beaten, game.npc);
+	}
+
+	[Fact]
+	public void ReviveAfterALossBringsThePlayerBackWithHPIntoTheFight()
+	{
+		Session session = fixture.StartBattle();
+		PlayerControl player = Player;
+		int fullHp = player.HP;
+		LoseFight();
+		Assert.True(Gui.reviveBtn.activeSelf);
+		session.Run("click BTN_REVIVE");
+		Assert.False(Gui.losePanel.activeSelf);
+		Assert.False(player.isDead);
+		Assert.Equal(fullHp / 2, (int)player.HP);
+		Assert.Equal(0.5f, Gui.p1Hub.IMG_HP.fillAmount, 2);
+		Assert.Equal(1, SingletonMono<InGameManager>.I.RebornCounter);
+		Assert.True(RunUntil(() => Gui.menuBtn.activeSelf, 6f), "the fight did not go on after the revive");
+		session.Run("wait 0.5");
+		Assert.IsNotType<PlayerDeadState>(player.currentState);
+		Assert.IsNotType<NPCWinState>(Npc.currentState);
+	}
+
+	[Fact]
+	public void SurvivalBringsTheNextComputerFighterIntoTheBattle()
+	{
+		Session session = fixture.StartBattle("OnSurvival");
+		GameManager game = SingletonMono<GameManager>.I;
+		NpcControl first = Npc;
+		int beaten = game.npc;
+		KnockOutNpc(session);
+		Assert.True(RunUntil(() => Gui.winPanel.activeSelf, 10f), "no win panel after the KO");
+		Assert.True(Gui.nextBtn.activeSelf);
+		session.Run("click BTN_NEXT", "wait 1");
+		Assert.NotEqual(beaten, game.npc);
+		NpcControl next = Npc == first ? null : Npc;
+		foreach (NpcControl npc in Object.FindObjectsOfType(typeof(NpcControl)))
+			if (npc != first)
+				next = npc;
+		Assert.NotNull(next);
+		Assert.Same(next, Player._oppenent);
+		Assert.True(RunUntil(() => first == null, 10f), "the beaten fighter was never removed");
+		Assert.IsNotType<NullState>(next.currentState);
+		Assert.False(next.isDead);
+		Assert.True(Gui.menuBtn.activeSelf);
+		Assert.False(Gui.winPanel.activeSelf);
+	}
+
+	[Fact]
+	public void PauseStopsTheFightResumeGoesOnAndQuitReturnsToTheChosenMenuView()
+	{
+		Session session = fixture.StartBattle();
+		PlayerControl player = Player;
+		NpcControl npc = Npc;
+		session.Run("click BTN_MENU");
+		Assert.True(Gui.pausePanel.activeSelf);
+		Vector3 at = npc.transform.position;
+		BasicState state = npc.currentState;
+		int hp = player.HP;
+		session.Run("wait 5");
+		Assert.Equal(at, npc.transform.position);
+		Assert.Same(state, npc.currentState);
+		Assert.Equal(hp, (int)player.HP);
+
+		session.Run("click BTN_RESUME");
+		Assert.False(Gui.pausePanel.activeSelf);
+		Assert.True(RunUntil(() => npc.currentState != state && npc.transform.position != at, 20f), "the fight did not go on");
+
+		// Quit: GameManager chooses the mode-select view, and the main scene opens on it.
+		session.Run("click BTN_MENU", "click BTN_QUIT", "wait 6");
+		Assert.Equal(ViewIndex.SelectModeView, SingletonMono<GameManager>.I.defaultViewIndex);
+		Assert.Equal("SelectModeView", session.ActiveView());
+		Assert.Null(Npc);
+		Assert.Equal(1f, Time.timeScale);
+	}
+}
