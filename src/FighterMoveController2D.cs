@@ -17,6 +17,8 @@ public class FighterMoveController2D : MonoBehaviour
 
 	private int _moveFrame = -1;
 	private bool _becameGrounded;
+	// The last move went down onto the ground: a landing, also for a fighter pushed down while standing.
+	private bool _landed;
 	private bool _hitWall;
 	private bool _hitSky;
 
@@ -35,12 +37,19 @@ public class FighterMoveController2D : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Only true in the frame of the move that landed, so a state that stops moving once grounded
-	/// sees the landing once.
+	/// Each tells once what the move of this or the last frame met: a knocked-back state reads them before it moves, so it
+	/// sees its previous move, and a state that stops moving once grounded sees the landing once.
 	/// </summary>
-	public bool becameGroundedThisFrame { get { return _becameGrounded && _moveFrame == Time.frameCount; } }
-	public bool hitWall { get { return _hitWall && _moveFrame == Time.frameCount; } }
-	public bool hitSky { get { return _hitSky && _moveFrame == Time.frameCount; } }
+	public bool becameGroundedThisFrame { get { return Take(ref _becameGrounded); } }
+	public bool hitWall { get { return Take(ref _hitWall); } }
+	public bool hitSky { get { return Take(ref _hitSky); } }
+
+	private bool Take(ref bool flag)
+	{
+		bool value = flag && _moveFrame >= Time.frameCount - 1;
+		flag = false;
+		return value;
+	}
 
 	private void Awake()
 	{
@@ -71,7 +80,7 @@ public class FighterMoveController2D : MonoBehaviour
 	/// </summary>
 	public void move(Vector2 deltaMovement)
 	{
-		bool wasGrounded = isGrounded;
+		bool wasGrounded = _landed && _moveFrame >= Time.frameCount - 1;
 		Vector3 position = _trans.position;
 		Vector3 target = position + new Vector3(deltaMovement.x, deltaMovement.y, 0f);
 		_hitWall = false;
@@ -103,7 +112,8 @@ public class FighterMoveController2D : MonoBehaviour
 		{
 			_velocity = (Vector2)(target - position) / Time.deltaTime;
 		}
-		_becameGrounded = !wasGrounded && isGrounded;
+		_landed = deltaMovement.y < 0f && isGrounded;
+		_becameGrounded = !wasGrounded && _landed;
 		_moveFrame = Time.frameCount;
 	}
 
