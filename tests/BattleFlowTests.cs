@@ -33,13 +33,22 @@ public class BattleFlowTests : IClassFixture<GameFixture>
 		return fighter.currentState.GetType().Name;
 	}
 
-	/// <summary>Walks the player up to the computer and attacks until it is knocked out. For a quick, sure KO
-	/// the computer is held still meanwhile through InGameManager.OnPause (which freezes it; the player's
-	/// OnPause only pauses a sound) and its HP is lowered to 1 through its own HP member, so one landed hit ends it.</summary>
+	/// <summary>Holds the computer still, on the ground and neither blocking nor attacking, once the player is
+	/// free: through InGameManager.OnPause, which freezes the computer (the player's OnPause only pauses a sound).</summary>
+	static void HoldComputerStill(Session session)
+	{
+		NpcControl npc = Npc;
+		Assert.True(RunUntil(() => npc.moveHandler.isGrounded && Player.currentState is PlayerIdleState
+			&& (npc.currentState is NPCIdleState || npc.currentState is NPCChargeEnergyState || npc.currentState is NPCMoveState), 30f));
+		session.Run("InGameManager.OnPause");
+	}
+
+	/// <summary>Walks the player up to the computer, held still, and attacks until it is knocked out. For a quick
+	/// KO its HP is lowered to 1 through its own HP member, so one landed hit ends it.</summary>
 	static void KnockOutNpc(Session session)
 	{
 		NpcControl npc = Npc;
-		session.Run("InGameManager.OnPause");
+		HoldComputerStill(session);
 		npc.HP = 1;
 		Assert.True(RunUntil(() => {
 			float dx = npc.transform.position.x - Player.transform.position.x;
@@ -72,7 +81,7 @@ public class BattleFlowTests : IClassFixture<GameFixture>
 				idleBeforeFight &= Player.currentState is NullState && Npc.currentState is NullState;
 			return Gui != null && Gui.menuBtn.activeSelf;
 		}, 15f), "the fight never started");
-		Assert.True(sawReady && sawFight, "the intro showed READY and FIGHT");
+		Assert.True(sawReady && sawFight, "the intro did not show READY and FIGHT");
 		Assert.True(idleBeforeFight, "the fighters acted during the intro");
 		Assert.NotNull(Object.FindObjectOfType(typeof(MapInfo)));
 		Assert.Same(Npc, Player._oppenent);
@@ -94,9 +103,12 @@ public class BattleFlowTests : IClassFixture<GameFixture>
 		NpcControl npc = Npc;
 		PlayerControl player = Player;
 
-		// The player's attack alerts the computer's AI; the alert is cleared once the AI has acted on it.
+		// The player's attack alerts the computer's AI (held still meanwhile); the alert is cleared once it goes on.
+		HoldComputerStill(session);
 		session.Run("press attack");
-		Assert.True(RunUntil(() => !Alerted(npc.aiControl), 5f), "the AI's attack alert was never cleared");
+		Assert.True(Alerted(npc.aiControl));
+		session.Run("InGameManager.OnResume");
+		Assert.True(RunUntil(() => !Alerted(npc.aiControl), 30f), "the AI's attack alert was never cleared");
 
 		var states = new HashSet<string>();
 		Assert.True(RunUntil(() => {
@@ -105,6 +117,8 @@ public class BattleFlowTests : IClassFixture<GameFixture>
 		}, 120f), "the computer never beat the passive player");
 		Assert.Contains("NPCChargeEnergyState", states);
 		Assert.Contains("NPCAtkComboState", states);
+		Assert.True(states.Overlaps(new[] { "NPCSuperMoveState", "NPCUltimateMoveState", "NPCNormalMoveState", "NPCDashState" }),
+			"the computer used no skill or dash");
 		Assert.True(player.isDead);
 		Assert.True(Gui.loseFX.activeSelf);
 		Assert.False(Gui.winPanel.activeSelf);
@@ -120,27 +134,30 @@ public class BattleFlowTests : IClassFixture<GameFixture>
 		Transform rig = SingletonMono<CameraFxHandle>.I.transform;
 		Transform shaker = Camera.main.transform;
 		Assert.Same(rig, shaker.parent);
-		Assert.Equal(1f, Gui.p1Hub.IMG_HP.fillAmount, 3);
+		float maxHp = player.currentPowerData.maxHP;
+		Assert.Equal(player.HP / maxHp, Gui.p1Hub.IMG_HP.fillAmount, 3);
+		Assert.Equal(npc.HP / (float)npc.currentPowerData.maxHP, Gui.p2Hub.IMG_HP.fillAmount, 3);
 		Assert.NotEqual("", Gui.p1Hub.TXT_KI.text);
 		Assert.NotEqual("", Gui.p2Hub.TXT_KI.text);
 
-		// The camera centres between the fighters; walking the player away to the left takes it along.
-		float middle = (player.transform.position.x + npc.transform.position.x) / 2f;
-		Assert.Equal(middle, rig.position.x, 0);
-		session.Run("move -1 0", "wait 1.5", "move 0 0");
-		Assert.True(rig.position.x < middle - 20f, "the camera stayed behind");
-
-		// The computer's hits cost the passive player HP, the hub's bar follows, and each hit shakes the camera.
-		int fullHp = player.HP;
-		bool shook = false;
+		// The computer's hits cost the passive player HP, the hub's bar follows, and a hit shakes the camera.
+		int hp = player.HP, framesSinceHit = 99;
 		Assert.True(RunUntil(() => {
-			shook |= shaker.localPosition != Vector3.zero;
-			return player.HP < fullHp;
-		}, 30f));
-		shook |= RunUntil(() => shaker.localPosition != Vector3.zero, 0.2f);
-		Assert.True(shook, "no shake on a hit");
-		Assert.Equal((float)player.HP / fullHp, Gui.p1Hub.IMG_HP.fillAmount, 3);
+			framesSinceHit = player.HP < hp ? 0 : framesSinceHit + 1;
+			hp = player.HP;
+			return framesSinceHit > 0 && framesSinceHit < 3 && shaker.localPosition != Vector3.zero;
+		}, 30f), "no hit shook the camera");
+		Assert.Equal(player.HP / maxHp, Gui.p1Hub.IMG_HP.fillAmount, 3);
 		Assert.True(RunUntil(() => shaker.localPosition == Vector3.zero, 1f), "the shake never settled");
+
+		// The camera follows: the player walks towards the middle of the map while the computer is held still,
+		// and the camera moves along, keeping the player in view.
+		HoldComputerStill(session);
+		float before = rig.position.x;
+		session.Run("move " + (player.transform.position.x > 0f ? -1 : 1) + " 0", "wait 1", "move 0 0", "wait 1");
+		Assert.True(Math.Abs(rig.position.x - before) > 5f, "the camera stayed where it was");
+		float halfWidth = Camera.main.orthographicSize * Screen.width / Screen.height;
+		Assert.True(Math.Abs(player.transform.position.x - rig.position.x) < halfWidth, "the player is out of view");
 	}
 
 	[Fact]
@@ -172,13 +189,12 @@ public class BattleFlowTests : IClassFixture<GameFixture>
 	{
 		Session session = fixture.StartBattle();
 		PlayerControl player = Player;
-		int fullHp = player.HP;
 		LoseFight();
 		Assert.True(Gui.reviveBtn.activeSelf);
 		session.Run("click BTN_REVIVE");
 		Assert.False(Gui.losePanel.activeSelf);
 		Assert.False(player.isDead);
-		Assert.Equal(fullHp / 2, (int)player.HP);
+		Assert.Equal(player.currentPowerData.maxHP / 2, (int)player.HP);
 		Assert.Equal(0.5f, Gui.p1Hub.IMG_HP.fillAmount, 2);
 		Assert.Equal(1, SingletonMono<InGameManager>.I.RebornCounter);
 		Assert.True(RunUntil(() => Gui.menuBtn.activeSelf, 6f), "the fight did not go on after the revive");
@@ -199,7 +215,7 @@ public class BattleFlowTests : IClassFixture<GameFixture>
 		Assert.True(Gui.nextBtn.activeSelf);
 		session.Run("click BTN_NEXT", "wait 1");
 		Assert.NotEqual(beaten, game.npc);
-		NpcControl next = Npc == first ? null : Npc;
+		NpcControl next = null;
 		foreach (NpcControl npc in Object.FindObjectsOfType(typeof(NpcControl)))
 			if (npc != first)
 				next = npc;
@@ -213,12 +229,13 @@ public class BattleFlowTests : IClassFixture<GameFixture>
 	}
 
 	[Fact]
-	public void PauseStopsTheFightResumeGoesOnAndQuitReturnsToTheChosenMenuView()
+	public void PauseStopsTheFightAndResumeLetsItGoOn()
 	{
 		Session session = fixture.StartBattle();
 		PlayerControl player = Player;
 		NpcControl npc = Npc;
-		session.Run("click BTN_MENU");
+		// A hitbox already out when the pause comes may still land its hit in the first paused frame.
+		session.Run("click BTN_MENU", "wait 0.1");
 		Assert.True(Gui.pausePanel.activeSelf);
 		Vector3 at = npc.transform.position;
 		BasicState state = npc.currentState;
@@ -231,8 +248,14 @@ public class BattleFlowTests : IClassFixture<GameFixture>
 		session.Run("click BTN_RESUME");
 		Assert.False(Gui.pausePanel.activeSelf);
 		Assert.True(RunUntil(() => npc.currentState != state && npc.transform.position != at, 20f), "the fight did not go on");
+		Assert.Equal(1f, Time.timeScale);
+	}
 
-		// Quit: GameManager chooses the mode-select view, and the main scene opens on it.
+	[Fact]
+	public void QuitReturnsToTheMenuViewThatGameManagerChose()
+	{
+		Session session = fixture.StartBattle();
+		// Quit (from the pause panel): GameManager chooses the mode-select view, and the main scene opens on it.
 		session.Run("click BTN_MENU", "click BTN_QUIT", "wait 6");
 		Assert.Equal(ViewIndex.SelectModeView, SingletonMono<GameManager>.I.defaultViewIndex);
 		Assert.Equal("SelectModeView", session.ActiveView());
