@@ -103,18 +103,21 @@ public class BattleFlowTests : IClassFixture<GameFixture>
 		NpcControl npc = Npc;
 		PlayerControl player = Player;
 
+		var states = new HashSet<string>();
+		Func<bool> lost = () => {
+			states.Add(StateName(npc));
+			return Gui.losePanel.activeSelf;
+		};
+
 		// The player's attack alerts the computer's AI (held still meanwhile); the alert is cleared once it goes on.
 		HoldComputerStill(session);
 		session.Run("press attack");
 		Assert.True(Alerted(npc.aiControl));
 		session.Run("InGameManager.OnResume");
-		Assert.True(RunUntil(() => !Alerted(npc.aiControl), 30f), "the AI's attack alert was never cleared");
+		Assert.True(RunUntil(() => lost() || !Alerted(npc.aiControl), 30f));
+		Assert.False(Alerted(npc.aiControl), "the AI's attack alert was never cleared");
 
-		var states = new HashSet<string>();
-		Assert.True(RunUntil(() => {
-			states.Add(StateName(npc));
-			return Gui.losePanel.activeSelf;
-		}, 120f), "the computer never beat the passive player");
+		Assert.True(RunUntil(lost, 120f), "the computer never beat the passive player");
 		Assert.Contains("NPCChargeEnergyState", states);
 		Assert.Contains("NPCAtkComboState", states);
 		Assert.True(states.Overlaps(new[] { "NPCSuperMoveState", "NPCUltimateMoveState", "NPCNormalMoveState", "NPCDashState" }),
@@ -150,12 +153,13 @@ public class BattleFlowTests : IClassFixture<GameFixture>
 		Assert.Equal(player.HP / maxHp, Gui.p1Hub.IMG_HP.fillAmount, 3);
 		Assert.True(RunUntil(() => shaker.localPosition == Vector3.zero, 1f), "the shake never settled");
 
-		// The camera follows: the player walks towards the middle of the map while the computer is held still,
-		// and the camera moves along, keeping the player in view.
+		// The camera follows: the computer is held still and the player walks towards the side where the view
+		// has room (the camera keeps inside the map); the camera moves along, keeping the player in view.
 		HoldComputerStill(session);
 		float before = rig.position.x;
-		session.Run("move " + (player.transform.position.x > 0f ? -1 : 1) + " 0", "wait 1", "move 0 0", "wait 1");
-		Assert.True(Math.Abs(rig.position.x - before) > 5f, "the camera stayed where it was");
+		int dir = before < 0f ? 1 : -1;
+		session.Run("move " + dir + " 0", "wait 2", "move 0 0", "wait 1");
+		Assert.True((rig.position.x - before) * dir > 5f, "the camera stayed behind");
 		float halfWidth = Camera.main.orthographicSize * Screen.width / Screen.height;
 		Assert.True(Math.Abs(player.transform.position.x - rig.position.x) < halfWidth, "the player is out of view");
 	}
