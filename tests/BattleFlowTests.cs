@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static Battle;
 using Object = UnityEngine.Object;
 
 /// <summary>The battle's flow through the host's Battle scene: start, the computer's AI, hubs and camera,
@@ -16,17 +17,7 @@ public class BattleFlowTests : IClassFixture<GameFixture>
 		this.fixture = fixture;
 	}
 
-	static PlayerControl Player { get { return (PlayerControl)Object.FindObjectOfType(typeof(PlayerControl)); } }
-	static NpcControl Npc { get { return (NpcControl)Object.FindObjectOfType(typeof(NpcControl)); } }
 	static InGameGUI Gui { get { return (InGameGUI)Object.FindObjectOfType(typeof(InGameGUI)); } }
-
-	/// <summary>Runs frames until done() holds or the seconds are over; returns done().</summary>
-	static bool RunUntil(Func<bool> done, float seconds)
-	{
-		for (int frame = 0; frame * EngineHost.FrameTime < seconds && !done(); frame++)
-			EngineHost.Step();
-		return done();
-	}
 
 	static string StateName(BaseCharacter fighter)
 	{
@@ -37,8 +28,8 @@ public class BattleFlowTests : IClassFixture<GameFixture>
 	/// free: through InGameManager.OnPause, which freezes the computer (the player's OnPause only pauses a sound).</summary>
 	static void HoldComputerStill(Session session)
 	{
-		NpcControl npc = Npc;
-		Assert.True(RunUntil(() => npc.moveHandler.isGrounded && Player.currentState is PlayerIdleState
+		NpcControl npc = Npc();
+		Assert.True(Until(() => npc.moveHandler.isGrounded && Player().currentState is PlayerIdleState
 			&& (npc.currentState is NPCIdleState || npc.currentState is NPCChargeEnergyState || npc.currentState is NPCMoveState), 30f));
 		session.Run("InGameManager.OnPause");
 	}
@@ -47,11 +38,11 @@ public class BattleFlowTests : IClassFixture<GameFixture>
 	/// KO its HP is lowered to 1 through its own HP member, so one landed hit ends it.</summary>
 	static void KnockOutNpc(Session session)
 	{
-		NpcControl npc = Npc;
+		NpcControl npc = Npc();
 		HoldComputerStill(session);
 		npc.HP = 1;
-		Assert.True(RunUntil(() => {
-			float dx = npc.transform.position.x - Player.transform.position.x;
+		Assert.True(Until(() => {
+			float dx = npc.transform.position.x - Player().transform.position.x;
 			if (Math.Abs(dx) > 50f)
 				session.Run("move " + Math.Sign(dx) + " 0", "wait 0.1");
 			else
@@ -64,8 +55,8 @@ public class BattleFlowTests : IClassFixture<GameFixture>
 	/// <summary>The player dies: its HP is set to 0 through its own HP member (as a lethal hit would).</summary>
 	static void LoseFight()
 	{
-		Player.HP = 0;
-		Assert.True(RunUntil(() => Gui.losePanel.activeSelf, 10f), "no lose panel after the player died");
+		Player().HP = 0;
+		Assert.True(Until(() => Gui.losePanel.activeSelf, 10f), "no lose panel after the player died");
 	}
 
 	[Fact]
@@ -74,21 +65,21 @@ public class BattleFlowTests : IClassFixture<GameFixture>
 		Session session = fixture.StartAtMenu();
 		session.Run("MenuView.OnPlay", "wait 2", "SelectModeView.OnNormal", "wait 2", "ArcadeView.OnFight", "BoosterDialog.OnFight");
 		bool sawReady = false, sawFight = false, idleBeforeFight = true;
-		Assert.True(RunUntil(() => {
+		Assert.True(Until(() => {
 			sawReady |= Gui != null && Gui.readyFX.activeSelf;
 			sawFight |= Gui != null && Gui.fightFX.activeSelf;
-			if (Gui != null && !Gui.menuBtn.activeSelf && Player != null)
-				idleBeforeFight &= Player.currentState is NullState && Npc.currentState is NullState;
+			if (Gui != null && !Gui.menuBtn.activeSelf && Player() != null)
+				idleBeforeFight &= Player().currentState is NullState && Npc().currentState is NullState;
 			return Gui != null && Gui.menuBtn.activeSelf;
 		}, 15f), "the fight never started");
 		Assert.True(sawReady && sawFight, "the intro did not show READY and FIGHT");
 		Assert.True(idleBeforeFight, "the fighters acted during the intro");
 		Assert.NotNull(Object.FindObjectOfType(typeof(MapInfo)));
-		Assert.Same(Npc, Player._oppenent);
-		Assert.Same(Player, Npc._oppenent);
+		Assert.Same(Npc(), Player()._oppenent);
+		Assert.Same(Player(), Npc()._oppenent);
 		session.Run("wait 0.5");
-		Assert.IsNotType<NullState>(Player.currentState);
-		Assert.IsNotType<NullState>(Npc.currentState);
+		Assert.IsNotType<NullState>(Player().currentState);
+		Assert.IsNotType<NullState>(Npc().currentState);
 	}
 
 	static bool Alerted(AIControl ai)
@@ -100,8 +91,8 @@ public class BattleFlowTests : IClassFixture<GameFixture>
 	public void TheComputerActsThroughItsAIAndBeatsAPassivePlayer()
 	{
 		Session session = fixture.StartBattle();
-		NpcControl npc = Npc;
-		PlayerControl player = Player;
+		NpcControl npc = Npc();
+		PlayerControl player = Player();
 
 		var states = new HashSet<string>();
 		Func<bool> lost = () => {
@@ -114,10 +105,10 @@ public class BattleFlowTests : IClassFixture<GameFixture>
 		session.Run("press attack");
 		Assert.True(Alerted(npc.aiControl));
 		session.Run("InGameManager.OnResume");
-		Assert.True(RunUntil(() => lost() || !Alerted(npc.aiControl), 30f));
+		Assert.True(Until(() => lost() || !Alerted(npc.aiControl), 30f));
 		Assert.False(Alerted(npc.aiControl), "the AI's attack alert was never cleared");
 
-		Assert.True(RunUntil(lost, 120f), "the computer never beat the passive player");
+		Assert.True(Until(lost, 120f), "the computer never beat the passive player");
 		Assert.Contains("NPCChargeEnergyState", states);
 		Assert.Contains("NPCAtkComboState", states);
 		Assert.True(states.Overlaps(new[] { "NPCSuperMoveState", "NPCUltimateMoveState", "NPCNormalMoveState", "NPCDashState" }),
@@ -132,8 +123,8 @@ public class BattleFlowTests : IClassFixture<GameFixture>
 	public void TheHubsFollowHPAndKIAndTheCameraFollowsAndShakes()
 	{
 		Session session = fixture.StartBattle();
-		PlayerControl player = Player;
-		NpcControl npc = Npc;
+		PlayerControl player = Player();
+		NpcControl npc = Npc();
 		Transform rig = SingletonMono<CameraFxHandle>.I.transform;
 		Transform shaker = Camera.main.transform;
 		Assert.Same(rig, shaker.parent);
@@ -145,13 +136,13 @@ public class BattleFlowTests : IClassFixture<GameFixture>
 
 		// The computer's hits cost the passive player HP, the hub's bar follows, and a hit shakes the camera.
 		int hp = player.HP, framesSinceHit = 99;
-		Assert.True(RunUntil(() => {
+		Assert.True(Until(() => {
 			framesSinceHit = player.HP < hp ? 0 : framesSinceHit + 1;
 			hp = player.HP;
 			return framesSinceHit > 0 && framesSinceHit < 3 && shaker.localPosition != Vector3.zero;
 		}, 30f), "no hit shook the camera");
 		Assert.Equal(player.HP / maxHp, Gui.p1Hub.IMG_HP.fillAmount, 3);
-		Assert.True(RunUntil(() => shaker.localPosition == Vector3.zero, 1f), "the shake never settled");
+		Assert.True(Until(() => shaker.localPosition == Vector3.zero, 1f), "the shake never settled");
 
 		// The camera follows: the computer is held still and the player walks towards the side where the view
 		// has room (the camera keeps inside the map); the camera moves along, keeping the player in view.
@@ -169,22 +160,22 @@ public class BattleFlowTests : IClassFixture<GameFixture>
 	{
 		Session session = fixture.StartBattle();
 		GameManager game = SingletonMono<GameManager>.I;
-		NpcControl npc = Npc;
+		NpcControl npc = Npc();
 		int beaten = game.npc;
 		KnockOutNpc(session);
 		Assert.False(Gui.menuBtn.activeSelf);
 		Assert.True(Gui.winFX.activeSelf);
 		Assert.False(Gui.loseFX.activeSelf);
-		Assert.True(RunUntil(() => Gui.winPanel.activeSelf, 10f), "no win panel after the KO");
+		Assert.True(Until(() => Gui.winPanel.activeSelf, 10f), "no win panel after the KO");
 		Assert.IsType<NPCDeadState>(npc.currentState);
-		Assert.IsType<PlayerWinState>(Player.currentState);
+		Assert.IsType<PlayerWinState>(Player().currentState);
 		Assert.True(Gui.nextBtn.activeSelf);
 		Assert.False(Gui.losePanel.activeSelf);
 
 		// Next in a normal fight: a new opponent, prepared in the menu.
 		session.Run("click BTN_NEXT");
-		Assert.True(RunUntil(() => session.ActiveView() == "PrepareFightView", 6f), "the menu did not prepare the next fight");
-		Assert.Null(Npc);
+		Assert.True(Until(() => session.ActiveView() == "PrepareFightView", 6f), "the menu did not prepare the next fight");
+		Assert.Null(Npc());
 		Assert.NotEqual(beaten, game.npc);
 	}
 
@@ -192,7 +183,7 @@ public class BattleFlowTests : IClassFixture<GameFixture>
 	public void ReviveAfterALossBringsThePlayerBackWithHPIntoTheFight()
 	{
 		Session session = fixture.StartBattle();
-		PlayerControl player = Player;
+		PlayerControl player = Player();
 		LoseFight();
 		Assert.True(Gui.reviveBtn.activeSelf);
 		session.Run("click BTN_REVIVE");
@@ -201,10 +192,10 @@ public class BattleFlowTests : IClassFixture<GameFixture>
 		Assert.Equal(player.currentPowerData.maxHP / 2, (int)player.HP);
 		Assert.Equal(0.5f, Gui.p1Hub.IMG_HP.fillAmount, 2);
 		Assert.Equal(1, SingletonMono<InGameManager>.I.RebornCounter);
-		Assert.True(RunUntil(() => Gui.menuBtn.activeSelf, 6f), "the fight did not go on after the revive");
+		Assert.True(Until(() => Gui.menuBtn.activeSelf, 6f), "the fight did not go on after the revive");
 		session.Run("wait 0.5");
 		Assert.IsNotType<PlayerDeadState>(player.currentState);
-		Assert.IsNotType<NPCWinState>(Npc.currentState);
+		Assert.IsNotType<NPCWinState>(Npc().currentState);
 	}
 
 	[Fact]
@@ -212,10 +203,10 @@ public class BattleFlowTests : IClassFixture<GameFixture>
 	{
 		Session session = fixture.StartBattle("OnSurvival");
 		GameManager game = SingletonMono<GameManager>.I;
-		NpcControl first = Npc;
+		NpcControl first = Npc();
 		int beaten = game.npc;
 		KnockOutNpc(session);
-		Assert.True(RunUntil(() => Gui.winPanel.activeSelf, 10f), "no win panel after the KO");
+		Assert.True(Until(() => Gui.winPanel.activeSelf, 10f), "no win panel after the KO");
 		Assert.True(Gui.nextBtn.activeSelf);
 		session.Run("click BTN_NEXT", "wait 1");
 		Assert.NotEqual(beaten, game.npc);
@@ -224,8 +215,8 @@ public class BattleFlowTests : IClassFixture<GameFixture>
 			if (npc != first)
 				next = npc;
 		Assert.NotNull(next);
-		Assert.Same(next, Player._oppenent);
-		Assert.True(RunUntil(() => first == null, 10f), "the beaten fighter was never removed");
+		Assert.Same(next, Player()._oppenent);
+		Assert.True(Until(() => first == null, 10f), "the beaten fighter was never removed");
 		Assert.IsNotType<NullState>(next.currentState);
 		Assert.False(next.isDead);
 		Assert.True(Gui.menuBtn.activeSelf);
@@ -236,8 +227,8 @@ public class BattleFlowTests : IClassFixture<GameFixture>
 	public void PauseStopsTheFightAndResumeLetsItGoOn()
 	{
 		Session session = fixture.StartBattle();
-		PlayerControl player = Player;
-		NpcControl npc = Npc;
+		PlayerControl player = Player();
+		NpcControl npc = Npc();
 		// A hitbox already out when the pause comes may still land its hit in the first paused frame.
 		session.Run("click BTN_MENU", "wait 0.1");
 		Assert.True(Gui.pausePanel.activeSelf);
@@ -251,7 +242,7 @@ public class BattleFlowTests : IClassFixture<GameFixture>
 
 		session.Run("click BTN_RESUME");
 		Assert.False(Gui.pausePanel.activeSelf);
-		Assert.True(RunUntil(() => npc.currentState != state && npc.transform.position != at, 20f), "the fight did not go on");
+		Assert.True(Until(() => npc.currentState != state && npc.transform.position != at, 20f), "the fight did not go on");
 		Assert.Equal(1f, Time.timeScale);
 	}
 
@@ -263,7 +254,7 @@ public class BattleFlowTests : IClassFixture<GameFixture>
 		session.Run("click BTN_MENU", "click BTN_QUIT", "wait 6");
 		Assert.Equal(ViewIndex.SelectModeView, SingletonMono<GameManager>.I.defaultViewIndex);
 		Assert.Equal("SelectModeView", session.ActiveView());
-		Assert.Null(Npc);
+		Assert.Null(Npc());
 		Assert.Equal(1f, Time.timeScale);
 	}
 }

@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using UnityEngine;
 using Xunit;
+using static Battle;
 using Object = UnityEngine.Object;
 
 /// <summary>
@@ -18,27 +19,6 @@ public class FighterTests : IClassFixture<GameFixture>
 	public FighterTests(GameFixture fixture)
 	{
 		this.fixture = fixture;
-	}
-
-	static PlayerControl Player()
-	{
-		return (PlayerControl)Object.FindObjectOfType(typeof(PlayerControl));
-	}
-
-	static NpcControl Npc()
-	{
-		return (NpcControl)Object.FindObjectOfType(typeof(NpcControl));
-	}
-
-	/// <summary>Runs frames until the condition holds (true) or the time is up (false).</summary>
-	static bool Until(Func<bool> condition, float seconds = 5f)
-	{
-		for (float t = 0f; t < seconds; t += EngineHost.FrameTime) {
-			if (condition())
-				return true;
-			EngineHost.Step();
-		}
-		return condition();
 	}
 
 	/// <summary>The computer stands still (see the class summary) and what is in flight settles.</summary>

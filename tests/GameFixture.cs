@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using Newtonsoft.Json;
 using UnityEngine;
+using Object = UnityEngine.Object;
 
 /// <summary>Starts games on fresh save folders and removes the folders afterwards.</summary>
 public class GameFixture : IDisposable
@@ -75,5 +76,30 @@ public static class SessionSteps
 	{
 		string first = session.Summary().Split('\n')[0];
 		return first.Substring(first.IndexOf("dialog: ") + 8).Trim();
+	}
+}
+
+/// <summary>The battle's fighters, and frames run until something happens.</summary>
+public static class Battle
+{
+	public static PlayerControl Player()
+	{
+		return (PlayerControl)Object.FindObjectOfType(typeof(PlayerControl));
+	}
+
+	public static NpcControl Npc()
+	{
+		return (NpcControl)Object.FindObjectOfType(typeof(NpcControl));
+	}
+
+	/// <summary>Runs frames until the condition holds (true) or the time is up (false).</summary>
+	public static bool Until(Func<bool> condition, float seconds = 5f)
+	{
+		for (float t = 0f; t < seconds; t += EngineHost.FrameTime) {
+			if (condition())
+				return true;
+			EngineHost.Step();
+		}
+		return condition();
 	}
 }
