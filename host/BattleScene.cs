@@ -55,6 +55,7 @@ public static class BattleScene
 
 		GameObject win = Child(t, "WinPanel");
 		Label(win.transform, "WinTitle", "YOU WIN");
+		gui.rewardText = Label(win.transform, "Reward", "");
 		gui.nextBtn = ButtonOn(win.transform, "BTN_NEXT", "", gui.OnNextClick);
 		ButtonOn(win.transform, "BTN_WIN_REPLAY", "", gui.OnReplayClick);
 		ButtonOn(win.transform, "BTN_WIN_MENU", "", gui.OnMenuClick);

@@ -26,6 +26,7 @@ public static class MainScene
 		BuildVersusView(root);
 		BuildPrepareFightView(root);
 		BuildShopView(root);
+		BuildIAPShopView(root);
 		BuildTutorialView(root);
 		BuildCreditView(root);
 		BuildHelpView(root);
@@ -158,9 +159,34 @@ public static class MainScene
 		view.P2Image = MenuKit.Picture(t, "P2Image");
 	}
 
+	/// <summary>The fighter shop: one ShopItem for each fighter slot.</summary>
 	static void BuildShopView(Transform root)
 	{
 		GameObject go = Hidden(root, ViewIndex.ShopView.ToString());
+		ShopView view = go.AddComponent<ShopView>();
+		Transform t = go.transform;
+		view.LBL_ZENIE = MenuKit.Label(t, "LBL_ZENIE", "");
+		view.LBL_DIAMOND = MenuKit.Label(t, "LBL_DIAMOND", "");
+		view.shopItems = new ShopItem[6];
+		for (int i = 0; i < view.shopItems.Length; i++) {
+			ShopItem item = MenuKit.Child(t, "ShopItem" + i).AddComponent<ShopItem>();
+			Transform it = item.transform;
+			item.BTN_UNLOCK = MenuKit.ButtonOn(it, "ShopUnlock" + i, null);
+			item.IMG_FIGHTER = MenuKit.Picture(it, "IMG_FIGHTER");
+			item.LBL_PRICE = MenuKit.Label(it, "LBL_PRICE", "");
+			item.IMG_ZENIE = MenuKit.Picture(it, "IMG_ZENIE");
+			item.IMG_DIAMOND = MenuKit.Picture(it, "IMG_DIAMOND");
+			item.OBJ_UNLOCKED = MenuKit.Label(it, "OBJ_UNLOCKED", "UNLOCKED").gameObject;
+			item.OBJ_GOTOSTORE = MenuKit.ButtonOn(it, "ShopStore" + i, view.OnGoToStore).gameObject;
+			item.VIEWADS = MenuKit.Label(it, "VIEWADS", "");
+			view.shopItems[i] = item;
+		}
+		MenuKit.ButtonOn(t, "ShopBack", view.OnBack);
+	}
+
+	static void BuildIAPShopView(Transform root)
+	{
+		GameObject go = Hidden(root, ViewIndex.IAPShopView.ToString());
 		IAPShopView view = go.AddComponent<IAPShopView>();
 		Transform t = go.transform;
 		view.LBL_ZENIE = MenuKit.Label(t, "LBL_ZENIE", "");
@@ -180,7 +206,7 @@ public static class MainScene
 		}
 		MenuKit.ButtonOn(t, "ShopBuyZeni0", view.OnBuyZeni0);
 		MenuKit.ButtonOn(t, "ShopBuyZeni1", view.OnBuyZenie1);
-		MenuKit.ButtonOn(t, "ShopBack", view.OnBack);
+		MenuKit.ButtonOn(t, "IAPShopBack", view.OnBack);
 	}
 
 	static void BuildTutorialView(Transform root)
@@ -316,7 +342,9 @@ public static class MenuKit
 		Image image = go.AddComponent<Image>();
 		Button button = go.AddComponent<Button>();
 		button.image = image;
-		button.onClick.AddListener(onClick);
+		if (onClick != null) {
+			button.onClick.AddListener(onClick);
+		}
 		return button;
 	}
 

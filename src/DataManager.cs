@@ -114,6 +114,12 @@ public class DataManager : SingletonMono<DataManager>
 		SaveData();
 	}
 
+	public void SpendZeni(int value)
+	{
+		saveData.zeni -= value;
+		SaveData();
+	}
+
 	public void SpendDiamond(int value)
 	{
 		saveData.diamond -= value;

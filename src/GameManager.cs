@@ -26,6 +26,10 @@ public class GameManager : SingletonMono<GameManager> {
 	public GameMode gameMode;
 	[HideInInspector]
 	public ViewIndex defaultViewIndex;
+	[HideInInspector]
+	public int zenieReward; // zeni paid for the last fight
+	[HideInInspector]
+	public bool isUnlockNewFighter; // the last fight unlocked npc
 	public GameDifficult gameDifficult { get { return SingletonMono<DataManager>.I.saveData.gameDifficult; } }
 
 	[HideInInspector]
@@ -69,6 +73,11 @@ public class GameManager : SingletonMono<GameManager> {
 
 	void OnSceneLoaded(UnityEngine.SceneManagement.Scene scene, UnityEngine.SceneManagement.LoadSceneMode mode) {
 		if (scene.buildIndex == SceneIndex.MainScene) {
+			// A fighter unlocked by the last fight is shown first.
+			if (isUnlockNewFighter) {
+				isUnlockNewFighter = false;
+				defaultViewIndex = ViewIndex.UnlockFighterView;
+			}
 			// Methods that set defaultViewIndex choose which view appears on the next main-scene
 			// load.
 			ViewManager.SwitchView(defaultViewIndex, delegate () {
@@ -268,6 +277,25 @@ public class GameManager : SingletonMono<GameManager> {
 	/// Player Win
 	/// </summary>
 	public void PlayerWin() {
+		zenieReward = 0;
+		// Survival pays once, when the run ends.
+		if (gameMode == GameMode.NORMAL || gameMode == GameMode.VERSUS || (gameMode == GameMode.SURVIVAL && CheckEndSurvivalMode())) {
+			PayZenieReward();
+		}
+		string npcName = ConfigDataManager.configFighter.records[npc].name;
+		if (gameMode == GameMode.NORMAL && !SingletonMono<DataManager>.I.IsUnlockCharacter(npcName)) {
+			SingletonMono<DataManager>.I.saveData.UnlockNewCharacter(npcName);
+			SingletonMono<DataManager>.I.SaveData();
+			isUnlockNewFighter = true;
+		}
+	}
+
+	/// <summary>
+	/// Pay the ZENIE reward into the save
+	/// </summary>
+	public void PayZenieReward() {
+		zenieReward = GetZenieReward();
+		SingletonMono<DataManager>.I.AddZeni(zenieReward);
 	}
 
 	/// <summary>

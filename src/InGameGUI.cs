@@ -1,5 +1,6 @@
 using System.Collections;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// The battle's screen: both fighters' hubs, the pause and push buttons, the intro and result
@@ -23,6 +24,7 @@ public class InGameGUI : SingletonMono<InGameGUI>
 	public GameObject losePanel;
 	public GameObject nextBtn;
 	public GameObject reviveBtn;
+	public Text rewardText;
 
 	/// <summary>
 	/// How long the result waits after the loser has landed.
@@ -111,8 +113,11 @@ public class InGameGUI : SingletonMono<InGameGUI>
 		GameManager gameManager = SingletonMono<GameManager>.I;
 		if (isWin)
 		{
-			// Survival goes on in this battle until its last opponent; a normal fight moves on through the menu.
-			nextBtn.SetActive((gameManager.gameMode == GameMode.SURVIVAL && !gameManager.CheckEndSurvivalMode()) || gameManager.gameMode == GameMode.NORMAL);
+			// Survival goes on in this battle until its last opponent; a normal fight moves on through the menu,
+			// unless it unlocked its opponent. Both need an opponent left.
+			nextBtn.SetActive((gameManager.gameMode == GameMode.SURVIVAL || (gameManager.gameMode == GameMode.NORMAL && !gameManager.isUnlockNewFighter))
+				&& !gameManager.CheckEndSurvivalMode());
+			rewardText.text = gameManager.zenieReward.ToString();
 			winPanel.SetActive(true);
 		}
 		else
@@ -143,6 +148,17 @@ public class InGameGUI : SingletonMono<InGameGUI>
 	{
 		yield return new WaitForSeconds(time);
 		fx.SetActive(false);
+	}
+
+	/// <summary>
+	/// A survival run that ends in a loss is paid when the player leaves its result.
+	/// </summary>
+	private void payLostSurvival()
+	{
+		if (losePanel.activeSelf && SingletonMono<GameManager>.I.gameMode == GameMode.SURVIVAL)
+		{
+			SingletonMono<GameManager>.I.PayZenieReward();
+		}
 	}
 
 	#region BUTTONS
@@ -195,6 +211,7 @@ public class InGameGUI : SingletonMono<InGameGUI>
 	/// </summary>
 	public void OnReplayClick()
 	{
+		payLostSurvival();
 		losePanel.SetActive(false);
 		winPanel.SetActive(false);
 		if (SingletonMono<GameManager>.I.gameMode == GameMode.SURVIVAL)
@@ -210,6 +227,7 @@ public class InGameGUI : SingletonMono<InGameGUI>
 
 	public void OnMenuClick()
 	{
+		payLostSurvival();
 		pausePanel.SetActive(false);
 		losePanel.SetActive(false);
 		winPanel.SetActive(false);

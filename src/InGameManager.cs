@@ -150,6 +150,7 @@ public class InGameManager : SingletonMono<InGameManager>
 
     public void ChangeScene()
     {
+        SingletonMono<AudioManager>.I.StopMusic();
         SingletonMono<GlobalGUI>.I.loadMainMenu.ShowBackground(SceneIndex.MainScene);
     }
 

@@ -12,5 +12,6 @@ public enum ViewIndex
 	TutorialView,
 	CreditView,
 	HelpView,
-	UnlockFighterView
+	UnlockFighterView,
+	IAPShopView
 }

@@ -156,12 +156,17 @@ public class BattleFlowTests : IClassFixture<GameFixture>
 	}
 
 	[Fact]
-	public void AKnockOutEndsTheFightWithTheWinResultAndNextPreparesTheNextOpponent()
+	public void AKnockOutEndsTheFightWithTheWinResultPaysTheRewardAndNextLeadsOnWhileAnOpponentIsLeft()
 	{
 		Session session = fixture.StartBattle();
 		GameManager game = SingletonMono<GameManager>.I;
+		DataManager data = SingletonMono<DataManager>.I;
+		// Every fighter unlocked, so no win ends the row with an unlock.
+		foreach (ConfigFighterRecord record in ConfigDataManager.configFighter.records)
+			if (!data.IsUnlockCharacter(record.name))
+				data.saveData.AddUnlockedCharacter(record.name);
 		NpcControl npc = Npc();
-		int beaten = game.npc;
+		var beaten = new List<int> { game.npc };
 		KnockOutNpc(session);
 		Assert.False(Gui.menuBtn.activeSelf);
 		Assert.True(Gui.winFX.activeSelf);
@@ -169,14 +174,46 @@ public class BattleFlowTests : IClassFixture<GameFixture>
 		Assert.True(Until(() => Gui.winPanel.activeSelf, 10f), "no win panel after the KO");
 		Assert.IsType<NPCDeadState>(npc.currentState);
 		Assert.IsType<PlayerWinState>(Player().currentState);
-		Assert.True(Gui.nextBtn.activeSelf);
 		Assert.False(Gui.losePanel.activeSelf);
+		int reward = game.GetZenieReward();
+		Assert.True(reward > 0);
+		Assert.Equal(reward, GameFixture.ReadSave().zeni);
+		Assert.Equal(reward.ToString(), Gui.rewardText.text);
 
-		// Next in a normal fight: a new opponent, prepared in the menu.
-		session.Run("click BTN_NEXT");
-		Assert.True(Until(() => session.ActiveView() == "PrepareFightView", 6f), "the menu did not prepare the next fight");
-		Assert.Null(Npc());
-		Assert.NotEqual(beaten, game.npc);
+		// Next in a normal fight: a new opponent, prepared in the menu; the fifth win leaves none.
+		for (int win = 1; win < 5; win++) {
+			Assert.True(Gui.nextBtn.activeSelf);
+			session.Run("click BTN_NEXT");
+			Assert.True(Until(() => session.ActiveView() == "PrepareFightView", 6f), "the menu did not prepare the next fight");
+			Assert.Null(Npc());
+			Assert.DoesNotContain(game.npc, beaten);
+			beaten.Add(game.npc);
+			Assert.True(Until(() => Gui != null && Gui.menuBtn.activeSelf, 20f), "the next fight never started");
+			KnockOutNpc(session);
+			Assert.True(Until(() => Gui.winPanel.activeSelf, 10f), "no win panel after the KO");
+		}
+		Assert.Equal(5 * reward, data.zeni);
+		Assert.False(Gui.nextBtn.activeSelf);
+	}
+
+	[Fact]
+	public void BeatingALockedFighterUnlocksItAndTheMenuOpensOnItThenOnArcade()
+	{
+		Session session = fixture.StartBattle();
+		int fighter = SingletonMono<GameManager>.I.npc;
+		string name = ConfigDataManager.configFighter.records[fighter].name;
+		SingletonMono<DataManager>.I.saveData.GetUnlockedCharacters().Remove(name);
+		KnockOutNpc(session);
+		Assert.True(Until(() => Gui.winPanel.activeSelf, 10f), "no win panel after the KO");
+		Assert.False(Gui.nextBtn.activeSelf);
+		Assert.Contains(name, GameFixture.ReadSave().unlockCharacter);
+
+		session.Run("click BTN_WIN_MENU");
+		Assert.True(Until(() => session.ActiveView() == "UnlockFighterView", 6f), "the menu did not show the new fighter");
+		session.Run("click UnlockOK", "wait 1", "click ArcadeSlot" + fighter);
+		Assert.Equal("ArcadeView", session.ActiveView());
+		Assert.Equal("none", session.ActiveDialog());
+		Assert.Equal(fighter, SingletonMono<DataManager>.I.saveData.lastHeroChoose);
 	}
 
 	[Fact]
@@ -199,7 +236,7 @@ public class BattleFlowTests : IClassFixture<GameFixture>
 	}
 
 	[Fact]
-	public void SurvivalBringsTheNextComputerFighterIntoTheBattle()
+	public void SurvivalBringsTheNextComputerFighterIntoTheBattleAndPaysOnceWhenTheRunEnds()
 	{
 		Session session = fixture.StartBattle("OnSurvival");
 		GameManager game = SingletonMono<GameManager>.I;
@@ -221,6 +258,14 @@ public class BattleFlowTests : IClassFixture<GameFixture>
 		Assert.False(next.isDead);
 		Assert.True(Gui.menuBtn.activeSelf);
 		Assert.False(Gui.winPanel.activeSelf);
+		Assert.Equal(0, SingletonMono<DataManager>.I.zeni);
+
+		// The run ends with a loss: leaving its result pays for the one opponent beaten.
+		LoseFight();
+		int reward = game.GetZenieReward();
+		Assert.True(reward > 0);
+		session.Run("click BTN_LOSE_MENU", "wait 6");
+		Assert.Equal(reward, GameFixture.ReadSave().zeni);
 	}
 
 	[Fact]

@@ -35,7 +35,7 @@ public class MenuTests : IClassFixture<GameFixture>
 		Assert.Equal("MessageWithOptionDialog", session.ActiveDialog());
 		Assert.Equal(1, SingletonMono<DataManager>.I.saveData.lastHeroChoose);
 		session.Run("click OptionButton", "wait 1");
-		Assert.Equal("IAPShopView", session.ActiveView());
+		Assert.Equal("ShopView", session.ActiveView());
 		session.Run("click ShopBack", "wait 1");
 		Assert.Equal("ArcadeView", session.ActiveView());
 		Assert.True(arcade.fighterList[1].OBJ_CHOOSED.activeSelf);
@@ -150,18 +150,5 @@ public class MenuTests : IClassFixture<GameFixture>
 		ViewManager.SwitchPrevious();
 		session.Do("wait 0.2");
 		Assert.Equal("MenuView", session.ActiveView());
-	}
-
-	[Fact]
-	public void TheUnlockViewShowsTheNpcFighterAndOkOpensArcade()
-	{
-		Session session = fixture.StartAtMenu();
-		SingletonMono<GameManager>.I.npc = 4;
-		ViewManager.SwitchView(ViewIndex.UnlockFighterView);
-		session.Do("wait 0.2");
-		Assert.Equal("UnlockFighterView", session.ActiveView());
-		Assert.NotNull(View<UnlockFighterView>(ViewIndex.UnlockFighterView).newFighterImage.sprite);
-		session.Run("click UnlockOK", "wait 1");
-		Assert.Equal("ArcadeView", session.ActiveView());
 	}
 }

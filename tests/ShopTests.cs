@@ -12,11 +12,47 @@ public class ShopTests : IClassFixture<GameFixture>
 		this.fixture = fixture;
 	}
 
+	/// <summary>The menu's shop button opens the fighter shop; its store link, the IAP shop.</summary>
 	static IAPShopView OpenShop(Session session)
 	{
 		session.Run("click MenuShop", "wait 1");
+		Assert.Equal("ShopView", session.ActiveView());
+		session.Run("click ShopStore3", "wait 1");
 		Assert.Equal("IAPShopView", session.ActiveView());
-		return (IAPShopView)ViewManager.GetView(ViewIndex.ShopView);
+		return (IAPShopView)ViewManager.GetView(ViewIndex.IAPShopView);
+	}
+
+	[Fact]
+	public void AFighterIsBoughtWithEnoughZeniAndThenChoosableAndTheStoreBackReturnsToTheShop()
+	{
+		Session session = fixture.StartAtMenu();
+		DataManager data = SingletonMono<DataManager>.I;
+		ConfigFighterRecord borak = ConfigDataManager.configFighter.records[3];
+		data.saveData.zeni = borak.unlock_price - 1;
+		session.Run("click MenuShop", "wait 1");
+		ShopView shop = (ShopView)ViewManager.GetView(ViewIndex.ShopView);
+		Assert.True(shop.shopItems[0].OBJ_UNLOCKED.activeSelf);
+		Assert.True(shop.shopItems[3].BTN_UNLOCK.gameObject.activeSelf);
+		session.Do("click ShopUnlock3");
+		Assert.Equal("MessageDialog", session.ActiveDialog());
+		Assert.False(data.IsUnlockCharacter(borak.name));
+		Assert.Equal(borak.unlock_price - 1, data.zeni);
+
+		data.saveData.zeni = borak.unlock_price + 10;
+		session.Run("click MessageOK", "click ShopUnlock3");
+		Assert.Equal("none", session.ActiveDialog());
+		Assert.True(shop.shopItems[3].OBJ_UNLOCKED.activeSelf);
+		Assert.False(shop.shopItems[3].OBJ_GOTOSTORE.activeSelf);
+		Assert.Equal("10", shop.LBL_ZENIE.text);
+		GameSaveData saved = GameFixture.ReadSave();
+		Assert.Equal(10, saved.zeni);
+		Assert.Contains(borak.name, saved.unlockCharacter);
+
+		session.Run("click ShopStore4", "wait 1", "click IAPShopBack", "wait 1");
+		Assert.Equal("ShopView", session.ActiveView());
+		session.Run("click ShopBack", "wait 1", "click MenuPlay", "wait 1", "click ModeVersus", "wait 1", "click VersusSlot3");
+		Assert.Equal("none", session.ActiveDialog());
+		Assert.Equal(3, SingletonMono<GameManager>.I.player);
 	}
 
 	[Fact]
