@@ -28,6 +28,8 @@ public partial class AIControl : MonoBehaviour
 
     private bool isAlertStrong;
 
+    private TaskIndex currentTask;
+
     /// <summary>
     /// Requires the owner's opponent to be set.
     /// </summary>

@@ -13,6 +13,13 @@ public partial class AdsManager : SingletonMono<AdsManager>
         Singleton<AdsFyber>.Instance.RequestVideo();
     }
 
+    /// <summary>
+    /// How a rewarded video ended, handed to the ShowVideo and ShowRewardedVideo callbacks. No caller reads a value.
+    /// </summary>
+    public enum AdsVideoEndError
+    {
+    }
+
     public bool ShowVideo( Action<AdsManager.AdsVideoEndError> callback)
     {   
         return false;

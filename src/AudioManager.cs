@@ -5,6 +5,7 @@ public partial class AudioManager : SingletonMono<AudioManager>
 {
     public MenuSound[] sounds;
     public Music[] musics;
+    private MusicIndex msusicHavePlayIndex;
     void Start () {
 
         int numSoundRefType = sounds.Length;

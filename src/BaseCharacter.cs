@@ -56,6 +56,8 @@ public partial class BaseCharacter: MonoBehaviour {
 	protected bool _isTraining;
 
 	protected bool inFight;
+	/// While set, Update skips input and the state machine.
+	protected bool isFrozen;
 
 	[HideInInspector]
 	public Hub hub;
@@ -82,6 +84,7 @@ public partial class BaseCharacter: MonoBehaviour {
 	}
 	protected ObscuredFloat	kiValue;
 	protected ObscuredInt	hitPointsCap;
+	protected int def;
 	/// player aspect
 	private ObscuredFloat _KI = 0f;
 	public ObscuredFloat KI{
@@ -92,6 +95,10 @@ public partial class BaseCharacter: MonoBehaviour {
 			hub.SetKi ((float)_KI);
 		}
 	}
+
+	/// The hit data of the running attack: the attack animations write it through ChangeHitIndex and
+	/// SetHitDataIndex, hitOpponent reads it.
+	protected HitDataIndexName _hitDataIndex;
 
 	public void ChangeHitIndex(HitDataIndexName index) {_hitDataIndex = index;}
 

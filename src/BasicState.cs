@@ -1,5 +1,7 @@
 public abstract partial class BasicState
 {
+    protected StateID _stateID;
+
     protected BasicState()
     {
     }

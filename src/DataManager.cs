@@ -68,28 +68,13 @@ public class DataManager : SingletonMono<DataManager>
 		saveData = null;
 		if (File.Exists(SavePath))
 		{
-			try
-			{
-				saveData = JsonConvert.DeserializeObject<GameSaveData>(File.ReadAllText(SavePath));
-			}
-			catch (Exception e)
-			{
-				Debug.LogError("Save could not be read, a new one is made: " + e.Message);
-			}
+			saveData = JsonConvert.DeserializeObject<GameSaveData>(File.ReadAllText(SavePath));
 		}
 		if (saveData == null)
 		{
 			saveData = new GameSaveData();
 			saveData.InitData();
 			SaveData();
-		}
-		if (saveData.iapPurchased == null)
-		{
-			saveData.iapPurchased = new System.Collections.Generic.Dictionary<string, int>();
-		}
-		if (saveData.dailyTask == null)
-		{
-			saveData.dailyTask = new System.Collections.Generic.Dictionary<int, DailyTaskData>();
 		}
 	}
 

@@ -26,6 +26,7 @@ public partial class GameSaveData
     private Dictionary<int, DailyTaskData> _dailyTask; 
     private Dictionary<string, int> _iapPurchased;
     
+    private GameDifficult difficultyLevel;
     private int _lastHeroChoose;
     private DateTime _lastLogin;
     private DateTime _lastFreeCasino;

@@ -21,14 +21,6 @@ public class GhostEffect : MonoBehaviour
 	private List<SpriteRenderer> ghosts = new List<SpriteRenderer>();
 	private List<float> ghostTimes = new List<float>();
 
-	private void Awake()
-	{
-		if (sprites == null || sprites.Length == 0)
-		{
-			sprites = base.GetComponentsInChildren<SpriteRenderer>();
-		}
-	}
-
 	public void RunGhostFx(Color color)
 	{
 		isRunning = true;

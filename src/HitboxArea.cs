@@ -7,12 +7,4 @@ using UnityEngine;
 public class HitboxArea : MonoBehaviour
 {
 	public BaseCharacter parent;
-
-	private void Awake()
-	{
-		if (parent == null)
-		{
-			parent = base.GetComponentInParent<BaseCharacter>();
-		}
-	}
 }

@@ -10,9 +10,28 @@ public class MapInfo : MonoBehaviour {
     public float ground;
     public Transform p2SpawmPoint;
     public Transform p1SpawmPoint;
-    // The computer fighter's tuning on this map, read by AIControl: chance rates in percent, then distances and the delay between actions.
-    public int defend_rate, dash_counter_rate, counter_atk_rate, counter_strong_atk_rate, counter_counter_rate, counter_block_rate, block_counter_rate;
-    public int melee_rate, atk_combo_rate, atk_strong_rate, stop_atk_rate, dash_atk_counter_rate, dash_atk_strong_rate, dash_atk_combo_rate;
-    public int normal_skill_rate, super_skill_rate, charge_rate, transorm_rate;
-    public float melee_range, defend_move_range, strong_atk_range, action_delay;
+    // The computer fighter's tuning on this map, read by AIControl: chance rates in percent, then
+    // distances and the delay between actions.
+    public int defend_rate;
+    public int dash_counter_rate;
+    public int counter_atk_rate;
+    public int counter_strong_atk_rate;
+    public int counter_counter_rate;
+    public int counter_block_rate;
+    public int block_counter_rate;
+    public int melee_rate;
+    public int atk_combo_rate;
+    public int atk_strong_rate;
+    public int stop_atk_rate;
+    public int dash_atk_counter_rate;
+    public int dash_atk_strong_rate;
+    public int dash_atk_combo_rate;
+    public int normal_skill_rate;
+    public int super_skill_rate;
+    public int charge_rate;
+    public int transorm_rate;
+    public float melee_range;
+    public float defend_move_range;
+    public float strong_atk_range;
+    public float action_delay;
 }

@@ -304,6 +304,8 @@ public class NpcControl : BaseCharacter
 			return;
 		}
 		HitData hitData = base.GetHitData(this._hitDataIndex);
+		// An opponent countering is left to its own OnGetHit, which still runs at the end of this
+		// method.
 		if (this._oppenent.canCounterAtk && this._oppenent.stateID == StateID.CounterStateID && hitData.canCounter)
 		{
 		}

@@ -330,6 +330,8 @@ public partial class PlayerData
 
     private List<string> _unlockCharacter;
 
+    private GameDifficult difficultyLevel;
+
     private bool _isUnlockAds;
 
     private int _zeni;

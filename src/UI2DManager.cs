@@ -5,6 +5,15 @@ public partial class UI2DManager : SingletonMono<UI2DManager>
     public GameObject[] UIList;
 
     /// <summary>
+    /// The index of each panel in UIList.
+    /// </summary>
+    public enum UI2D
+    {
+        ARCADE,
+        SHOP
+    }
+
+    /// <summary>
     /// 显示目标窗口，其他隐藏
     /// </summary>
     public void ShowUI(UI2D ui)

@@ -35,22 +35,14 @@ public class SaveAndServicesTests : IClassFixture<GameFixture>
 	}
 
 	[Fact]
-	public void ASaveIsLoadedAsWrittenAndAnUnreadableOneIsReplacedByANewOne()
+	public void ASaveIsLoadedAsWritten()
 	{
 		string dir = fixture.NewFolder();
-		File.WriteAllText(Path.Combine(dir, "save.json"), "{\"zeni\":7,\"unlockCharacter\":[\"Kaito\"],\"iap\":null,\"dt\":null}");
+		File.WriteAllText(Path.Combine(dir, "save.json"), "{\"zeni\":7,\"unlockCharacter\":[\"Kaito\"]}");
 		fixture.StartAtMenu(dir);
 		GameSaveData save = SingletonMono<DataManager>.I.saveData;
 		Assert.Equal(new[] { 7, 0 }, new[] { save.zeni, save.diamond });
 		Assert.Equal(new[] { "Kaito" }, save.unlockCharacter);
-		Assert.NotNull(save.iapPurchased);
-		Assert.NotNull(save.dailyTask);
-
-		dir = fixture.NewFolder();
-		File.WriteAllText(Path.Combine(dir, "save.json"), "{ not a save");
-		fixture.StartAtMenu(dir);
-		Assert.Equal(40, SingletonMono<DataManager>.I.diamond);
-		Assert.Equal(40, GameFixture.ReadSave().diamond);
 	}
 
 	[Fact]

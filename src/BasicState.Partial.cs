@@ -1,4 +1,0 @@
-public abstract partial class BasicState
-{
-    protected StateID _stateID;
-}

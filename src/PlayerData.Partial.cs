@@ -1,4 +1,0 @@
-public partial class PlayerData
-{
-    private GameDifficult difficultyLevel;
-}
