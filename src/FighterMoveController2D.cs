@@ -128,8 +128,9 @@ public class FighterMoveController2D : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The offset from the opponent's position where a dash lands: behind it, or above it when
-	/// behind would leave the map (or, now and then, by chance).
+	/// The offset from the opponent's position where a dash lands: behind it; when behind would
+	/// leave the map, below it if it is that high off the ground, else above it if the sky allows,
+	/// else on the near side.
 	/// </summary>
 	public Vector2 CalDashPosition(Vector2 opponentPosition)
 	{
@@ -140,16 +141,18 @@ public class FighterMoveController2D : MonoBehaviour
 		float side = (_trans.position.x < opponentPosition.x) ? 1f : -1f;
 		Vector2 offset = new Vector2(side * dashDistance, 0f);
 		bool behindInside = true;
+		bool belowInside = true;
 		bool aboveInside = true;
 		if (CheckMap())
 		{
 			float x = opponentPosition.x + offset.x;
 			behindInside = x >= _mapInfo.left && x <= _mapInfo.right;
+			belowInside = opponentPosition.y - dashDistance >= _mapInfo.ground;
 			aboveInside = opponentPosition.y + dashDistance <= _mapInfo.sky;
 		}
-		if (!behindInside || (aboveInside && Random.Range(0, 100) < 30))
+		if (!behindInside)
 		{
-			offset = aboveInside ? new Vector2(0f, dashDistance) : new Vector2(-side * dashDistance, 0f);
+			offset = belowInside ? new Vector2(0f, -dashDistance) : aboveInside ? new Vector2(0f, dashDistance) : new Vector2(-side * dashDistance, 0f);
 		}
 		return offset;
 	}

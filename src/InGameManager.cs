@@ -44,14 +44,11 @@ public class InGameManager : SingletonMono<InGameManager>
         for (int i = 0; i < len; ++i)
         {
             var resourceGo = string.Format(Obfuscator.DecryptReferenceType.DecryptStringFromBytesReferenceMethod("7,242,229,243,130,49,172,9,108,111,3,66,199,31,201,117,136,159,17,85,59,172,56,213,49,145,103,127,35,148,105,79,159,143,30,171,192,137,99,176,170,227,27,165,149,20,61,8,38,227,232,218,204,141,227,6,203,216,79,42,119,147,38,76,129,236,238,231,152,129,178,72,88,8,127,141,133,81,175,77,160,122,137,35,4,155,211,125,226,70,131,34,4,73,43,97,214,215,40,58,174,54,230,207,112,149,122,4,35,35,58,72,85,156,165,50,109,43,234,137,19,6,13,133,207,47,72,87", true), info[i]);
-            chiStrenght[i] = (CharacterInfo)Resources.Load(resourceGo);
+            chiStrenght[i] = Instantiate((CharacterInfo)Resources.Load(resourceGo));
             // Difficulty 0 raises the player's max HP by 20 percent, truncated toward zero: 100
             // becomes 120, 99 becomes 118.
             if ((int)SingletonMono<DataManager>.I.saveData.gameDifficult == 0)
             {
-                // This writes to the asset returned by Resources.Load, so the raise lands on that
-                // loaded CharacterInfo itself; loading it again while it is still in memory may
-                // apply the raise on top of the earlier one.
                 chiStrenght[i].maxHP = (int)(chiStrenght[i].maxHP * 1.2f);
             }
         }

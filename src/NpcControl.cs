@@ -339,7 +339,8 @@ public class NpcControl : BaseCharacter
 	}
 
 	/// <summary>
-	/// In training the computer is a dummy that takes no damage; once dead it loses no more.
+	/// In training the computer is a dummy that takes no damage; once dead it loses no more. While
+	/// the player's power boost is on, each hit takes 1.5 times its damage.
 	/// </summary>
 	private void minusHp(int amount)
 	{
@@ -347,7 +348,7 @@ public class NpcControl : BaseCharacter
 		{
 			return;
 		}
-		this.HP -= amount;
+		this.HP -= (int)(amount * ((!SingletonMono<GameManager>.I.BoostPower) ? 1f : 1.5f));
 	}
 
 	public override void OnWin()

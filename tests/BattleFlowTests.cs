@@ -156,12 +156,12 @@ public class BattleFlowTests : IClassFixture<GameFixture>
 	}
 
 	[Fact]
-	public void AKnockOutEndsTheFightWithTheWinResultAndNextPreparesTheNextOpponent()
+	public void AKnockOutEndsTheFightWithTheWinResultAndNextBringsTheNextFightAtTheSameMaxHP()
 	{
 		Session session = fixture.StartBattle();
 		GameManager game = SingletonMono<GameManager>.I;
 		NpcControl npc = Npc();
-		int beaten = game.npc;
+		int beaten = game.npc, maxHp = Player().currentPowerData.maxHP;
 		KnockOutNpc(session);
 		Assert.False(Gui.menuBtn.activeSelf);
 		Assert.True(Gui.winFX.activeSelf);
@@ -177,6 +177,9 @@ public class BattleFlowTests : IClassFixture<GameFixture>
 		Assert.True(Until(() => session.ActiveView() == "PrepareFightView", 6f), "the menu did not prepare the next fight");
 		Assert.Null(Npc());
 		Assert.NotEqual(beaten, game.npc);
+		// The next fight starts from there, and the easy mode's raise of max HP is not raised again.
+		Assert.True(Until(() => Player() != null, 15f), "the next fight never started");
+		Assert.Equal(maxHp, Player().currentPowerData.maxHP);
 	}
 
 	[Fact]

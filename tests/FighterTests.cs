@@ -217,6 +217,17 @@ public class FighterTests : IClassFixture<GameFixture>
 	}
 
 	[Fact]
+	public void ADashThatWouldLeaveTheMapLandsBelowAnOpponentInTheAirElseAboveIt()
+	{
+		fixture.StartBattle("OnTraining");
+		FighterMoveController2D dash = Player().moveHandler;
+		MapInfo map = Object.FindObjectOfType<MapInfo>();
+		float d = dash.dashDistance;
+		Assert.Equal(new Vector2(0f, d), dash.CalDashPosition(new Vector2(map.right - 10f, map.ground)));
+		Assert.Equal(new Vector2(0f, -d), dash.CalDashPosition(new Vector2(map.right - 10f, map.ground + 2f * d)));
+	}
+
+	[Fact]
 	public void ChargeThenAttackIsTheSuperMove()
 	{
 		Session session = StillFight(out PlayerControl player, out NpcControl npc);
@@ -271,7 +282,7 @@ public class FighterTests : IClassFixture<GameFixture>
 	}
 
 	[Fact]
-	public void AKiBlastHitsTheOpponent()
+	public void AKiBlastHitsTheOpponentAndHarderUnderThePowerBoost()
 	{
 		Session session = StillFight(out PlayerControl player, out NpcControl npc);
 		int hp = Hp(npc);
@@ -280,6 +291,11 @@ public class FighterTests : IClassFixture<GameFixture>
 		Assert.Equal(ki - player.currentPowerData.normalMoveData.kiCost, Ki(player), 3);
 		Assert.Equal(hp - Dame(player, HitDataIndexName.NORMAL_MOVE), Hp(npc));
 		Assert.IsType<NPCHitNormalState>(npc.currentState);
+
+		SingletonMono<GameManager>.I.BoostPower = true;
+		hp = Hp(npc);
+		session.Run("press ki", "wait 1");
+		Assert.Equal(hp - (int)(Dame(player, HitDataIndexName.NORMAL_MOVE) * 1.5f), Hp(npc));
 	}
 
 	[Fact]
