@@ -156,7 +156,7 @@ public class BattleFlowTests : IClassFixture<GameFixture>
 	}
 
 	[Fact]
-	public void AKnockOutEndsTheFightWithTheWinResultPaysTheRewardAndNextLeadsOnWhileAnOpponentIsLeft()
+	public void AKnockOutEndsTheFightWithTheWinResultPaysTheRewardAndNextLeadsOnAtTheSameMaxHPWhileAnOpponentIsLeft()
 	{
 		Session session = fixture.StartBattle();
 		GameManager game = SingletonMono<GameManager>.I;
@@ -166,6 +166,7 @@ public class BattleFlowTests : IClassFixture<GameFixture>
 			if (!data.IsUnlockCharacter(record.name))
 				data.saveData.AddUnlockedCharacter(record.name);
 		NpcControl npc = Npc();
+		int maxHp = Player().currentPowerData.maxHP;
 		var beaten = new List<int> { game.npc };
 		KnockOutNpc(session);
 		Assert.False(Gui.menuBtn.activeSelf);
@@ -189,6 +190,8 @@ public class BattleFlowTests : IClassFixture<GameFixture>
 			Assert.DoesNotContain(game.npc, beaten);
 			beaten.Add(game.npc);
 			Assert.True(Until(() => Gui != null && Gui.menuBtn.activeSelf, 20f), "the next fight never started");
+			// The easy mode's raise of max HP is not raised again.
+			Assert.Equal(maxHp, Player().currentPowerData.maxHP);
 			KnockOutNpc(session);
 			Assert.True(Until(() => Gui.winPanel.activeSelf, 10f), "no win panel after the KO");
 		}
