@@ -1,6 +1,4 @@
 using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.UI;
 
 /// <summary>
 /// Stands in for the Unity battle scene file (build index 2): the InGameManager (which builds the
@@ -18,7 +16,7 @@ public static class BattleScene
 		GameObject rig = new GameObject("CameraFx");
 		rig.transform.position = new Vector3(0f, 100f, -30f);
 		rig.AddComponent<CameraFxHandle>();
-		GameObject cameraGo = Child(rig.transform, "Main Camera");
+		GameObject cameraGo = MenuKit.Child(rig.transform, "Main Camera");
 		cameraGo.tag = "MainCamera";
 		Camera camera = cameraGo.AddComponent<Camera>();
 		camera.orthographicSize = 130f;
@@ -38,76 +36,47 @@ public static class BattleScene
 		gui.p1Hub = BuildHub(t, "P1Hub");
 		gui.p2Hub = BuildHub(t, "P2Hub");
 
-		gui.menuBtn = ButtonOn(t, "BTN_MENU", "", gui.OnPauseClick);
+		gui.menuBtn = MenuKit.ButtonOn(t, "BTN_MENU", gui.OnPauseClick).gameObject;
 		// Shown in a beam clash: each press of attack pushes the beam.
-		gui.pushBtn = ButtonOn(t, "BTN_PUSH", "PUSH", null);
+		gui.pushBtn = MenuKit.ButtonOn(t, "BTN_PUSH", null).gameObject;
+		MenuKit.Label(gui.pushBtn.transform, "Caption", "PUSH");
 
-		gui.readyFX = Label(t, "ReadyFX", "READY").gameObject;
-		gui.fightFX = Label(t, "FightFX", "FIGHT").gameObject;
-		gui.winFX = Label(t, "WinFX", "K.O.").gameObject;
-		gui.loseFX = Label(t, "LoseFX", "K.O.").gameObject;
+		gui.readyFX = MenuKit.Label(t, "ReadyFX", "READY").gameObject;
+		gui.fightFX = MenuKit.Label(t, "FightFX", "FIGHT").gameObject;
+		gui.winFX = MenuKit.Label(t, "WinFX", "K.O.").gameObject;
+		gui.loseFX = MenuKit.Label(t, "LoseFX", "K.O.").gameObject;
 
-		GameObject pause = Child(t, "PausePanel");
-		Label(pause.transform, "PauseTitle", "PAUSE");
-		ButtonOn(pause.transform, "BTN_RESUME", "", gui.OnResumeClick);
-		ButtonOn(pause.transform, "BTN_QUIT", "", gui.OnMenuClick);
+		GameObject pause = MenuKit.Child(t, "PausePanel");
+		MenuKit.Label(pause.transform, "PauseTitle", "PAUSE");
+		MenuKit.ButtonOn(pause.transform, "BTN_RESUME", gui.OnResumeClick);
+		MenuKit.ButtonOn(pause.transform, "BTN_QUIT", gui.OnMenuClick);
 		gui.pausePanel = pause;
 
-		GameObject win = Child(t, "WinPanel");
-		Label(win.transform, "WinTitle", "YOU WIN");
-		gui.rewardText = Label(win.transform, "Reward", "");
-		gui.nextBtn = ButtonOn(win.transform, "BTN_NEXT", "", gui.OnNextClick);
-		ButtonOn(win.transform, "BTN_WIN_REPLAY", "", gui.OnReplayClick);
-		ButtonOn(win.transform, "BTN_WIN_MENU", "", gui.OnMenuClick);
+		GameObject win = MenuKit.Child(t, "WinPanel");
+		MenuKit.Label(win.transform, "WinTitle", "YOU WIN");
+		gui.rewardText = MenuKit.Label(win.transform, "Reward", "");
+		gui.nextBtn = MenuKit.ButtonOn(win.transform, "BTN_NEXT", gui.OnNextClick).gameObject;
+		MenuKit.ButtonOn(win.transform, "BTN_WIN_REPLAY", gui.OnReplayClick);
+		MenuKit.ButtonOn(win.transform, "BTN_WIN_MENU", gui.OnMenuClick);
 		gui.winPanel = win;
 
-		GameObject lose = Child(t, "LosePanel");
-		Label(lose.transform, "LoseTitle", "YOU LOSE");
-		gui.reviveBtn = ButtonOn(lose.transform, "BTN_REVIVE", "", gui.OnReviveClick);
-		ButtonOn(lose.transform, "BTN_LOSE_REPLAY", "", gui.OnReplayClick);
-		ButtonOn(lose.transform, "BTN_LOSE_MENU", "", gui.OnMenuClick);
+		GameObject lose = MenuKit.Child(t, "LosePanel");
+		MenuKit.Label(lose.transform, "LoseTitle", "YOU LOSE");
+		gui.reviveBtn = MenuKit.ButtonOn(lose.transform, "BTN_REVIVE", gui.OnReviveClick).gameObject;
+		MenuKit.ButtonOn(lose.transform, "BTN_LOSE_REPLAY", gui.OnReplayClick);
+		MenuKit.ButtonOn(lose.transform, "BTN_LOSE_MENU", gui.OnMenuClick);
 		gui.losePanel = lose;
 	}
 
 	/// <summary>Avatar, HP bar with its trailing bar (full), and the KI text.</summary>
 	static Hub BuildHub(Transform parent, string name)
 	{
-		GameObject go = Child(parent, name);
+		GameObject go = MenuKit.Child(parent, name);
 		Hub hub = go.AddComponent<Hub>();
-		hub.IMG_AVATAR = Child(go.transform, "IMG_AVATAR").AddComponent<Image>();
-		hub.IMG_HP = Child(go.transform, "IMG_HP").AddComponent<Image>();
-		hub.IMG_DELAYHP = Child(go.transform, "IMG_DELAYHP").AddComponent<Image>();
-		hub.TXT_KI = Label(go.transform, "TXT_KI", "");
+		hub.IMG_AVATAR = MenuKit.Picture(go.transform, "IMG_AVATAR");
+		hub.IMG_HP = MenuKit.Picture(go.transform, "IMG_HP");
+		hub.IMG_DELAYHP = MenuKit.Picture(go.transform, "IMG_DELAYHP");
+		hub.TXT_KI = MenuKit.Label(go.transform, "TXT_KI", "");
 		return hub;
-	}
-
-	static GameObject Child(Transform parent, string name)
-	{
-		GameObject go = new GameObject(name);
-		go.AddComponent<RectTransform>();
-		go.transform.SetParent(parent, false);
-		return go;
-	}
-
-	static Text Label(Transform parent, string name, string text)
-	{
-		Text label = Child(parent, name).AddComponent<Text>();
-		label.text = text;
-		return label;
-	}
-
-	static GameObject ButtonOn(Transform parent, string name, string caption, UnityAction onClick)
-	{
-		GameObject go = Child(parent, name);
-		Image image = go.AddComponent<Image>();
-		Button button = go.AddComponent<Button>();
-		button.image = image;
-		if (onClick != null) {
-			button.onClick.AddListener(onClick);
-		}
-		if (caption.Length > 0) {
-			Label(go.transform, "Caption", caption);
-		}
-		return go;
 	}
 }

@@ -12,16 +12,21 @@ public static class BootScene
 {
 	public static void Build(bool leaks)
 	{
-		// The menu's pictures are assets, ready before anything loads them.
-		MenuPrefabs.RegisterMenu();
-
 		Root("BootGameManager").AddComponent<BootGameManager>();
 
 		GameObject globalGo = Root("GlobalGUI");
 		GlobalGUI global = globalGo.AddComponent<GlobalGUI>();
-		global.loadMainMenu = BuildLoadMainMenu(globalGo.transform);
-		global.loadBattle = BuildLoadBattle(globalGo.transform);
-		global.loadUIView = BuildLoadUIView(globalGo.transform);
+		global.loadMainMenu = LoadingCanvas<LoadMainMenu>(globalGo.transform, (load, canv, progress, image) => {
+			load.canv = canv;
+			load.progressTx = progress;
+			load.LoadingImage = image;
+		});
+		global.loadBattle = LoadingCanvas<LoadBattle>(globalGo.transform, (load, canv, progress, image) => {
+			load.canv = canv;
+			load.progressTx = progress;
+			load.LoadingImage = image;
+		});
+		global.loadUIView = LoadingCanvas<LoadUIView>(globalGo.transform, (load, canv, progress, image) => load.canv = canv);
 		global.cheatMask = MenuKit.Child(globalGo.transform, "CheatMask");
 		global.cheatMask.SetActive(false);
 		global.GrayscaleMaterial = MenuKit.NewMaterial("Grayscale");
@@ -54,43 +59,20 @@ public static class BootScene
 		return go;
 	}
 
-	/// <summary>A hidden loading canvas: CanvasGroup at alpha 0, a progress text, a loading image.</summary>
-	static GameObject LoadingCanvas(Transform parent, string name, out CanvasGroup canv, out Text progress, out Image image)
+	/// <summary>
+	/// A hidden loading canvas named after its component T: CanvasGroup at alpha 0, a progress
+	/// text, a loading image; wire sets the component's fields to them.
+	/// </summary>
+	static T LoadingCanvas<T>(Transform parent, Action<T, CanvasGroup, Text, Image> wire) where T : Component
 	{
-		GameObject go = MenuKit.Child(parent, name);
-		canv = go.AddComponent<CanvasGroup>();
+		GameObject go = MenuKit.Child(parent, typeof(T).Name);
+		CanvasGroup canv = go.AddComponent<CanvasGroup>();
 		canv.alpha = 0f;
-		progress = MenuKit.Label(go.transform, "ProgressText", "");
-		image = MenuKit.Picture(go.transform, "LoadingImage");
+		Text progress = MenuKit.Label(go.transform, "ProgressText", "");
+		Image image = MenuKit.Picture(go.transform, "LoadingImage");
 		go.SetActive(false);
-		return go;
-	}
-
-	static LoadMainMenu BuildLoadMainMenu(Transform parent)
-	{
-		CanvasGroup canv; Text progress; Image image;
-		LoadMainMenu load = LoadingCanvas(parent, "LoadMainMenu", out canv, out progress, out image).AddComponent<LoadMainMenu>();
-		load.canv = canv;
-		load.progressTx = progress;
-		load.LoadingImage = image;
-		return load;
-	}
-
-	static LoadBattle BuildLoadBattle(Transform parent)
-	{
-		CanvasGroup canv; Text progress; Image image;
-		LoadBattle load = LoadingCanvas(parent, "LoadBattle", out canv, out progress, out image).AddComponent<LoadBattle>();
-		load.canv = canv;
-		load.progressTx = progress;
-		load.LoadingImage = image;
-		return load;
-	}
-
-	static LoadUIView BuildLoadUIView(Transform parent)
-	{
-		CanvasGroup canv; Text progress; Image image;
-		LoadUIView load = LoadingCanvas(parent, "LoadUIView", out canv, out progress, out image).AddComponent<LoadUIView>();
-		load.canv = canv;
+		T load = go.AddComponent<T>();
+		wire(load, canv, progress, image);
 		return load;
 	}
 }

@@ -58,11 +58,15 @@ public static class MainScene
 		return go;
 	}
 
+	static T View<T>(Transform root, ViewIndex index) where T : View
+	{
+		return Hidden(root, index.ToString()).AddComponent<T>();
+	}
+
 	static void BuildMenuView(Transform root)
 	{
-		GameObject go = Hidden(root, ViewIndex.MenuView.ToString());
-		MenuView view = go.AddComponent<MenuView>();
-		Transform t = go.transform;
+		MenuView view = View<MenuView>(root, ViewIndex.MenuView);
+		Transform t = view.transform;
 		view.LBL_ZENIE = MenuKit.Label(t, "LBL_ZENIE", "");
 		view.LBL_DIAMOND = MenuKit.Label(t, "LBL_DIAMOND", "");
 		view.OBJ_MUSIC_OFF = MenuKit.Child(t, "MusicOff");
@@ -78,9 +82,8 @@ public static class MainScene
 
 	static void BuildSelectModeView(Transform root)
 	{
-		GameObject go = Hidden(root, ViewIndex.SelectModeView.ToString());
-		SelectModeView view = go.AddComponent<SelectModeView>();
-		Transform t = go.transform;
+		SelectModeView view = View<SelectModeView>(root, ViewIndex.SelectModeView);
+		Transform t = view.transform;
 		view.LBL_DIFFICULT = MenuKit.Label(t, "LBL_DIFFICULT", "");
 		MenuKit.ButtonOn(t, "ModeNormal", view.OnNormal);
 		MenuKit.ButtonOn(t, "ModeVersus", view.OnVersus);
@@ -94,15 +97,12 @@ public static class MainScene
 	{
 		CharacterItem[] slots = new CharacterItem[6];
 		for (int i = 0; i < slots.Length; i++) {
-			GameObject go = MenuKit.Child(content, prefix + i);
-			Image bg = go.AddComponent<Image>();
-			Button button = go.AddComponent<Button>();
-			button.image = bg;
-			CharacterItem item = go.AddComponent<CharacterItem>();
+			Button button = MenuKit.ButtonOn(content, prefix + i, null);
+			CharacterItem item = button.gameObject.AddComponent<CharacterItem>();
 			item.BTN_CHOOSE = button;
-			item.IMG_BG = bg;
-			item.IMG_AVATAR = MenuKit.Picture(go.transform, "Avatar");
-			item.OBJ_CHOOSED = MenuKit.Child(go.transform, "Choosed");
+			item.IMG_BG = button.image;
+			item.IMG_AVATAR = MenuKit.Picture(button.transform, "Avatar");
+			item.OBJ_CHOOSED = MenuKit.Child(button.transform, "Choosed");
 			item.OBJ_CHOOSED.SetActive(false);
 			slots[i] = item;
 		}
@@ -111,9 +111,8 @@ public static class MainScene
 
 	static void BuildArcadeView(Transform root)
 	{
-		GameObject go = Hidden(root, ViewIndex.ArcadeView.ToString());
-		ArcadeView view = go.AddComponent<ArcadeView>();
-		Transform t = go.transform;
+		ArcadeView view = View<ArcadeView>(root, ViewIndex.ArcadeView);
+		Transform t = view.transform;
 		view.TitleText = MenuKit.Label(t, "TitleText", "");
 		view.LBL_ZENIE = MenuKit.Label(t, "LBL_ZENIE", "");
 		view.LBL_DIAMOND = MenuKit.Label(t, "LBL_DIAMOND", "");
@@ -129,9 +128,8 @@ public static class MainScene
 
 	static void BuildVersusView(Transform root)
 	{
-		GameObject go = Hidden(root, ViewIndex.VersusView.ToString());
-		VersusView view = go.AddComponent<VersusView>();
-		Transform t = go.transform;
+		VersusView view = View<VersusView>(root, ViewIndex.VersusView);
+		Transform t = view.transform;
 		view.TitleText = MenuKit.Label(t, "TitleText", "");
 		view.LBL_ZENIE = MenuKit.Label(t, "LBL_ZENIE", "");
 		view.LBL_DIAMOND = MenuKit.Label(t, "LBL_DIAMOND", "");
@@ -149,9 +147,8 @@ public static class MainScene
 
 	static void BuildPrepareFightView(Transform root)
 	{
-		GameObject go = Hidden(root, ViewIndex.PrepareFightView.ToString());
-		PrepareFightView view = go.AddComponent<PrepareFightView>();
-		Transform t = go.transform;
+		PrepareFightView view = View<PrepareFightView>(root, ViewIndex.PrepareFightView);
+		Transform t = view.transform;
 		view.LBL_P1_NAME = MenuKit.Label(t, "LBL_P1_NAME", "");
 		view.LBL_P2_NAME = MenuKit.Label(t, "LBL_P2_NAME", "");
 		view.LBL_MAP_NAME = MenuKit.Label(t, "LBL_MAP_NAME", "");
@@ -162,9 +159,8 @@ public static class MainScene
 	/// <summary>The fighter shop: one ShopItem for each fighter slot.</summary>
 	static void BuildShopView(Transform root)
 	{
-		GameObject go = Hidden(root, ViewIndex.ShopView.ToString());
-		ShopView view = go.AddComponent<ShopView>();
-		Transform t = go.transform;
+		ShopView view = View<ShopView>(root, ViewIndex.ShopView);
+		Transform t = view.transform;
 		view.LBL_ZENIE = MenuKit.Label(t, "LBL_ZENIE", "");
 		view.LBL_DIAMOND = MenuKit.Label(t, "LBL_DIAMOND", "");
 		view.shopItems = new ShopItem[6];
@@ -186,9 +182,8 @@ public static class MainScene
 
 	static void BuildIAPShopView(Transform root)
 	{
-		GameObject go = Hidden(root, ViewIndex.IAPShopView.ToString());
-		IAPShopView view = go.AddComponent<IAPShopView>();
-		Transform t = go.transform;
+		IAPShopView view = View<IAPShopView>(root, ViewIndex.IAPShopView);
+		Transform t = view.transform;
 		view.LBL_ZENIE = MenuKit.Label(t, "LBL_ZENIE", "");
 		view.LBL_DIAMOND = MenuKit.Label(t, "LBL_DIAMOND", "");
 		view.OBJ_STARTER_PACK = MenuKit.Child(t, "StarterPack");
@@ -211,9 +206,8 @@ public static class MainScene
 
 	static void BuildTutorialView(Transform root)
 	{
-		GameObject go = Hidden(root, ViewIndex.TutorialView.ToString());
-		TutorialView view = go.AddComponent<TutorialView>();
-		Transform t = go.transform;
+		TutorialView view = View<TutorialView>(root, ViewIndex.TutorialView);
+		Transform t = view.transform;
 		view.tutorialStep = new GameObject[4];
 		for (int i = 0; i < view.tutorialStep.Length; i++) {
 			view.tutorialStep[i] = MenuKit.Child(t, "TutorialPage" + i);
@@ -226,50 +220,46 @@ public static class MainScene
 
 	static void BuildCreditView(Transform root)
 	{
-		GameObject go = Hidden(root, ViewIndex.CreditView.ToString());
-		CreditView view = go.AddComponent<CreditView>();
-		MenuKit.ButtonOn(go.transform, "CreditClose", view.OnClose);
+		CreditView view = View<CreditView>(root, ViewIndex.CreditView);
+		MenuKit.ButtonOn(view.transform, "CreditClose", view.OnClose);
 	}
 
 	static void BuildHelpView(Transform root)
 	{
-		GameObject go = Hidden(root, ViewIndex.HelpView.ToString());
-		HelpView view = go.AddComponent<HelpView>();
-		MenuKit.ButtonOn(go.transform, "HelpClose", view.OnClose);
+		HelpView view = View<HelpView>(root, ViewIndex.HelpView);
+		MenuKit.ButtonOn(view.transform, "HelpClose", view.OnClose);
 	}
 
 	static void BuildUnlockFighterView(Transform root)
 	{
-		GameObject go = Hidden(root, ViewIndex.UnlockFighterView.ToString());
-		UnlockFighterView view = go.AddComponent<UnlockFighterView>();
-		view.newFighterImage = MenuKit.Picture(go.transform, "NewFighterImage");
-		MenuKit.ButtonOn(go.transform, "UnlockOK", view.OnOK);
+		UnlockFighterView view = View<UnlockFighterView>(root, ViewIndex.UnlockFighterView);
+		view.newFighterImage = MenuKit.Picture(view.transform, "NewFighterImage");
+		MenuKit.ButtonOn(view.transform, "UnlockOK", view.OnOK);
 	}
 
 	/// <summary>
 	/// A dialog object with the content child BaseDialog looks for when it wakes (the same hidden
 	/// name as BaseDialog.cs uses).
 	/// </summary>
-	static Transform Dialog(Transform root, DialogIndex index, out GameObject go)
+	static T Dialog<T>(Transform root, DialogIndex index, out Transform content) where T : BaseDialog
 	{
-		go = Hidden(root, index.ToString());
-		return MenuKit.RectChild(go.transform, "69,142,242,240,11,119,251,210,143,56,180,228,41,66,115,19,1,249,181,145,58,241,255,81,198,116,1,41,24,225,121,77,194,172,222,247,187,223,147,255,93,19,36,216,50,25,10,0,144,109,213,36,22,114,111,91,116,241,77,94,32,138,39,223,97,252,225,255,118,174,29,132,118,155,70,166,105,29,97,113,101,133,195,7,182,214,17,235,190,227,238,123,248,19,204,103,119,213,22,97,137,183,92,134,95,234,105,80,173,94,74,115,143,138,105,121,121,219,136,24,145,181,165,86,173,212,204,98");
+		GameObject go = Hidden(root, index.ToString());
+		content = MenuKit.RectChild(go.transform, "69,142,242,240,11,119,251,210,143,56,180,228,41,66,115,19,1,249,181,145,58,241,255,81,198,116,1,41,24,225,121,77,194,172,222,247,187,223,147,255,93,19,36,216,50,25,10,0,144,109,213,36,22,114,111,91,116,241,77,94,32,138,39,223,97,252,225,255,118,174,29,132,118,155,70,166,105,29,97,113,101,133,195,7,182,214,17,235,190,227,238,123,248,19,204,103,119,213,22,97,137,183,92,134,95,234,105,80,173,94,74,115,143,138,105,121,121,219,136,24,145,181,165,86,173,212,204,98");
+		return go.AddComponent<T>();
 	}
 
 	static void BuildMessageDialog(Transform root)
 	{
-		GameObject go;
-		Transform content = Dialog(root, DialogIndex.MessageDialog, out go);
-		MessageDialog dialog = go.AddComponent<MessageDialog>();
+		Transform content;
+		MessageDialog dialog = Dialog<MessageDialog>(root, DialogIndex.MessageDialog, out content);
 		dialog.LBL_MSG = MenuKit.Label(content, "LBL_MSG", "");
 		MenuKit.ButtonOn(content, "MessageOK", dialog.OnOK);
 	}
 
 	static void BuildMessageWithOptionDialog(Transform root)
 	{
-		GameObject go;
-		Transform content = Dialog(root, DialogIndex.MessageWithOptionDialog, out go);
-		MessageWithOptionDialog dialog = go.AddComponent<MessageWithOptionDialog>();
+		Transform content;
+		MessageWithOptionDialog dialog = Dialog<MessageWithOptionDialog>(root, DialogIndex.MessageWithOptionDialog, out content);
 		dialog.LBL_MSG = MenuKit.Label(content, "LBL_MSG", "");
 		Button option = MenuKit.ButtonOn(content, "OptionButton", dialog.OnOption);
 		dialog.LBL_OPTION = MenuKit.Label(option.transform, "LBL_OPTION", "");
@@ -279,27 +269,27 @@ public static class MainScene
 
 	static void BuildBuyZeniDialog(Transform root)
 	{
-		GameObject go;
-		Transform content = Dialog(root, DialogIndex.BuyZeniDialog, out go);
-		BuyZeniDialog dialog = go.AddComponent<BuyZeniDialog>();
+		Transform content;
+		BuyZeniDialog dialog = Dialog<BuyZeniDialog>(root, DialogIndex.BuyZeniDialog, out content);
 		dialog.LBL_ZENI = MenuKit.Label(content, "LBL_ZENI", "");
 		MenuKit.ButtonOn(content, "BuyZeniOK", dialog.OnOK);
 	}
 
+	/// <summary>A booster's switch: the button, its count label and its "On" mark (returned).</summary>
+	static GameObject BoostSwitch(Transform content, string name, UnityAction onClick, out Text label)
+	{
+		Button button = MenuKit.ButtonOn(content, name, onClick);
+		label = MenuKit.Label(button.transform, "Count", "");
+		return MenuKit.Child(button.transform, "On");
+	}
+
 	static void BuildBoosterDialog(Transform root)
 	{
-		GameObject go;
-		Transform content = Dialog(root, DialogIndex.BoosterDialog, out go);
-		BoosterDialog dialog = go.AddComponent<BoosterDialog>();
-		Button hp = MenuKit.ButtonOn(content, "BoostHp", dialog.OnSwitchHp);
-		dialog.LBL_HP = MenuKit.Label(hp.transform, "LBL_HP", "");
-		dialog.OBJ_HP_ON = MenuKit.Child(hp.transform, "On");
-		Button power = MenuKit.ButtonOn(content, "BoostPower", dialog.OnSwitchPower);
-		dialog.LBL_POWER = MenuKit.Label(power.transform, "LBL_POWER", "");
-		dialog.OBJ_POWER_ON = MenuKit.Child(power.transform, "On");
-		Button ki = MenuKit.ButtonOn(content, "BoostKi", dialog.OnSwitchKi);
-		dialog.LBL_KI = MenuKit.Label(ki.transform, "LBL_KI", "");
-		dialog.OBJ_KI_ON = MenuKit.Child(ki.transform, "On");
+		Transform content;
+		BoosterDialog dialog = Dialog<BoosterDialog>(root, DialogIndex.BoosterDialog, out content);
+		dialog.OBJ_HP_ON = BoostSwitch(content, "BoostHp", dialog.OnSwitchHp, out dialog.LBL_HP);
+		dialog.OBJ_POWER_ON = BoostSwitch(content, "BoostPower", dialog.OnSwitchPower, out dialog.LBL_POWER);
+		dialog.OBJ_KI_ON = BoostSwitch(content, "BoostKi", dialog.OnSwitchKi, out dialog.LBL_KI);
 		MenuKit.ButtonOn(content, "BoosterFight", dialog.OnFight);
 		MenuKit.ButtonOn(content, "BoosterClose", dialog.OnClose);
 	}
@@ -313,7 +303,7 @@ public static class MenuKit
 	public static GameObject Child(Transform parent, string name)
 	{
 		GameObject go = new GameObject(name);
-		go.transform.SetParent(parent);
+		go.transform.SetParent(parent, false);
 		return go;
 	}
 
@@ -353,6 +343,14 @@ public static class MenuKit
 		Material material = new Material(Shader.Find(name));
 		material.name = name;
 		return material;
+	}
+
+	/// <summary>A blank 64x64 picture, one unit a pixel.</summary>
+	public static Sprite NewSprite()
+	{
+		Sprite sprite = Sprite.Create(new Texture2D(64, 64), new Rect(0f, 0f, 64f, 64f), new Vector2(0.5f, 0.5f), 1f);
+		sprite.name = "blank";
+		return sprite;
 	}
 
 	public static AudioClip NewClip(string name)

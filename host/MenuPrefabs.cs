@@ -22,10 +22,7 @@ public static class MenuPrefabs
 	public static void RegisterMenu()
 	{
 		foreach (string key in spriteKeys) {
-			Texture2D texture = new Texture2D(128, 128);
-			Sprite sprite = Sprite.Create(texture, new Rect(0f, 0f, 128f, 128f), new Vector2(0.5f, 0.5f));
-			sprite.name = "blank";
-			EngineHost.RegisterAsset(key, sprite);
+			EngineHost.RegisterAsset(key, MenuKit.NewSprite());
 		}
 	}
 }

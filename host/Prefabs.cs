@@ -44,12 +44,9 @@ public static class Prefabs
 
 	public static void Register()
 	{
-		Texture2D texture = new Texture2D(64, 64);
-		blank = Sprite.Create(texture, new Rect(0f, 0f, 64f, 64f), new Vector2(0.5f, 0.5f), 1f);
-		blank.name = "blank";
+		blank = MenuKit.NewSprite();
 		EngineHost.RegisterAsset("Sprites/Blank", blank);
-		AudioClip clip = AudioClip.Create("silent", 4410, 1, 44100, false);
-		EngineHost.RegisterAsset("Sounds/Blank", clip);
+		EngineHost.RegisterAsset("Sounds/Blank", MenuKit.NewClip("silent"));
 
 		foreach (string name in new[] { "HitFx", "HitHardFx", "KiHitFx", "KiBlastFx", "CounterFx", "UltimatePrepareFx",
 			"UltimateAuraFx", "MoveFx", "SmokeFx", "JumpFx", "BlockFx", "GroundSmashFx" }) {
