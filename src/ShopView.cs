@@ -16,7 +16,10 @@ public class ShopView : View
 		for (int i = 0; i < shopItems.Length; i++)
 		{
 			ShopItem item = shopItems[i];
+			ConfigFighterRecord record = ConfigDataManager.configFighter.records[i];
 			item.fighterIndex = i;
+			item.IMG_FIGHTER.sprite = Resources.Load<Sprite>(string.Format(StringObfuscator.Get("AVATAR_PATH"), record.image));
+			item.SetPrice(CurrencyType.ZENIE, record.unlock_price);
 			item.BTN_UNLOCK.onClick.RemoveAllListeners();
 			item.BTN_UNLOCK.onClick.AddListener(() => OnUnlock(item));
 		}
@@ -29,10 +32,8 @@ public class ShopView : View
 		LBL_DIAMOND.text = SingletonMono<DataManager>.Instance.diamond.ToString();
 		foreach (ShopItem item in shopItems)
 		{
-			ConfigFighterRecord record = ConfigDataManager.configFighter.records[item.fighterIndex];
-			item.IMG_FIGHTER.sprite = Resources.Load<Sprite>(string.Format(StringObfuscator.Get("AVATAR_PATH"), record.image));
-			item.SetPrice(CurrencyType.ZENIE, record.unlock_price);
-			item.SetUnlocked(SingletonMono<DataManager>.Instance.IsUnlockCharacter(record.name));
+			string name = ConfigDataManager.configFighter.records[item.fighterIndex].name;
+			item.SetUnlocked(SingletonMono<DataManager>.Instance.IsUnlockCharacter(name));
 		}
 	}
 
