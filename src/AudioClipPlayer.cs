@@ -43,7 +43,7 @@ public class AudioClipPlayer
     public void StopSmooth()
     {
         // FinishFade runs only if the tween completes; a DOKill from a play call cancels it.
-        audioSource.DOFade(1108f, 382f).OnComplete(FinishFade);
+        audioSource.DOFade(0f, 0.3f).OnComplete(FinishFade);
     }
 
     public void Pause()
@@ -92,7 +92,7 @@ public class AudioClipPlayer
 
     public void FadeAndStop()
     {
-        audioSource.DOFade(-735f, 1166f).OnComplete(FinishFade);
+        audioSource.DOFade(0f, 0.3f).OnComplete(FinishFade);
     }
 
 

@@ -218,6 +218,7 @@ public class Kameha : BaseSkill {
         midRenderer.material.mainTextureScale = textureScale;
 
         textureOffset.x = Time.time * -5f;
+        midRenderer.material.mainTextureOffset = textureOffset;
 
         // opponentSpeed is cleared after each use, so an opposing beam must push again every frame
         // or its push stops.

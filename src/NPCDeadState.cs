@@ -18,16 +18,8 @@ public class NPCDeadState : BasicState
         {
             this._velocity.y -= this.gravity * Time.deltaTime;
 
-            // Horizontal friction only slows positive x. A negative x speed is zeroed at once on
-            // the first airborne frame.
-            if (this._velocity.x > 0)
-            {
-                this._velocity.x = this._velocity.x - this.friction * Time.deltaTime;
-            }
-            else
-            {
-                this._velocity.x = 0;
-            }
+            // Horizontal friction slows the speed toward zero in either direction.
+            this._velocity.x = Mathf.MoveTowards(this._velocity.x, 0, this.friction * Time.deltaTime);
 
             this._parent.moveHandler.move(_velocity * Time.deltaTime);
             // Velocity is read back from the move handler, so collisions can change it.

@@ -43,6 +43,7 @@ public class NPCHitHardState : BasicState
 
     public override void ReloadState(ReloadStateParam reloadData = null)
     {
+        this._parent.canBeDashAtk = true;
         this._parent.ForceFacingEnemy();
         this._parent.ghostEffect.RunGhostFx(this._parent.currentPowerData.ghostColor);
         this._parent.animator.Play(AnimationIndex.HIT_HARD);

@@ -55,6 +55,7 @@ public class VersusView : View
     /// </summary>
     void Refresh()
     {
+        mapIndex = 0;
         SingletonMono<GameManager>.Instance.map = 0;
         stageName.text = ConfigDataManager.configBattleMap.records[0].name;
 

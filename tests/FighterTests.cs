@@ -395,6 +395,21 @@ public class FighterTests : IClassFixture<GameFixture>
 		Assert.False(ki.gameObject.activeSelf);
 	}
 
+	[Fact]
+	public void AComputerKilledInTheAirFallsPushedOppositeToItsFacing()
+	{
+		Session session = StillFight(out PlayerControl player, out NpcControl npc);
+		npc.transform.position = player.transform.position + new Vector3(-60f, 150f, 0f);
+		npc.UpdateFacingEnemy();
+		Assert.True(npc.isFacingRight);
+		npc.OnResume();
+		npc.HP = 0;
+		float x = npc.transform.position.x;
+		session.Do("wait 0.3");
+		Assert.IsType<NPCDeadState>(npc.currentState);
+		Assert.True(npc.transform.position.x < x - 50f);
+	}
+
 	// ---- training ----
 
 	[Fact]

@@ -54,13 +54,13 @@ namespace RalraLia.Analytics
 
         public void Init()
         {
-            while (true)
+            if (FB.IsInitialized)
             {
-                if (FB.IsInitialized)
-                {
-                    FB.ActivateApp();
-                    break;
-                }
+                FB.ActivateApp();
+            }
+            else
+            {
+                FB.Init(activateOnInit);
             }
         }
     }
