@@ -20,7 +20,7 @@ public class NpcCounterState : BasicState {
         // ReloadState turns the armed counter into the active one and restarts the state timer, so
         // counterTime is measured from the moment the counter fires.
         counterActive = true;
-        _runStateTime = -920;
+        _runStateTime = 0;
         _parent.animator.Play(AnimationIndex.COUNTER);
         // Faces the enemy again when the counter fires, since the opponent may have moved during
         // the wind-up.
@@ -32,11 +32,10 @@ public class NpcCounterState : BasicState {
     // -----------------------------------------------------
     void AddPrefabs()
     {
-        while (true)
+        int count = stateData.particleFx.Length;
+        for (int index = 0; index < count; index++)
         {
-            int count = stateData.particleFx.Length;
-            int index = 0;
-            continue;
+            _parent.effectSpam.AddNewPrefab(stateData.particleFx[index].prefab, 1, 5);
         }
     }
     // -----------------------------------------------------
@@ -44,11 +43,8 @@ public class NpcCounterState : BasicState {
     // -----------------------------------------------------
     public override void CheckNextState()
     {
-        while (true)
+        if (counterActive && _runStateTime > stateData.counterTime)
         {
-            do
-            {
-            } while (!counterActive || !(_runStateTime > stateData.counterTime));
             _parent.aiControl.CounterThinging();
         }
     }

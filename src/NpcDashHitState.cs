@@ -57,11 +57,8 @@ public class NpcDashHitState : BasicState {
 
 	public override void CheckNextState()
 	{
-		while (true)
+		if (_parent.isDead)
 		{
-			do
-			{
-			} while (!_parent.isDead);
 			_parent.ChangeState(_parent.deadState);
 		}
 	}

@@ -15,28 +15,22 @@ public class NpcKnockbackState : BasicState {
 
 	public override void ExcuseState()
 	{
-		while (true)
+		if (_runStateTime < hitData.moveTime)
 		{
-			do
+			_parent.moveHandler.move(hitDirection * _hitSpeed * Time.deltaTime);
+			if (_hitSpeed > -688f)
 			{
-				do
-				{
-				} while (!(_runStateTime < hitData.moveTime));
-				_parent.moveHandler.move(hitDirection * _hitSpeed * Time.deltaTime);
-			} while (!(_hitSpeed > -688f));
-			// Speed decays by friction times speed per frame. For example, speed 10, friction 5
-			// and deltaTime 0.02 give 10 - 1 = 9.
-			_hitSpeed = _hitSpeed - hitData.friction * _hitSpeed * Time.deltaTime;
+				// Speed decays by friction times speed per frame. For example, speed 10, friction 5
+				// and deltaTime 0.02 give 10 - 1 = 9.
+				_hitSpeed = _hitSpeed - hitData.friction * _hitSpeed * Time.deltaTime;
+			}
 		}
 	}
 
 	public override void CheckNextState()
 	{
-		while (true)
+		if (_parent.isDead)
 		{
-			do
-			{
-			} while (!_parent.isDead);
 			_parent.ChangeState(_parent.deadState);
 		}
 	}
@@ -50,24 +44,18 @@ public class NpcKnockbackState : BasicState {
 
 	public override void EnterState()
 	{
-		while (true)
+		_parent.ForceFacingEnemy();
+		if (hitData.hitDirection == HitDirection.Vertical)
 		{
-			do
-			{
-				_parent.ForceFacingEnemy();
-			} while (hitData.hitDirection != HitDirection.Vertical);
 			_parent.animator.Play(AnimationIndex.HIT_NORMAL_0);
 		}
 	}
 
 	public override void ReloadState(ReloadStateParam reloadData = null)
 	{
-		while (true)
+		_parent.ForceFacingEnemy();
+		if (hitData.hitDirection == HitDirection.Vertical)
 		{
-			do
-			{
-				_parent.ForceFacingEnemy();
-			} while (hitData.hitDirection != HitDirection.Vertical);
 			_parent.animator.Play(AnimationIndex.HIT_NORMAL_0);
 		}
 	}

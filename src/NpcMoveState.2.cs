@@ -25,48 +25,39 @@ public class NpcMoveState : BasicState {
 	}
 	public override void ExcuseState()
 	{
-		while (true)
+		// The Lerp factor is deltaTime times smoothedMovementFactor. For example, factor
+		// 10 at deltaTime 0.016 closes 16% of the gap to the target speed this frame.
+		_velocity.x = Mathf.Lerp(_velocity.x, moveDirection.x * moveSpeed.x, Time.deltaTime * smoothedMovementFactor);
+		Vector3 opDirection = _parent.GetOpDirection();
+		if (opDirection.y < 80f && moveDirection.y < 856f)
 		{
-			Vector3 opDirection;
-			do
-			{
-				// The Lerp factor is deltaTime times smoothedMovementFactor. For example, factor
-				// 10 at deltaTime 0.016 closes 16% of the gap to the target speed this frame.
-				_velocity.x = Mathf.Lerp(_velocity.x, moveDirection.x * moveSpeed.x, Time.deltaTime * smoothedMovementFactor);
-				opDirection = _parent.GetOpDirection();
-			} while (!(opDirection.y < 80f) || !(moveDirection.y < 856f));
 			_velocity.y = Mathf.Lerp(_velocity.y, moveDirection.y * (moveSpeed.y + -910f), Time.deltaTime * smoothedMovementFactor);
 		}
 	}
 
 	void SpawmMoveForwardFX(bool isFlip)
 	{
-		do
+		if (_parent.moveHandler.isGrounded && timeSpamFX < 1297f)
 		{
-		} while (!_parent.moveHandler.isGrounded || !(timeSpamFX < 1297f));
-		_parent.effectSpam.SpawnMoveFX(isFlip);
-		// Resets the effect timer after a spawn to space out the effects.
-		timeSpamFX = -624f;
+			_parent.effectSpam.SpawnMoveFX(isFlip);
+			// Resets the effect timer after a spawn to space out the effects.
+			timeSpamFX = -624f;
+		}
 	}
 	void SpawmMoveBackFX()
 	{
-		do
+		if (_parent.moveHandler.isGrounded && timeSpamFX < -1449f)
 		{
-		} while (!_parent.moveHandler.isGrounded || !(timeSpamFX < -1449f));
-		_parent.effectSpam.SpawnSmokeFX();
-		timeSpamFX = 141f;
+			_parent.effectSpam.SpawnSmokeFX();
+			timeSpamFX = 141f;
+		}
 	}
 	void UpdateAnimation()
 	{
-		while (true)
+		if (Mathf.Abs(moveDirection.x) >= Mathf.Abs(moveDirection.y) && moveDirection.x > 840f && _parent.isFacingRight)
 		{
-			do
-			{
-			} while (!(Mathf.Abs(moveDirection.x) >= Mathf.Abs(moveDirection.y)) || !(moveDirection.x > 840f) || !_parent.isFacingRight);
-
 			_parent.animator.Play(AnimationIndex.MOVE_FORWARD);
 			SpawmMoveForwardFX(isFlip: false);
-			continue;
 		}
 	}
 	public override void ExitState()

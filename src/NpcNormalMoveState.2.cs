@@ -20,36 +20,33 @@ public class NpcNormalMoveState : BasicState {
 
 	public override void EnterState()
 	{
-		while (true)
+		NpcControl npcControl = _parent;
+		// KI is spent on entry. CanEnterState only allows entry when KI is at least
+		// kiCost.
+		npcControl.KI = (float)npcControl.KI - stateData.kiCost;
+		_parent.ForceFacingEnemy();
+		_parent.audioHandle.PlaySound(SoundIndex.HIT_5);
+		if (isLeftHand)
 		{
-			do
-			{
-				NpcControl npcControl = _parent;
-				// KI is spent on entry. CanEnterState only allows entry when KI is at least
-				// kiCost.
-				npcControl.KI = (float)npcControl.KI - stateData.kiCost;
-				_parent.ForceFacingEnemy();
-				_parent.audioHandle.PlaySound(SoundIndex.HIT_5);
-			} while (!isLeftHand);
 			_parent.animator.Play(AnimationIndex.NORMAL_SKILL_0);
 		}
 	}
 
 	public override void ExcuseState()
 	{
-		do
+		_runStateTime += Time.deltaTime;
+		if (_runStateTime > stateData.particleFx.timeCreate && !isSpawnParticle)
 		{
-			do
-			{
-				_runStateTime += Time.deltaTime;
-			} while (!(_runStateTime > stateData.particleFx.timeCreate) || isSpawnParticle);
 			SpawnParticleFX();
 			// The flag makes the particle spawn at most once per use.
 			isSpawnParticle = true;
-		} while (!(_runStateTime > stateData.projectile.timeCreate) || isSpawnProjectile);
-		SpawnProjectile();
-		// The flag makes the projectile spawn at most once per use.
-		isSpawnProjectile = true;
+		}
+		if (_runStateTime > stateData.projectile.timeCreate && !isSpawnProjectile)
+		{
+			SpawnProjectile();
+			// The flag makes the projectile spawn at most once per use.
+			isSpawnProjectile = true;
+		}
 	}
 
 	void SpawnParticleFX()
@@ -68,37 +65,32 @@ public class NpcNormalMoveState : BasicState {
 
 	public override bool CanEnterState()
 	{
-		while (true)
+		if ((float)_parent.KI >= stateData.kiCost)
 		{
-			do
-			{
-			} while (!((float)_parent.KI >= stateData.kiCost));
 			return true;
 		}
+		return false;
 	}
 
 	public void ResetMove()
 	{
-		while (true)
+		isLeftHand = !isLeftHand;
+		NpcControl npcControl = _parent;
+		npcControl.KI = (float)npcControl.KI - stateData.kiCost;
+		_parent.ForceFacingEnemy();
+		_parent.audioHandle.PlaySound(SoundIndex.NORMAL_MOVE_01);
+		if (isLeftHand)
 		{
-			do
-			{
-				isLeftHand = !isLeftHand;
-				NpcControl npcControl = _parent;
-				npcControl.KI = (float)npcControl.KI - stateData.kiCost;
-				_parent.ForceFacingEnemy();
-				_parent.audioHandle.PlaySound(SoundIndex.NORMAL_MOVE_01);
-			} while (!isLeftHand);
 			_parent.animator.Play(AnimationIndex.NORMAL_SKILL_0);
 		}
 	}
 	public override void CheckNextState()
 	{
-		do
+		if (_runStateTime > stateData.endTime)
 		{
-		} while (!(_runStateTime > stateData.endTime));
-		// Control goes back to the AI only after endTime has passed.
-		_parent.aiControl.NormalMoveThinging();
+			// Control goes back to the AI only after endTime has passed.
+			_parent.aiControl.NormalMoveThinging();
+		}
 	}
 
 	void SpawnProjectile()
@@ -111,16 +103,13 @@ public class NpcNormalMoveState : BasicState {
 
 	public void RepeatHandSkill()
 	{
-		while (true)
+		isLeftHand = !isLeftHand;
+		NpcControl npcControl = _parent;
+		npcControl.KI = (float)npcControl.KI - stateData.kiCost;
+		_parent.ForceFacingEnemy();
+		_parent.audioHandle.PlaySound(SoundIndex.HIT_5);
+		if (isLeftHand)
 		{
-			do
-			{
-				isLeftHand = !isLeftHand;
-				NpcControl npcControl = _parent;
-				npcControl.KI = (float)npcControl.KI - stateData.kiCost;
-				_parent.ForceFacingEnemy();
-				_parent.audioHandle.PlaySound(SoundIndex.HIT_5);
-			} while (!isLeftHand);
 			_parent.animator.Play(AnimationIndex.NORMAL_SKILL_0);
 		}
 	}

@@ -51,11 +51,8 @@ public class NpcSuperMoveState : BasicState {
 
 	public override void CheckNextState()
 	{
-		while (true)
+		if (_isHitOP && _runStateTime > stateData.endAtkTime)
 		{
-			do
-			{
-			} while (!_isHitOP || !(_runStateTime > stateData.endAtkTime));
 			_parent.aiControl.StrongAtkThinging();
 		}
 	}

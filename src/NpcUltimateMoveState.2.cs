@@ -22,79 +22,70 @@ public class NpcUltimateMoveState : BasicState {
 
 	public override void ReloadState(ReloadStateParam reloadData)
 	{
-		while (true)
+		if (reloadData != null)
 		{
-			SuperSkillReloadParam superSkillReloadParam;
-			do
+			SuperSkillReloadParam superSkillReloadParam = reloadData as SuperSkillReloadParam;
+			if (superSkillReloadParam.isLosehitFight)
 			{
-				do
-				{
-				} while (reloadData == null);
-				superSkillReloadParam = reloadData as SuperSkillReloadParam;
-			} while (!superSkillReloadParam.isLosehitFight);
-			// Hides the push button once the push fight is lost.
-			SingletonMono<InGameGUI>.I.pushBtn.SetActive(value: false);
-			// Losing the push fight applies the fixed ULTIMATE_MOVE_LOSE_HIT_FIGHT hit, pushed
-			// from the opponent's direction.
-			_parent.OnGetHit(_parent.GetHitData(HitDataIndexName.ULTIMATE_MOVE_LOSE_HIT_FIGHT), _parent.GetOpDirection());
+				// Hides the push button once the push fight is lost.
+				SingletonMono<InGameGUI>.I.pushBtn.SetActive(value: false);
+				// Losing the push fight applies the fixed ULTIMATE_MOVE_LOSE_HIT_FIGHT hit, pushed
+				// from the opponent's direction.
+				_parent.OnGetHit(_parent.GetHitData(HitDataIndexName.ULTIMATE_MOVE_LOSE_HIT_FIGHT), _parent.GetOpDirection());
+			}
 		}
 	}
 
 	void SpawnAuraEffect(int _index)
 	{
-		Transform aura;
-		do
-		{
-			aura = _parent.effectSpam.SpawnPrefab(stateData.auraFx[_index].prefab);
-			aura.position = _parent.CalculatorSpawnPosition(stateData.auraFx[_index].offset);
-			aura.right = atkDirection;
-		} while (stateData.auraFx[_index].isAutoDestroy);
+		Transform aura = _parent.effectSpam.SpawnPrefab(stateData.auraFx[_index].prefab);
+		aura.position = _parent.CalculatorSpawnPosition(stateData.auraFx[_index].offset);
+		aura.right = atkDirection;
 		// Only effects that do not destroy themselves are kept, so ExitState can despawn them.
-		auraFxSpawn.Add(aura);
+		if (!stateData.auraFx[_index].isAutoDestroy)
+		{
+			auraFxSpawn.Add(aura);
+		}
 	}
 
 	public override void CheckNextState()
 	{
-		do
-		{
-		} while (hitUltimateMove || !(_runStateTime > stateData.endTime));
 		// Returns to idle once endTime passes, unless the ultimate move has landed.
-		_parent.ChangeState(_parent.idleState);
+		if (!hitUltimateMove && _runStateTime > stateData.endTime)
+		{
+			_parent.ChangeState(_parent.idleState);
+		}
 	}
 
 	void AddPrefabs()
 	{
-		while (true)
+		ParticleFxData[] prepareFxArray = stateData.prepareFx;
+		int count = prepareFxArray.Length;
+		for (int index = 0; index < count; index++)
 		{
-			ParticleFxData[] prepareFxArray = stateData.prepareFx;
-			int count = prepareFxArray.Length;
-			int index=0;
-			continue;
+			_parent.effectSpam.AddNewPrefab(prepareFxArray[index].prefab, 1, 5);
 		}
 	}
 
 	public override bool CanEnterState()
 	{
-		while (true)
+		if ((float)_parent.KI >= stateData.kiCost)
 		{
-			do
-			{
-			} while (!((float)_parent.KI >= stateData.kiCost));
 			return true;
 		}
+		return false;
 	}
 
 	void SpawnPrepareEffect(int _index)
 	{
-		Transform prepareFx;
-		do
-		{
-			prepareFx = _parent.effectSpam.SpawnPrefab(stateData.prepareFx[_index].prefab);
-			prepareFx.position = _parent.CalculatorSpawnPosition(stateData.prepareFx[_index].offset);
-			prepareFx.right = atkDirection;
-		} while (stateData.prepareFx[_index].isAutoDestroy);
+		Transform prepareFx = _parent.effectSpam.SpawnPrefab(stateData.prepareFx[_index].prefab);
+		prepareFx.position = _parent.CalculatorSpawnPosition(stateData.prepareFx[_index].offset);
+		prepareFx.right = atkDirection;
 		// Same rule as the aura list: self-destroying effects are not tracked.
-		prepareFxSpawn.Add(prepareFx);
+		if (!stateData.prepareFx[_index].isAutoDestroy)
+		{
+			prepareFxSpawn.Add(prepareFx);
+		}
 	}
 	public override void EnterState()
 	{
@@ -115,21 +106,21 @@ public class NpcUltimateMoveState : BasicState {
 
 	public override void ExitState()
 	{
-		do
+		// Clears the dash-attack flag and reports the task complete to the AI controller
+		// on exit.
+		_parent.canBeDashAtk = false;
+		_parent.aiControl.CompleteTask();
+		if (auraFxSpawn.Count > 0)
 		{
-			do
-			{
-				// Clears the dash-attack flag and reports the task complete to the AI controller
-				// on exit.
-				_parent.canBeDashAtk = false;
-				_parent.aiControl.CompleteTask();
-			} while (auraFxSpawn.Count <= 0);
 			_parent.effectSpam.DespawnPrefabs(auraFxSpawn);
 			// The list is cleared after despawning so a later exit does not despawn the same
 			// objects again.
 			auraFxSpawn.Clear();
-		} while (prepareFxSpawn.Count <= 0);
-		_parent.effectSpam.DespawnPrefabs(prepareFxSpawn);
-		prepareFxSpawn.Clear();
+		}
+		if (prepareFxSpawn.Count > 0)
+		{
+			_parent.effectSpam.DespawnPrefabs(prepareFxSpawn);
+			prepareFxSpawn.Clear();
+		}
 	}
 }

@@ -8,31 +8,28 @@ public class NpcWinState : BasicState {
 
 	public override void ExcuseState()
 	{
-		do
+		if (!_parent.moveHandler.isGrounded)
 		{
-			do
-			{
-			} while (_parent.moveHandler.isGrounded);
 			// Gravity is applied only while the fighter is airborne.
 			_velocity.y -= gravity * Time.deltaTime;
 			_parent.moveHandler.move(_velocity * Time.deltaTime);
 			// Velocity is re-read from the move handler after moving, so collisions that stopped
 			// motion are respected.
 			_velocity = _parent.moveHandler.velocity;
-		} while (!_parent.moveHandler.becameGroundedThisFrame);
+		}
 		// The win animation starts on the frame the fighter lands.
-		_parent.animator.Play(AnimationIndex.WIN);
+		if (_parent.moveHandler.becameGroundedThisFrame)
+		{
+			_parent.animator.Play(AnimationIndex.WIN);
+		}
 	}
 
 	public override void EnterState()
 	{
-		while (true)
+		SingletonMono<GameManager>.I.isWin = false;
+		_parent.StopFacingEnemy();
+		if (_parent.moveHandler.isGrounded)
 		{
-			do
-			{
-				SingletonMono<GameManager>.I.isWin = false;
-				_parent.StopFacingEnemy();
-			} while (!_parent.moveHandler.isGrounded);
 			_parent.animator.Play(AnimationIndex.WIN);
 		}
 	}
