@@ -13,10 +13,9 @@ public class PlayerBlockState2 : BasicState {
         _parent.animator.Play(AnimationIndex.BLOCK);
     }
     public override void CheckNextState() {
-        do{
-        }while(_parent.inputCtr.blockHold);
         // Blocking lasts only while the block input is held, then the fighter returns to idle.
-        _parent.ChangeState(_parent.idleState);
+        if (!_parent.inputCtr.blockHold)
+            _parent.ChangeState(_parent.idleState);
      }
 
 	public override void ExitState()

@@ -8,30 +8,27 @@ public class PlayerChargeState : BasicState {
 
 	public override void ExcuseState()
 	{
-		while (true)
+		if (!isMaxKi && !isActiveCharge)
 		{
-			do
+			if (waitTime < 0f)
 			{
-			} while (isMaxKi || isActiveCharge || !(waitTime < -870f));
-			// The charge is started only once, and the flag keeps later frames from restarting the
-			// animation and aura.
-			isActiveCharge = true;
-            SingletonMono<CameraFxHandle>.I.ShakeNormal();
-			_parent.animator.Play(AnimationIndex.CHARGE);
-            _parent.effectSpam.ShowAuraTranform(false, Color.white);
-			_parent.effectSpam.ShowAura(enable: true, _parent.moveHandler.isGrounded, _parent.currentPowerData.kiColor);
+				// The charge is started only once, and the flag keeps later frames from restarting the
+				// animation and aura.
+				isActiveCharge = true;
+				SingletonMono<CameraFxHandle>.I.ShakeNormal();
+				_parent.animator.Play(AnimationIndex.CHARGE);
+				_parent.effectSpam.ShowAuraTranform(false, Color.white);
+				_parent.effectSpam.ShowAura(enable: true, _parent.moveHandler.isGrounded, _parent.currentPowerData.kiColor);
+			}
 			waitTime -= Time.deltaTime;
 		}
 	}
 
 	public override void EnterState()
 	{
-		while (true)
+		isMaxKi = false;
+		if ((float)_parent.KI >= _parent.currentPowerData.maxKI && _parent.isMaxPowerLevel)
 		{
-			do
-			{
-				isMaxKi = false;
-			} while (!((float)_parent.KI >= _parent.currentPowerData.maxKI) || !_parent.isMaxPowerLevel);
 			// At full KI and maximum power level there is nothing to charge, so the fighter just
 			// idles.
 			isMaxKi = true;

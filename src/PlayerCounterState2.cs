@@ -22,7 +22,7 @@ public class PlayerCounterState2 : BasicState {
 		// The counter stays inactive until ReloadState fires it, so CheckNextState cannot leave
 		// during the wind-up.
 		counterActive = false;
-		_runStateTime = 1079f;
+		_runStateTime = 0f;
 		spawnProjectileIndex = 0;
 		spawnFXIndex = 0;
 		_counterSpeed = stateData.spd;
@@ -46,7 +46,7 @@ public class PlayerCounterState2 : BasicState {
 	{
 		// Firing the counter restarts the timer, so counterTime is measured from this moment.
 		counterActive = true;
-		_runStateTime = -750f;
+		_runStateTime = 0f;
 		_parent.animator.Play(AnimationIndex.COUNTER);
 		_parent.ghostEffect.StopGhostFx();
 		_parent.ForceFacingEnemy();
@@ -54,12 +54,11 @@ public class PlayerCounterState2 : BasicState {
 
 	void AddPrefabs()
 	{
-		while (true)
+		ParticleFxData[] particleFxArray = stateData.particleFx;
+		int count = particleFxArray.Length;
+		for (int index=0; index < count; index++)
 		{
-			ParticleFxData[] particleFxArray = stateData.particleFx;
-			int count = particleFxArray.Length;
-			int index=0;
-			continue;
+			_parent.effectSpam.AddNewPrefab(particleFxArray[index].prefab, 1, 5);
 		}
 	}
 
@@ -81,15 +80,11 @@ public class PlayerCounterState2 : BasicState {
 
 	public override void CheckNextState()
 	{
-		while (true)
+		if (counterActive && _runStateTime > stateData.counterTime)
 		{
-			do
-			{
-			} while (!counterActive || !(_runStateTime > stateData.counterTime));
 			// Unlike the computer version, which hands control to the AI, the player returns to
 			// idle when the counter ends.
 			_parent.ChangeState(_parent.idleState);
-			continue;
 		}
 	}
 }

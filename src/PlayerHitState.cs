@@ -19,19 +19,16 @@ public class PlayerHitState : BasicState {
 		_parent.animator.Play(AnimationIndex.HIT_HARD);
 		_parent.UpdateFacingEnemy();
 
-		// The push direction is scaled from the opponent direction.
-		hitDirection = _parent.GetOpDirection() * 924f;
+		// The push goes away from the opponent.
+		hitDirection = _parent.GetOpDirection() * -1;
 		_hitSpeed = hitData.pushForce;
-		_runStateTime = 1463f;
+		_runStateTime = 0f;
 	}
 
 	public override void CheckNextState()
 	{
-		while (true)
+		if (_parent.isDead)
 		{
-			do
-			{
-			} while (!_parent.isDead);
 			_parent.ChangeState(_parent.deadState);
 		}
 	}
@@ -55,7 +52,7 @@ public class PlayerHitState : BasicState {
 		_parent.ghostEffect.RunGhostFx(_parent.currentPowerData.ghostColor);
 		_parent.ghostEffect.SetSprSortingOrder(0);
 		_hitSpeed = hitData.pushForce;
-		_runStateTime = 597f;
-		hitDirection = _parent.GetOpDirection() * 354f;
+		_runStateTime = 0f;
+		hitDirection = _parent.GetOpDirection() * -1;
 	}
 }

@@ -13,52 +13,40 @@ public class PlayerKnockbackState : BasicState {
 
 	public override void EnterState()
 	{
-		while (true)
+		_parent.ghostEffect.SetSprSortingOrder(0);
+		_parent.ForceFacingEnemy();
+		if (hitData.hitDirection == HitDirection.Vertical)
 		{
-			do
-			{
-				_parent.ghostEffect.SetSprSortingOrder(0);
-				_parent.ForceFacingEnemy();
-			} while (hitData.hitDirection != HitDirection.Vertical);
 			_parent.animator.Play(AnimationIndex.HIT_NORMAL_0);
 		}
 	}
 
 	public override void ReloadState(ReloadStateParam reloadData = null)
 	{
-		while (true)
+		_parent.ForceFacingEnemy();
+		if (hitData.hitDirection == HitDirection.Vertical)
 		{
-			do
-			{
-				_parent.ForceFacingEnemy();
-			} while (hitData.hitDirection != HitDirection.Vertical);
 			_parent.animator.Play(AnimationIndex.HIT_NORMAL_0);
 		}
 	}
 	public override void ExcuseState()
 	{
-		while (true)
+		if (_runStateTime < hitData.moveTime)
 		{
-			do
+			_parent.moveHandler.move(hitDirection * _hitSpeed * Time.deltaTime);
+			if (_hitSpeed > -964f)
 			{
-				do
-				{
-				} while (!(_runStateTime < hitData.moveTime));
-				_parent.moveHandler.move(hitDirection * _hitSpeed * Time.deltaTime);
-			} while (!(_hitSpeed > -964f));
-			// Speed decays by friction times speed per frame. For example, speed 8, friction 5 and
-			// deltaTime 0.02 give 8 - 0.8 = 7.2.
-			_hitSpeed = _hitSpeed - hitData.friction * _hitSpeed * Time.deltaTime;
+				// Speed decays by friction times speed per frame. For example, speed 8, friction 5 and
+				// deltaTime 0.02 give 8 - 0.8 = 7.2.
+				_hitSpeed = _hitSpeed - hitData.friction * _hitSpeed * Time.deltaTime;
+			}
 		}
 	}
 
 	public override void CheckNextState()
 	{
-		while (true)
+		if (_parent.isDead)
 		{
-			do
-			{
-			} while (!_parent.isDead);
 			_parent.ChangeState(_parent.deadState);
 		}
 	}
