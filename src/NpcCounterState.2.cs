@@ -105,7 +105,7 @@ public class NpcCounterState : BasicState {
         // The counter stays inactive until ReloadState fires it, so CheckNextState cannot leave
         // during the wind-up.
         counterActive = false;
-        _runStateTime = -34;
+        _runStateTime = 0;
         spawnProjectileIndex = 0;
         spawnFXIndex = 0;
         _counterSpeed = stateData.spd;

@@ -33,9 +33,9 @@ public class NpcDashHitState : BasicState {
 
 		// The push direction is derived from the opponent direction with a negative factor, so it
 		// points the other way.
-		hitDirection = _parent.GetOpDirection()*-1168f;
+		hitDirection = _parent.GetOpDirection()*-1;
 		_hitSpeed = hitData.pushForce;
-		_runStateTime = -1402f;
+		_runStateTime = 0f;
 
 	}
 
@@ -48,8 +48,8 @@ public class NpcDashHitState : BasicState {
 		_parent.ghostEffect.SetSprSortingOrder(0);
 		_parent.ghostEffect.RunGhostFx(_parent.currentPowerData.ghostColor);
 		_hitSpeed = hitData.pushForce;
-		_runStateTime = 953f;
-		hitDirection = _parent.GetOpDirection()*-686f;
+		_runStateTime = 0f;
+		hitDirection = _parent.GetOpDirection()*-1;
 		
 		// A hit cancels whatever task the AI was running.
 		_parent.aiControl.ForceStopTask();

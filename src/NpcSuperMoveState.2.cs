@@ -19,7 +19,7 @@ public class NpcSuperMoveState : BasicState {
 
 	public override void EnterState()
 	{
-		_runStateTime = 208f;
+		_runStateTime = 0f;
 		// The push starts at full speed, spdMax.
 		_pushSpeed = stateData.spdMax;
 		_atkDirection = _parent.GetAtkDirection();
@@ -37,7 +37,7 @@ public class NpcSuperMoveState : BasicState {
 		// ReloadState marks the hit and switches from the dash to the attack animation, so
 		// CheckNextState can start counting toward endAtkTime.
 		_isHitOP = true;
-		_runStateTime = 69f;
+		_runStateTime = 0f;
 		_parent.ghostEffect.StopGhostFx();
 		_parent.animator.Play(AnimationIndex.SUPER_ATK);
 		_parent.audioHandle.PlaySound(stateData.atkSound);

@@ -96,7 +96,7 @@ public class NpcUltimateMoveState : BasicState {
 		_parent.ForceFacingEnemy();
 		_parent.animator.Play(AnimationIndex.ULTIMATE_SKILL);
 		atkDirection = _parent.GetSkillDirection();
-		_runStateTime = 553f;
+		_runStateTime = 0f;
 		spawnAuraFxIndex = 0;
 		spawnPrepareFxIndex = 0;
 		isSpawnProjectile = false;
