@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Obfuscator;
 
-public partial class AIControl : MonoBehaviour
+public class AIControl : MonoBehaviour
 {
     private NpcControl _owner;
 

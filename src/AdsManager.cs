@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 
-public partial class AdsManager : SingletonMono<AdsManager>
+public class AdsManager : SingletonMono<AdsManager>
 {
     public bool AutoRequestVideo = true;
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public partial class AudioManager : SingletonMono<AudioManager>
+public class AudioManager : SingletonMono<AudioManager>
 {
     public MenuSound[] sounds;
     public Music[] musics;

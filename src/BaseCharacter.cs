@@ -3,7 +3,7 @@ using DG.Tweening;
 
 using CodeStage.AntiCheat.ObscuredTypes;
 
-public partial class BaseCharacter: MonoBehaviour {
+public class BaseCharacter: MonoBehaviour {
 	[HideInInspector]
 	public BaseCharacter _oppenent;
 

@@ -1,4 +1,4 @@
-public abstract partial class BasicState
+public abstract class BasicState
 {
     protected StateID _stateID;
 

@@ -3,7 +3,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 
-public partial class GameSaveData
+public class GameSaveData
 {
     private int _codeVersion;
     private List<string> _unlockCharacter;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public partial class PlayerData
+public class PlayerData
 {
     /// <summary>
     /// Every property here is a plain pass-through to its backing field with no validation, so

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public partial class UI2DManager : SingletonMono<UI2DManager>
+public class UI2DManager : SingletonMono<UI2DManager>
 {
     public GameObject[] UIList;
 

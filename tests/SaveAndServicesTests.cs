@@ -104,7 +104,7 @@ public class SaveAndServicesTests : IClassFixture<GameFixture>
 		Session session = fixture.StartAtMenu();
 		session.Run("click MenuPlay", "wait 1", "click ModeTraining", "wait 1", "click ArcadeSlot2", "click ArcadeFight");
 		string line = session.Do("wait 3").Split('\n').Single(l => l.StartsWith("App event: "));
-		// The event and key are the first commit's hidden strings, as they are.
+		// The event and key are the game's hidden strings, as they are.
 		Assert.StartsWith("App event: 2,189,87,85,", line);
 		Assert.EndsWith("=Mirel}", line.Trim());
 	}
