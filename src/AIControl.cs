@@ -43,8 +43,7 @@ public class AIControl : MonoBehaviour
     /// </summary>
     public void CounterThinging()
     {
-        float num = this.calDistance();
-        if (num < this._mapInfo.melee_range)
+        if (this.calDistance() < this._mapInfo.melee_range)
         {
             this.executeTask(TaskIndex.WantToAtk);
         }
@@ -349,8 +348,7 @@ public class AIControl : MonoBehaviour
         {
             this._owner.blockState.SetBlockTime(0.4f);
         }
-        float num = this.calDistance();
-        if (num < this._mapInfo.melee_range && this.WillActive(this._mapInfo.block_counter_rate))
+        if (this.calDistance() < this._mapInfo.melee_range && this.WillActive(this._mapInfo.block_counter_rate))
         {
             this.executeTask(this.ChooseMeleeTask());
         }
