@@ -112,12 +112,12 @@ public class AIControl : MonoBehaviour
         // The rates are cumulative bands on one roll. With combo 40 and strong 30, rolls 0–39 give
         // WantToAtk, 40–69 give WantToStrongAtk and 70–99 give WantToCounter. If the two rates add
         // up to 100 or more, counter is never picked.
-        int num = UnityEngine.Random.Range(0, 10000) % 100;
-        if (num < this._mapInfo.atk_combo_rate)
+        int roll = UnityEngine.Random.Range(0, 10000) % 100;
+        if (roll < this._mapInfo.atk_combo_rate)
         {
             return TaskIndex.WantToAtk;
         }
-        if (num < this._mapInfo.atk_combo_rate + this._mapInfo.atk_strong_rate)
+        if (roll < this._mapInfo.atk_combo_rate + this._mapInfo.atk_strong_rate)
         {
             return TaskIndex.WantToStrongAtk;
         }
@@ -229,25 +229,25 @@ public class AIControl : MonoBehaviour
                 return;
             }
         }
-        float num = this.calDistance();
-        if (this.isAlertAttack && num < this._mapInfo.defend_move_range && this.WillActive(this._mapInfo.counter_atk_rate))
+        float distance = this.calDistance();
+        if (this.isAlertAttack && distance < this._mapInfo.defend_move_range && this.WillActive(this._mapInfo.counter_atk_rate))
         {
             this._owner.blockState.SetBlockTime(1f);
             this.changeTask(this._owner.blockState);
             return;
         }
-        if (this.isAlertStrong && num < this._mapInfo.defend_move_range && this.WillActive(this._mapInfo.counter_strong_atk_rate))
+        if (this.isAlertStrong && distance < this._mapInfo.defend_move_range && this.WillActive(this._mapInfo.counter_strong_atk_rate))
         {
             this.executeTask(TaskIndex.WantToAtk);
             return;
         }
-        if (this.isAlertCounter && num < this._mapInfo.defend_move_range && this.WillActive(this._mapInfo.counter_counter_rate))
+        if (this.isAlertCounter && distance < this._mapInfo.defend_move_range && this.WillActive(this._mapInfo.counter_counter_rate))
         {
             this.executeTask(TaskIndex.WantToStrongAtk);
             return;
         }
         // If no check passes, the fighter keeps charging.
-        if (num < this._mapInfo.defend_move_range && this.WillActive(this._mapInfo.melee_rate))
+        if (distance < this._mapInfo.defend_move_range && this.WillActive(this._mapInfo.melee_rate))
         {
             this.executeTask(this.ChooseMeleeTask());
             return;
@@ -285,26 +285,26 @@ public class AIControl : MonoBehaviour
                 return;
             }
         }
-        float num = this.calDistance();
-        if (this.isAlertAttack && num < this._mapInfo.defend_move_range && this.WillActive(this._mapInfo.counter_atk_rate))
+        float distance = this.calDistance();
+        if (this.isAlertAttack && distance < this._mapInfo.defend_move_range && this.WillActive(this._mapInfo.counter_atk_rate))
         {
             this._owner.blockState.SetBlockTime(1f);
             this.changeTask(this._owner.blockState);
             return;
         }
-        if (this.isAlertStrong && num < this._mapInfo.defend_move_range && this.WillActive(this._mapInfo.counter_strong_atk_rate))
+        if (this.isAlertStrong && distance < this._mapInfo.defend_move_range && this.WillActive(this._mapInfo.counter_strong_atk_rate))
         {
             this.executeTask(TaskIndex.WantToAtk);
             return;
         }
-        if (this.isAlertCounter && num < this._mapInfo.defend_move_range && this.WillActive(this._mapInfo.counter_counter_rate))
+        if (this.isAlertCounter && distance < this._mapInfo.defend_move_range && this.WillActive(this._mapInfo.counter_counter_rate))
         {
             this.executeTask(TaskIndex.WantToStrongAtk);
             return;
         }
         // The melee_range check comes first. A WantToStrongAtk task that gets within melee range
         // ends the task here. It does not fire the super move.
-        if (num < this._mapInfo.melee_range)
+        if (distance < this._mapInfo.melee_range)
         {
             this._owner.moveState.moveDirection = Vector2.zero;
             if (this.currentTask == TaskIndex.WantToAtk)
@@ -320,7 +320,7 @@ public class AIControl : MonoBehaviour
                 this.EndCurrentTask();
             }
         }
-        else if (num < this._mapInfo.strong_atk_range)
+        else if (distance < this._mapInfo.strong_atk_range)
         {
             if (this.currentTask == TaskIndex.WantToStrongAtk)
             {
@@ -398,7 +398,7 @@ public class AIControl : MonoBehaviour
         }
         else
         {
-            float num = this.calDistance();
+            float distance = this.calDistance();
             // Both tasks enter the charge state. Transforming is handled from there.
             if (this.currentTask == TaskIndex.WantToTransform || this.currentTask == TaskIndex.WantToChargeEnergy)
             {
@@ -406,7 +406,7 @@ public class AIControl : MonoBehaviour
             }
             else if (this.currentTask == TaskIndex.WantToAtk)
             {
-                if (num < this._mapInfo.melee_range)
+                if (distance < this._mapInfo.melee_range)
                 {
                     this.acter = this.DelayState(this._owner.atkComboState[0], this._mapInfo.action_delay);
                     base.StartCoroutine(this.acter);
@@ -418,7 +418,7 @@ public class AIControl : MonoBehaviour
             }
             else if (this.currentTask == TaskIndex.WantToStrongAtk)
             {
-                if (num < this._mapInfo.strong_atk_range)
+                if (distance < this._mapInfo.strong_atk_range)
                 {
                     this.acter = this.DelayState(this._owner.superMoveState, this._mapInfo.action_delay);
                     base.StartCoroutine(this.acter);
@@ -430,7 +430,7 @@ public class AIControl : MonoBehaviour
             }
             else if (this.currentTask == TaskIndex.WantToCounter)
             {
-                if (num < this._mapInfo.melee_range)
+                if (distance < this._mapInfo.melee_range)
                 {
                     this.acter = this.DelayState(this._owner.counterState, this._mapInfo.action_delay);
                     base.StartCoroutine(this.acter);
@@ -510,8 +510,8 @@ public class AIControl : MonoBehaviour
     /// </summary>
     public bool WillActive(int rate)
     {
-        int num = UnityEngine.Random.Range(0, 10000) % 100;
-        if (num < rate)
+        int roll = UnityEngine.Random.Range(0, 10000) % 100;
+        if (roll < rate)
         {
             return true;
         }
@@ -563,20 +563,20 @@ public class AIControl : MonoBehaviour
     /// </summary>
     private void ActiveTask()
     {
-        float num = this.calDistance();
+        float distance = this.calDistance();
         if (this._owner.IsMaxKi() && !this._owner.isMaxPowerLevel && (this.WillActive(this._mapInfo.transorm_rate) || this._owner._oppenent.isMaxPowerLevel))
         {
             this.changeTaskWithouChangeState(TaskIndex.WantToTransform);
         }
-        else if (num > this._mapInfo.melee_range && this._owner.KI < 30)
+        else if (distance > this._mapInfo.melee_range && this._owner.KI < 30)
         {
             this.changeTaskWithouChangeState(TaskIndex.WantToChargeEnergy);
         }
-        else if (num > this._mapInfo.melee_range && this._owner.KI < 100 && this.WillActive(this._mapInfo.charge_rate))
+        else if (distance > this._mapInfo.melee_range && this._owner.KI < 100 && this.WillActive(this._mapInfo.charge_rate))
         {
             this.changeTaskWithouChangeState(TaskIndex.WantToChargeEnergy);
         }
-        else if (num > this._mapInfo.melee_range && !this._owner.isMaxPowerLevel && this.WillActive(this._mapInfo.transorm_rate))
+        else if (distance > this._mapInfo.melee_range && !this._owner.isMaxPowerLevel && this.WillActive(this._mapInfo.transorm_rate))
         {
             this.changeTaskWithouChangeState(TaskIndex.WantToTransform);
         }
@@ -584,11 +584,11 @@ public class AIControl : MonoBehaviour
         {
             this.changeTaskWithouChangeState(this.ChooseMeleeTask());
         }
-        else if (num > this._mapInfo.melee_range && this.WillActive(this._mapInfo.normal_skill_rate))
+        else if (distance > this._mapInfo.melee_range && this.WillActive(this._mapInfo.normal_skill_rate))
         {
             this.changeTaskWithouChangeState(TaskIndex.WantToNormalMove);
         }
-        else if (num > this._mapInfo.melee_range && this.WillActive(this._mapInfo.super_skill_rate))
+        else if (distance > this._mapInfo.melee_range && this.WillActive(this._mapInfo.super_skill_rate))
         {
             this.changeTaskWithouChangeState(TaskIndex.WantToUltimateMove);
         }
