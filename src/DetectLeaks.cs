@@ -33,26 +33,26 @@ public class DetectLeaks : MonoBehaviour
 			// Every loaded UnityEngine.Object is returned, assets included, and the count is taken
 			// by exact runtime type, so subclasses get their own rows.
 			Object[] allObjects = GameObject.FindObjectsOfType (typeof(Object));
-			foreach (Object z in allObjects) {
-				System.Type type = z.GetType ();
-				LeakCounter LeakCounter = null;
+			foreach (Object instance in allObjects) {
+				System.Type type = instance.GetType ();
+				LeakCounter counter = null;
 				// A missing or null entry gets a fresh counter; types seen once keep their counter
 				// for the component's lifetime.
-				if (!counters.TryGetValue (type, out LeakCounter) || LeakCounter == null) {
-					LeakCounter = new LeakCounter ();
-					counters [type] = LeakCounter;
+				if (!counters.TryGetValue (type, out counter) || counter == null) {
+					counter = new LeakCounter ();
+					counters [type] = counter;
 				}
-				LeakCounter.allCounters++;
-				if (LeakCounter.objectInstances == null) {
-					LeakCounter.objectInstances = new Dictionary<string, int> ();
+				counter.allCounters++;
+				if (counter.objectInstances == null) {
+					counter.objectInstances = new Dictionary<string, int> ();
 				}
 				// Objects sharing a name are counted together, e.g. three materials named
 				// "Default" give one row with 3.
-				if (!LeakCounter.objectInstances.ContainsKey (z.name)) {
-					LeakCounter.objectInstances.Add (z.name, 0);
+				if (!counter.objectInstances.ContainsKey (instance.name)) {
+					counter.objectInstances.Add (instance.name, 0);
 				}
 
-				LeakCounter.objectInstances [z.name]++;
+				counter.objectInstances [instance.name]++;
 			}
 			sortedCounters = new List<KeyValuePair<System.Type, LeakCounter>> (counters);
 			// Comparison is reversed so the highest count comes first.
@@ -96,14 +96,14 @@ public class DetectLeaks : MonoBehaviour
 			GUILayout.EndScrollView ();
 
 			if (selectedType != null) {
-				LeakCounter LeakCounter = null;
+				LeakCounter counter = null;
 				// Returning here skips the closing EndHorizontal of the outer row; this happens on
 				// the first frames after a type is picked but before its sorted list exists.
-				if (!counters.TryGetValue (selectedType, out LeakCounter) || LeakCounter == null || LeakCounter.sortedObjectInstances == null)
+				if (!counters.TryGetValue (selectedType, out counter) || counter == null || counter.sortedObjectInstances == null)
 					return;
 
 				instanceScrollPosition = GUILayout.BeginScrollView (instanceScrollPosition, false, true, GUIStyle.none, GUI.skin.verticalScrollbar, GUI.skin.box);
-				foreach (KeyValuePair<string, int> pair in LeakCounter.sortedObjectInstances) {
+				foreach (KeyValuePair<string, int> pair in counter.sortedObjectInstances) {
 					GUILayout.BeginHorizontal ();
 					GUILayout.Label (pair.Key + Obfuscator.DecryptReferenceType.DecryptStringFromBytesReferenceMethod ("29,71,85,63,72,153,6,25,23,155,239,23,83,160,224,2,72,100,186,184,70,71,153,93,200,45,29,116,88,76,97,41,193,180,230,176,170,251,204,82,60,67,66,128,179,252,168,59,143,77,120,62,136,17,214,209,125,199,6,50,125,121,86,77,249,237,242,188,31,133,202,82,160,238,220,43,162,42,177,105,244,134,194,68,149,232,83,242,113,94,44,127,235,19,254,48,23,79,86,212,32,202,174,3,32,56,87,209,248,19,172,63,176,222,178,213,97,67,32,140,179,222,0,169,94,102,57,249", true), GUILayout.Width (200));
 					GUILayout.Label (string.Empty + pair.Value, GUILayout.Width (40));
