@@ -32,8 +32,8 @@ public class ShopView : View
 		LBL_DIAMOND.text = SingletonMono<DataManager>.Instance.diamond.ToString();
 		foreach (ShopItem item in shopItems)
 		{
-			string name = ConfigDataManager.configFighter.records[item.fighterIndex].name;
-			item.SetUnlocked(SingletonMono<DataManager>.Instance.IsUnlockCharacter(name));
+			string fighterName = ConfigDataManager.configFighter.records[item.fighterIndex].name;
+			item.SetUnlocked(SingletonMono<DataManager>.Instance.IsUnlockCharacter(fighterName));
 		}
 	}
 
