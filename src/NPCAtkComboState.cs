@@ -31,8 +31,8 @@ public class NPCAtkComboState : BasicState
         // whichever comes first.
         if (!this._isHitOP && !this._isHitBlock && _runStateTime < this.stateData.moveTime)
         {
-            Vector2 vect = this._atkDirection * this._atkSpeed * Time.deltaTime;
-            this._parent.moveHandler.moveATK(vect);
+            Vector2 movement = this._atkDirection * this._atkSpeed * Time.deltaTime;
+            this._parent.moveHandler.moveATK(movement);
 
             //hãm speed nhận vật theo thời gian
             if (this._atkSpeed > 0)

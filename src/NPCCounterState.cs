@@ -120,8 +120,8 @@ public class NPCCounterState : BasicState
         {
             if (this._runStateTime < this.stateData.moveTime)
             {
-                Vector2 vect = this._counterDirection * this._counterSpeed * Time.deltaTime;
-                this._parent.moveHandler.moveATK(vect);
+                Vector2 movement = this._counterDirection * this._counterSpeed * Time.deltaTime;
+                this._parent.moveHandler.moveATK(movement);
 
                 //hãm speed nhận vật theo thời gian
                 this._counterSpeed *= this.stateData.friction;

@@ -71,8 +71,8 @@ public class NPCSuperMoveState : BasicState
         // trail is stopped every frame.
         if (!_isHitOP && _runStateTime < stateData.moveTime)
         {
-            Vector2 currentSpeed = _atkDirection * _pushSpeed * Time.deltaTime;
-            _parent.moveHandler.moveATK(currentSpeed);
+            Vector2 movement = _atkDirection * _pushSpeed * Time.deltaTime;
+            _parent.moveHandler.moveATK(movement);
             if (_pushSpeed > 0)
             {
                 // Exponential decay: with friction 5 at 60 fps, speed falls by about 8% per frame.
