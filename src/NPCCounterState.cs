@@ -37,10 +37,10 @@ public class NPCCounterState : BasicState
 
     private void SpawnProjectile(int _index)
     {
-        Transform pj = this._parent.effectSpam.SpawnPrefab(this.stateData.projectile[_index].prefab);
-        pj.position = this._parent.CalculatorSpawnPosition(this.stateData.projectile[_index].offset);
-        pj.right = this._parent.GetAtkDirection();
-        pj.GetComponent<BaseSkill>().StartSkill(this._parent);
+        Transform projectile = this._parent.effectSpam.SpawnPrefab(this.stateData.projectile[_index].prefab);
+        projectile.position = this._parent.CalculatorSpawnPosition(this.stateData.projectile[_index].offset);
+        projectile.right = this._parent.GetAtkDirection();
+        projectile.GetComponent<BaseSkill>().StartSkill(this._parent);
     }
 
     /// <summary>
