@@ -30,15 +30,15 @@ public class NPCDashState : BasicState
             // The offset from CalDashPosition is added to the opponent's position. Its larger axis
             // picks the animation: horizontal favours back or forward, vertical favours down or
             // up.
-            Vector2 posByPass = this._parent.moveHandler.CalDashPosition(opPos);
-            opPos.x += posByPass.x;
-            opPos.y += posByPass.y;
+            Vector2 offset = this._parent.moveHandler.CalDashPosition(opPos);
+            opPos.x += offset.x;
+            opPos.y += offset.y;
             this._parent._trans.position = opPos;
             this._parent.UpdateFacingEnemy();
 
-            if (Mathf.Abs(posByPass.x) > Mathf.Abs(posByPass.y))
+            if (Mathf.Abs(offset.x) > Mathf.Abs(offset.y))
             {
-                if (posByPass.x > 0)
+                if (offset.x > 0)
                 {
                     _parent.animator.Play(AnimationIndex.DASH_ATK_BACK);
                 }
@@ -49,7 +49,7 @@ public class NPCDashState : BasicState
             }
             else
             {
-                if (posByPass.y > 0)
+                if (offset.y > 0)
                 {
                     _parent.animator.Play(AnimationIndex.DASH_ATK_DOWN);
                 }
