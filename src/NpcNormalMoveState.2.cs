@@ -20,10 +20,9 @@ public class NpcNormalMoveState : BasicState {
 
 	public override void EnterState()
 	{
-		NpcControl npcControl = _parent;
 		// KI is spent on entry. CanEnterState only allows entry when KI is at least
 		// kiCost.
-		npcControl.KI = (float)npcControl.KI - stateData.kiCost;
+		_parent.KI -= stateData.kiCost;
 		_parent.ForceFacingEnemy();
 		_parent.audioHandle.PlaySound(SoundIndex.HIT_5);
 		if (isLeftHand)
@@ -65,7 +64,7 @@ public class NpcNormalMoveState : BasicState {
 
 	public override bool CanEnterState()
 	{
-		if ((float)_parent.KI >= stateData.kiCost)
+		if (_parent.KI >= stateData.kiCost)
 		{
 			return true;
 		}
@@ -75,8 +74,7 @@ public class NpcNormalMoveState : BasicState {
 	public void ResetMove()
 	{
 		isLeftHand = !isLeftHand;
-		NpcControl npcControl = _parent;
-		npcControl.KI = (float)npcControl.KI - stateData.kiCost;
+		_parent.KI -= stateData.kiCost;
 		_parent.ForceFacingEnemy();
 		_parent.audioHandle.PlaySound(SoundIndex.NORMAL_MOVE_01);
 		if (isLeftHand)
@@ -104,8 +102,7 @@ public class NpcNormalMoveState : BasicState {
 	public void RepeatHandSkill()
 	{
 		isLeftHand = !isLeftHand;
-		NpcControl npcControl = _parent;
-		npcControl.KI = (float)npcControl.KI - stateData.kiCost;
+		_parent.KI -= stateData.kiCost;
 		_parent.ForceFacingEnemy();
 		_parent.audioHandle.PlaySound(SoundIndex.HIT_5);
 		if (isLeftHand)

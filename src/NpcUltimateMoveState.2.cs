@@ -69,7 +69,7 @@ public class NpcUltimateMoveState : BasicState {
 
 	public override bool CanEnterState()
 	{
-		if ((float)_parent.KI >= stateData.kiCost)
+		if (_parent.KI >= stateData.kiCost)
 		{
 			return true;
 		}
@@ -89,9 +89,8 @@ public class NpcUltimateMoveState : BasicState {
 	}
 	public override void EnterState()
 	{
-		NpcControl npcControl = _parent;
 		// KI is spent on entry. CanEnterState allows entry only when KI is at least kiCost.
-		npcControl.KI = (float)npcControl.KI - stateData.kiCost;
+		_parent.KI -= stateData.kiCost;
 		_parent.audioHandle.PlaySound(SoundIndex.NORMAL_MOVE_01);
 		_parent.ForceFacingEnemy();
 		_parent.animator.Play(AnimationIndex.ULTIMATE_SKILL);
