@@ -37,10 +37,10 @@ public class NPCCounterState : BasicState
 
     private void SpawnProjectile(int _index)
     {
-        Transform pj = this._parent.effectSpam.SpawnPrefab(this.stateData.projectile[_index].prefab);
-        pj.position = this._parent.CalculatorSpawnPosition(this.stateData.projectile[_index].offset);
-        pj.right = this._parent.GetAtkDirection();
-        pj.GetComponent<BaseSkill>().StartSkill(this._parent);
+        Transform projectile = this._parent.effectSpam.SpawnPrefab(this.stateData.projectile[_index].prefab);
+        projectile.position = this._parent.CalculatorSpawnPosition(this.stateData.projectile[_index].offset);
+        projectile.right = this._parent.GetAtkDirection();
+        projectile.GetComponent<BaseSkill>().StartSkill(this._parent);
     }
 
     /// <summary>
@@ -120,8 +120,8 @@ public class NPCCounterState : BasicState
         {
             if (this._runStateTime < this.stateData.moveTime)
             {
-                Vector2 vect = this._counterDirection * this._counterSpeed * Time.deltaTime;
-                this._parent.moveHandler.moveATK(vect);
+                Vector2 movement = this._counterDirection * this._counterSpeed * Time.deltaTime;
+                this._parent.moveHandler.moveATK(movement);
 
                 //hãm speed nhận vật theo thời gian
                 this._counterSpeed *= this.stateData.friction;
