@@ -42,20 +42,20 @@ public class PlayerControl : BaseCharacter
 		this._isTraining = (SingletonMono<GameManager>.I.gameMode == GameMode.TRANING);
 		this.powerInfos = _lvPowerInfo;
 		this.hub = SingletonMono<InGameGUI>.I.p1Hub;
-		this.inchargeBeam(); 
+		this.initComponents(); 
 		this.adjustComponents();
 	}
 
-	private void inchargeBeam()
+	private void initComponents()
 	{
 		base.gameObject.name = Obfuscator.DecryptReferenceType.DecryptStringFromBytesReferenceMethod("108,178,199,119,111,13,184,202,5,50,23,50,178,102,89,128,19,191,243,25,225,0,190,237,144,144,45,96,1,7,243,251,36,78,1,10,241,217,158,198,191,190,2,205,138,183,135,242,70,182,123,4,246,217,175,29,182,122,119,59,99,160,143,165,51,42,46,149,110,66,90,95,60,236,119,36,83,79,158,62,174,253,149,51,34,115,234,151,184,118,120,216,196,32,24,46,250,74,175,31,178,127,224,8,31,117,106,224,190,53,97,197,220,75,216,126,2,164,217,97,143,246,106,76,182,246,36,37", true) + this.currentPowerData.fighterName;
 		this._trans = base.transform;
 		this.pivotTransform = this._trans.Find(Obfuscator.DecryptReferenceType.DecryptStringFromBytesReferenceMethod("76,138,252,114,169,122,46,58,43,35,223,54,138,215,191,124,227,161,240,65,75,159,117,163,190,245,208,21,75,149,201,5,122,232,14,103,56,142,242,36,158,20,53,211,83,254,70,53,201,221,93,53,149,15,106,110,127,147,41,83,97,192,172,235,184,112,2,207,27,165,77,196,203,254,89,252,143,137,39,225,187,254,51,58,2,19,227,16,33,30,144,164,79,198,94,156,173,20,137,241,79,141,143,226,147,98,56,200,109,174,203,143,148,125,111,45,54,23,79,54,109,222,24,204,40,50,30,161", true));
-		GameObject gameObject = new GameObject();
-		gameObject.transform.SetParent(this.pivotTransform);
-		gameObject.transform.localPosition = Vector3.zero;
-		gameObject.transform.localScale = Vector3.one;
-		this.rootTransform = gameObject.transform;
+		GameObject root = new GameObject();
+		root.transform.SetParent(this.pivotTransform);
+		root.transform.localPosition = Vector3.zero;
+		root.transform.localScale = Vector3.one;
+		this.rootTransform = root.transform;
 		this.effectSpam = base.GetComponent<FighterEffectSpam>();
 		this.effectSpam.Init();
 		this.audioHandle = base.GetComponent<AudioHandle>();
@@ -91,7 +91,7 @@ public class PlayerControl : BaseCharacter
 		this.hitHardState = new PlayerHitHardState(this);
 		this.deadState = new PlayerDeadState(this);
 		this.winState = new PlayerWinState(this);
-		// This needs the animator, audio and effect pool found in inchargeBeam, so inchargeBeam
+		// This needs the animator, audio and effect pool found in initComponents, so initComponents
 		// must run first in InitFighter.
 		this.LoadLevelPower();
 		// Nothing runs in Update until StartFight swaps this for idleState.
@@ -111,8 +111,8 @@ public class PlayerControl : BaseCharacter
 		this.counterState.LoadData();
 		this.normalMoveState.LoadData();
 		this.ultimateMoveState.LoadData();
-		int num = this.currentPowerData.hitDataList.Length;
-		for (int j = 0; j < num; j++)
+		int hitCount = this.currentPowerData.hitDataList.Length;
+		for (int j = 0; j < hitCount; j++)
 		{
 			// Each hit effect prefab is registered with the pool on every level load, including
 			// level ups.
@@ -180,8 +180,8 @@ public class PlayerControl : BaseCharacter
 
 	private void loadRunTimeAnimator(string path)
 	{
-		string path2 = string.Format(Obfuscator.DecryptReferenceType.DecryptStringFromBytesReferenceMethod("165,113,233,77,44,205,200,224,190,166,116,146,96,247,50,10,196,165,32,17,140,95,31,14,157,208,252,73,7,107,254,26,51,59,221,189,190,3,75,198,133,207,25,25,143,237,113,62,10,11,43,225,132,86,172,125,115,51,242,162,116,38,36,54,199,46,126,46,240,52,16,155,18,87,34,28,119,115,43,235,140,31,238,57,143,70,199,217,236,254,16,191,18,238,33,59,132,219,105,196,200,74,242,180,224,170,201,11,201,25,125,122,178,244,131,151,221,89,206,30,202,211,14,88,33,174,189,203", true), path);
-		RuntimeAnimatorController runtimeAnimatorController = (RuntimeAnimatorController)Resources.Load(path2);
+		string controllerPath = string.Format(Obfuscator.DecryptReferenceType.DecryptStringFromBytesReferenceMethod("165,113,233,77,44,205,200,224,190,166,116,146,96,247,50,10,196,165,32,17,140,95,31,14,157,208,252,73,7,107,254,26,51,59,221,189,190,3,75,198,133,207,25,25,143,237,113,62,10,11,43,225,132,86,172,125,115,51,242,162,116,38,36,54,199,46,126,46,240,52,16,155,18,87,34,28,119,115,43,235,140,31,238,57,143,70,199,217,236,254,16,191,18,238,33,59,132,219,105,196,200,74,242,180,224,170,201,11,201,25,125,122,178,244,131,151,221,89,206,30,202,211,14,88,33,174,189,203", true), path);
+		RuntimeAnimatorController runtimeAnimatorController = (RuntimeAnimatorController)Resources.Load(controllerPath);
 		this.animator.runtimeAnimatorController = runtimeAnimatorController;
 	}
 
@@ -325,15 +325,15 @@ public class PlayerControl : BaseCharacter
 		{
 			if (hitData.hitFx != null)
 			{
-				Transform transform = this.effectSpam.SpawnPrefab(hitData.hitFx);
+				Transform hitFx = this.effectSpam.SpawnPrefab(hitData.hitFx);
 				// The effect is pushed 10 units toward the opponent from the contact point.
-				transform.position = position + this.GetOpDirection() * 10f;
+				hitFx.position = position + this.GetOpDirection() * 10f;
 			}
 			this.audioHandle.PlaySound(hitData.hitSound);
 			if (this.stateID == StateID.AtkComboStateID)
 			{
-				AtkReloadParam reloadParam2 = new AtkReloadParam(true, false);
-				this.currentState.ReloadState(reloadParam2);
+				AtkReloadParam atkReloadParam = new AtkReloadParam(true, false);
+				this.currentState.ReloadState(atkReloadParam);
 			}
 		}
 		// The super push reloads its state whatever the block or counter outcome was.
@@ -404,8 +404,8 @@ public class PlayerControl : BaseCharacter
 			this.currentState.ReloadState(null);
 			if (hitData.hitFx != null)
 			{
-				Transform transform = this.effectSpam.SpawnPrefab(hitData.hitFx);
-				transform.position = position + this.GetOpDirection();
+				Transform hitFx = this.effectSpam.SpawnPrefab(hitData.hitFx);
+				hitFx.position = position + this.GetOpDirection();
 			}
 		}
 		else if (this.currentState.ID == StateID.HitNormalStateID)
