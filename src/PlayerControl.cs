@@ -181,8 +181,7 @@ public class PlayerControl : BaseCharacter
 	private void loadRunTimeAnimator(string path)
 	{
 		string controllerPath = string.Format(Obfuscator.DecryptReferenceType.DecryptStringFromBytesReferenceMethod("165,113,233,77,44,205,200,224,190,166,116,146,96,247,50,10,196,165,32,17,140,95,31,14,157,208,252,73,7,107,254,26,51,59,221,189,190,3,75,198,133,207,25,25,143,237,113,62,10,11,43,225,132,86,172,125,115,51,242,162,116,38,36,54,199,46,126,46,240,52,16,155,18,87,34,28,119,115,43,235,140,31,238,57,143,70,199,217,236,254,16,191,18,238,33,59,132,219,105,196,200,74,242,180,224,170,201,11,201,25,125,122,178,244,131,151,221,89,206,30,202,211,14,88,33,174,189,203", true), path);
-		RuntimeAnimatorController runtimeAnimatorController = (RuntimeAnimatorController)Resources.Load(controllerPath);
-		this.animator.runtimeAnimatorController = runtimeAnimatorController;
+		this.animator.runtimeAnimatorController = (RuntimeAnimatorController)Resources.Load(controllerPath);
 	}
 
 	private void Update()
