@@ -92,7 +92,7 @@ public class BaseCharacter: MonoBehaviour {
 		set { 
 			_KI = value;
 			// Unlike HP, the raw value is sent to the bar, not a ratio.
-			hub.SetKi ((float)_KI);
+			hub.SetKi (_KI);
 		}
 	}
 

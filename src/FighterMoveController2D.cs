@@ -110,7 +110,7 @@ public class FighterMoveController2D : MonoBehaviour
 		_trans.position = target;
 		if (Time.deltaTime > 0f)
 		{
-			_velocity = (Vector2)(target - position) / Time.deltaTime;
+			_velocity = (target - position) / Time.deltaTime;
 		}
 		_landed = deltaMovement.y < 0f && isGrounded;
 		_becameGrounded = !wasGrounded && _landed;

@@ -27,7 +27,7 @@ public class PlayerChargeState : BasicState {
 	public override void EnterState()
 	{
 		isMaxKi = false;
-		if ((float)_parent.KI >= _parent.currentPowerData.maxKI && _parent.isMaxPowerLevel)
+		if (_parent.KI >= _parent.currentPowerData.maxKI && _parent.isMaxPowerLevel)
 		{
 			// At full KI and maximum power level there is nothing to charge, so the fighter just
 			// idles.

@@ -163,7 +163,7 @@ public class PlayerControl : BaseCharacter
 		this.loadRunTimeAnimator(this.currentPowerData.animatorController);
 		this.kiValue = this.currentPowerData.maxKI;
 		// KI starts at half of maxKI, or full when BoostKi is on. A maxKI of 100 gives 50, or 100.
-		this.KI = (float)this.kiValue / ((!SingletonMono<GameManager>.I.BoostKi) ? 2f : 1f);
+		this.KI = this.kiValue / ((!SingletonMono<GameManager>.I.BoostKi) ? 2f : 1f);
 		this.maxHitPoints = (int)(this.currentPowerData.maxHP * ((!SingletonMono<GameManager>.I.BoostHp) ? 1f : 1.5f));
 		this.HP = this.maxHitPoints;
 		// In survival mode a positive HP left from the previous fight replaces full HP. Zero or

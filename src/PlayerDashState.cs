@@ -47,7 +47,7 @@ public class PlayerDashState : BasicState
 		if (!isAtk && _runStateTime > stateData.waitTime) {
 			
 			Vector3 posOpponent = _parent._oppenent._trans.position;
-			Vector2 posAtk = _parent.moveHandler.CalDashPosition ((Vector2)posOpponent);
+			Vector2 posAtk = _parent.moveHandler.CalDashPosition (posOpponent);
 			posOpponent.x += posAtk.x;
 			posOpponent.y += posAtk.y;
 			_parent._trans.position = posOpponent;
