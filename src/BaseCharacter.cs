@@ -140,8 +140,8 @@ public class BaseCharacter: MonoBehaviour {
 	/// </summary>
 	public HitData GetHitData(HitDataIndexName index)
 	{
-		int max = currentPowerData.hitDataList.Length;
-		for(int i = 0; i < max; ++i)
+		int hitCount = currentPowerData.hitDataList.Length;
+		for(int i = 0; i < hitCount; ++i)
 		{
 			if( currentPowerData.hitDataList[i].index == index)
 				return currentPowerData.hitDataList[i];
