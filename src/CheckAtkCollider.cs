@@ -36,10 +36,10 @@ public class CheckAtkCollider : MonoBehaviour
         {
 
             // Zero direction and distance turn the cast into an overlap test at the current pose.
-            RaycastHit2D raycastHit2D = Physics2D.BoxCast(cachedTransform.position, attackCollider.size, cachedTransform.eulerAngles.z, Vector2.zero, 0, opMask);
-            if (raycastHit2D.collider != null)
+            RaycastHit2D hit = Physics2D.BoxCast(cachedTransform.position, attackCollider.size, cachedTransform.eulerAngles.z, Vector2.zero, 0, opMask);
+            if (hit.collider != null)
             {
-                ownerCharacter.hitOpponent(raycastHit2D.point);
+                ownerCharacter.hitOpponent(hit.point);
                 hasHit = true;
             }
         }
