@@ -60,8 +60,8 @@ public class PlayerSuperMoveState : BasicState
 	public override void ExcuseState ()
 	{
 		if (!_isHitOP && _runStateTime < stateData.moveTime) {
-			Vector2 currentSpeed = _atkDirection * _pushSpeed * Time.deltaTime;
-			_parent.moveHandler.moveATK (currentSpeed);
+			Vector2 movement = _atkDirection * _pushSpeed * Time.deltaTime;
+			_parent.moveHandler.moveATK (movement);
 			if (_pushSpeed > 0) {
 				_pushSpeed -= stateData.friction * _pushSpeed * Time.deltaTime;
 			} else {

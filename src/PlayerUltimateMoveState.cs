@@ -81,17 +81,17 @@ public class PlayerUltimateMoveState : BasicState
 	public override void ReloadState (ReloadStateParam reloadData)
 	{
 		if (reloadData != null) {
-			SuperSkillReloadParam _reloadData = reloadData as SuperSkillReloadParam;
-			if (_reloadData.isLosehitFight) {
+			SuperSkillReloadParam skillParam = reloadData as SuperSkillReloadParam;
+			if (skillParam.isLosehitFight) {
 				SingletonMono<InGameGUI>.I.pushBtn.SetActive (false);
 				_parent.OnGetHit (_parent.GetHitData (HitDataIndexName.ULTIMATE_MOVE_LOSE), Vector3.zero);
 				return;
 			}
-			if (_reloadData.isEndSkill) {
+			if (skillParam.isEndSkill) {
 				_parent.ChangeState (_parent.idleState);
 				return;
 			}
-			if (_reloadData.isHitSuperSkill && !hitUltimateMove) {
+			if (skillParam.isHitSuperSkill && !hitUltimateMove) {
 				hitUltimateMove = true;
 				SingletonMono<InGameGUI>.I.pushBtn.SetActive (true);
 			}
