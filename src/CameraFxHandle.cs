@@ -54,23 +54,23 @@ public class CameraFxHandle : SingletonMono<CameraFxHandle>
 
 	private void UpdatePos()
 	{
-		Vector3 vector = p1.position;
-		Vector3 vector2 = p2.position;
+		Vector3 p1Pos = p1.position;
+		Vector3 p2Pos = p2.position;
 		if (isForceP1)
 		{
 			// Forcing one player makes both points the same, so the midpoint and the distance
 			// checks all centre on that player alone.
-			vector2 = vector;
+			p2Pos = p1Pos;
 		}
 		else if (isForceP2)
 		{
-			vector = vector2;
+			p1Pos = p2Pos;
 		}
-		float num = Mathf.Abs(vector.y - vector2.y);
-		float num2 = Mathf.Abs(vector.x - vector2.x);
+		float gapY = Mathf.Abs(p1Pos.y - p2Pos.y);
+		float gapX = Mathf.Abs(p1Pos.x - p2Pos.x);
 		// Zoom out to 175 once the players are further apart than 180 wide or its screen-height
 		// equivalent; otherwise zoom back to 130.
-		if (num > maxOrthographicSizeH || num2 > maxOrthographicSize)
+		if (gapY > maxOrthographicSizeH || gapX > maxOrthographicSize)
 		{
 			minOrthographicSize = 175f;
 		}
@@ -80,57 +80,57 @@ public class CameraFxHandle : SingletonMono<CameraFxHandle>
 		}
 		// Visible world height and width. Size 130 on a 16:9 screen gives 260 high and about 462
 		// wide.
-		float num3 = _camera.orthographicSize * 2f;
-		float num4 = num3 * (float)Screen.width / (float)Screen.height;
-		Vector3 vector3 = (vector + vector2) / 2f;
+		float viewHeight = _camera.orthographicSize * 2f;
+		float viewWidth = viewHeight * (float)Screen.width / (float)Screen.height;
+		Vector3 center = (p1Pos + p2Pos) / 2f;
 		// If player 2 is off screen, keep player 1 half a view minus 5 from the edge, so player 1
 		// stays in view.
-		if (Mathf.Abs(vector2.x - _transform.position.x) > num4 / 2f)
+		if (Mathf.Abs(p2Pos.x - _transform.position.x) > viewWidth / 2f)
 		{
-			if (vector.x > vector2.x)
+			if (p1Pos.x > p2Pos.x)
 			{
-				vector3.x = vector.x - num4 / 2f + 5f;
+				center.x = p1Pos.x - viewWidth / 2f + 5f;
 			}
 			else
 			{
-				vector3.x = vector.x + num4 / 2f - 5f;
+				center.x = p1Pos.x + viewWidth / 2f - 5f;
 			}
 		}
-		if (Mathf.Abs(vector2.y - _transform.position.y) > num3 / 2f)
+		if (Mathf.Abs(p2Pos.y - _transform.position.y) > viewHeight / 2f)
 		{
-			if (vector.y > vector2.y)
+			if (p1Pos.y > p2Pos.y)
 			{
-				vector3.y = vector.y - num3 / 2f + 20f;
+				center.y = p1Pos.y - viewHeight / 2f + 20f;
 			}
 			else
 			{
-				vector3.y = vector.y + num3 / 2f - 20f;
+				center.y = p1Pos.y + viewHeight / 2f - 20f;
 			}
 		}
 		// Push the view back inside the map, allowing 60 below ground and 20 beyond the sky, left
 		// and right.
-		float num5 = vector3.y - num3 / 2f - (mapInfo.ground - 60f);
-		if (num5 < 0f)
+		float overflow = center.y - viewHeight / 2f - (mapInfo.ground - 60f);
+		if (overflow < 0f)
 		{
-			vector3.y -= num5;
+			center.y -= overflow;
 		}
-		num5 = vector3.y + num3 / 2f - (mapInfo.sky + 20f);
-		if (num5 > 0f)
+		overflow = center.y + viewHeight / 2f - (mapInfo.sky + 20f);
+		if (overflow > 0f)
 		{
-			vector3.y -= num5;
+			center.y -= overflow;
 		}
-		num5 = vector3.x - num4 / 2f - (mapInfo.left - 20f);
-		if (num5 < 0f)
+		overflow = center.x - viewWidth / 2f - (mapInfo.left - 20f);
+		if (overflow < 0f)
 		{
-			vector3.x -= num5;
+			center.x -= overflow;
 		}
-		num5 = vector3.x + num4 / 2f - (mapInfo.right + 20f);
-		if (num5 > 0f)
+		overflow = center.x + viewWidth / 2f - (mapInfo.right + 20f);
+		if (overflow > 0f)
 		{
-			vector3.x -= num5;
+			center.x -= overflow;
 		}
-		vector3.z = -30f;
-		targetPos = vector3;
+		center.z = -30f;
+		targetPos = center;
 		// The zoom eases towards its target, while the position moves at most 10 units per frame.
 		_camera.orthographicSize = Mathf.Lerp(_camera.orthographicSize, minOrthographicSize, Time.deltaTime * 7f);
 		_transform.position = Vector3.MoveTowards(_transform.position, targetPos, 10f);
