@@ -81,7 +81,7 @@ public class CameraFxHandle : SingletonMono<CameraFxHandle>
 		// Visible world height and width. Size 130 on a 16:9 screen gives 260 high and about 462
 		// wide.
 		float viewHeight = _camera.orthographicSize * 2f;
-		float viewWidth = viewHeight * (float)Screen.width / (float)Screen.height;
+		float viewWidth = viewHeight * Screen.width / Screen.height;
 		Vector3 center = (p1Pos + p2Pos) / 2f;
 		// If player 2 is off screen, keep player 1 half a view minus 5 from the edge, so player 1
 		// stays in view.
@@ -163,7 +163,7 @@ public class CameraFxHandle : SingletonMono<CameraFxHandle>
 		_camera = Camera.main;
 		cameraShake = base.GetComponentInChildren(typeof(CameraShake)) as CameraShake;
 		// Height limit scaled to the aspect ratio: 180 on 1920x1080 gives about 101.
-		maxOrthographicSizeH = maxOrthographicSize * (float)Screen.height / (float)Screen.width;
+		maxOrthographicSizeH = maxOrthographicSize * Screen.height / Screen.width;
 		p1 = p1_;
 		p2 = p2_;
 		isForceP1 = false;
