@@ -127,8 +127,8 @@ public class Kameha : BaseSkill {
                 {
                     if (hits[hitIndex].collider.CompareTag("193364937938929090540037433130764540843055942430856710330280014475824421355318827927422538841479290"))
                     {
-                        BaseSkill BaseSkill = hits[hitIndex].collider.GetComponent<BaseSkill>();
-                        if (BaseSkill != null)
+                        BaseSkill otherSkill = hits[hitIndex].collider.GetComponent<BaseSkill>();
+                        if (otherSkill != null)
                         {
                             // Only the first clash decides who wins; after that only the winner
                             // keeps pushing, and the loser is pushed through OppenentPushSpeed.
@@ -136,7 +136,7 @@ public class Kameha : BaseSkill {
                             {
                                 if (isWinningClash)
                                 {
-                                    BaseSkill.OppenentPushSpeed(currentSpeed);
+                                    otherSkill.OppenentPushSpeed(currentSpeed);
                                     break;
                                 }
                             }
@@ -145,10 +145,10 @@ public class Kameha : BaseSkill {
                                 hasClashed = true;
                                 // The clash is won only if both beams would reach a hitbox along
                                 // their full line.
-                                if (BaseSkill.CanHitOppenent() && CanHitOppenent())
+                                if (otherSkill.CanHitOppenent() && CanHitOppenent())
                                 {
                                     isWinningClash = true;
-                                    BaseSkill.OppenentPushSpeed(currentSpeed);
+                                    otherSkill.OppenentPushSpeed(currentSpeed);
 
                                     var param = new SuperSkillReloadParam(false, true, false);
                                     ownerCharacter.currentState.ReloadState(param);
@@ -158,8 +158,8 @@ public class Kameha : BaseSkill {
                         }
                     }
 
-                    HitboxArea dm = hits[hitIndex].collider.GetComponent<HitboxArea>();
-                    if (dm != null)
+                    HitboxArea hitbox = hits[hitIndex].collider.GetComponent<HitboxArea>();
+                    if (hitbox != null)
                     {
                         // Up to five timed hits land at least 0.15 seconds apart; a hitbox found
                         // after that takes the finishing hit and stops Update.
@@ -169,7 +169,7 @@ public class Kameha : BaseSkill {
                             {
                                 hitsDealt++;
                                 lastHitTime = Time.time;
-                                dm.parent.OnGetHit(hitData, hits[hitIndex].point);
+                                hitbox.parent.OnGetHit(hitData, hits[hitIndex].point);
 
                                 Transform fx = ownerCharacter.effectSpam.SpawnPrefab(hitData.hitFx);
                                 fx.position = hits[hitIndex].point;
@@ -178,7 +178,7 @@ public class Kameha : BaseSkill {
                         else
                         {
                             isFinished = true;
-                            dm.parent.OnGetHit(finalHitData, hits[hitIndex].point);
+                            hitbox.parent.OnGetHit(finalHitData, hits[hitIndex].point);
 
                             Transform fx = ownerCharacter.effectSpam.SpawnPrefab(finalHitData.hitFx);
                             fx.position = hits[hitIndex].point;
@@ -256,8 +256,8 @@ public class Kameha : BaseSkill {
                     continue;
                 }
 
-                HitboxArea dm = hits[hitIndex].collider.GetComponent<HitboxArea>();
-                if (dm != null) return true;
+                HitboxArea hitbox = hits[hitIndex].collider.GetComponent<HitboxArea>();
+                if (hitbox != null) return true;
             }
         }
 
