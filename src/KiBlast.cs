@@ -7,7 +7,7 @@ public class KiBlast : BaseSkill {
     public float lifeTime = 5f;
     bool hasHit;
     HitData hitData;
-    private void OnDespawned(SpawnPool PathologicalspawnPool) {
+    private void OnDespawned(SpawnPool pool) {
         // The impact effect plays only when despawned after a hit, not when lifeTime runs out.
         if (hasHit) {
             Transform fx = ownerCharacter.effectSpam.SpawnPrefab(hitData.hitFx);
@@ -51,19 +51,19 @@ public class KiBlast : BaseSkill {
                 return;
             }
 
-            HitboxArea dm = hit.collider.GetComponent<HitboxArea>();
-            if (dm) {
-                dm.parent.OnGetHit(hitData, cachedTransform.position);
+            HitboxArea hitbox = hit.collider.GetComponent<HitboxArea>();
+            if (hitbox) {
+                hitbox.parent.OnGetHit(hitData, cachedTransform.position);
             }
 
             ownerCharacter.effectSpam.DespawnPrefab(cachedTransform);
         }
     }
 
-    void OnSpawned(SpawnPool PathologicalspawnPool) {
+    void OnSpawned(SpawnPool pool) {
         hasHit = false;
 
         // A timed despawn caps the ball's life at lifeTime even when it never hits anything.
-        PathologicalspawnPool.Despawn(transform, lifeTime);
+        pool.Despawn(transform, lifeTime);
     }
 }
