@@ -56,8 +56,8 @@ public class FingerBeam : BaseSkill
 		direction = ((!(base.transform.localScale.x > 0f)) ? (-1) : 1);
 		// Minimum length is the three sprite widths, e.g. 20 + 40 + 20 = 80 before growth.
 		currentLength = startWidth + midWidth + endWidth;
-		Vector3 vector = startPoint.right * direction;
-		endPoint.position = startPoint.position + vector * currentLength;
+		Vector3 dir = startPoint.right * direction;
+		endPoint.position = startPoint.position + dir * currentLength;
 		Vector2 size = boxCollider.size;
 		size.x = currentLength;
 		boxCollider.size = size;
@@ -84,9 +84,9 @@ public class FingerBeam : BaseSkill
 
 	private void GrowBeam()
 	{
-		Vector3 vector = startPoint.right * direction;
+		Vector3 dir = startPoint.right * direction;
 		currentLength = currentLength + moveSpeed * Time.deltaTime;
-		endPoint.position = startPoint.position + vector * currentLength;
+		endPoint.position = startPoint.position + dir * currentLength;
 		Vector2 size = boxCollider.size;
 		size.x = currentLength;
 		boxCollider.size = size;
@@ -113,14 +113,14 @@ public class FingerBeam : BaseSkill
 		RaycastHit2D[] hits = Physics2D.BoxCastAll(point, size, startPoint.eulerAngles.z, Vector2.zero, 0f, targetMask);
 		for (int i = 0; i < hits.Length; i++)
 		{
-			HitboxArea component = hits[i].collider.GetComponent<HitboxArea>();
-			if (hits[i].transform.Equals(base.transform) || component == null || hitIds.Contains(component.GetInstanceID()))
+			HitboxArea hitbox = hits[i].collider.GetComponent<HitboxArea>();
+			if (hits[i].transform.Equals(base.transform) || hitbox == null || hitIds.Contains(hitbox.GetInstanceID()))
 			{
 				continue;
 			}
-			hitIds.Add(component.GetInstanceID());
+			hitIds.Add(hitbox.GetInstanceID());
 			HitData hitData = ownerCharacter.GetHitData(HitDataIndexName.ULTIMATE_MOVE_0);
-			component.parent.OnGetHit(hitData, hits[i].point);
+			hitbox.parent.OnGetHit(hitData, hits[i].point);
 			if (hitData.hitFx != null)
 			{
 				ownerCharacter.effectSpam.SpawnPrefab(hitData.hitFx).position = hits[i].point;
