@@ -27,8 +27,8 @@ public class CounterKi : BaseSkill
 	{
 		if (hasHit)
 		{
-			Transform transform = ownerCharacter.effectSpam.SpawnPrefab(hitData.hitFx);
-			transform.position = cachedTransform.position;
+			Transform fx = ownerCharacter.effectSpam.SpawnPrefab(hitData.hitFx);
+			fx.position = cachedTransform.position;
 		}
 	}
 
@@ -47,9 +47,9 @@ public class CounterKi : BaseSkill
 	{
 		// Distance scales with frame time: at 500 units/s and 0.02 s this is a 10-unit step along
 		// local right.
-		Vector3 vector = cachedTransform.right * moveSpeed * Time.deltaTime;
-		CheckCollision(vector);
-		cachedTransform.position += vector;
+		Vector3 step = cachedTransform.right * moveSpeed * Time.deltaTime;
+		CheckCollision(step);
+		cachedTransform.position += step;
 	}
 
 	private void CheckCollision(Vector2 movement)
@@ -72,11 +72,11 @@ public class CounterKi : BaseSkill
 			ownerCharacter.effectSpam.DespawnPrefab(cachedTransform);
 			return;
 		}
-		HitboxArea component = raycastHit2D.collider.GetComponent<HitboxArea>();
+		HitboxArea hitbox = raycastHit2D.collider.GetComponent<HitboxArea>();
 		// A collider without HitboxArea still despawns the projectile without dealing damage.
-		if (component != null)
+		if (hitbox != null)
 		{
-			component.parent.OnGetHit(hitData, cachedTransform.position);
+			hitbox.parent.OnGetHit(hitData, cachedTransform.position);
 		}
 		ownerCharacter.effectSpam.DespawnPrefab(cachedTransform);
 	}
