@@ -47,7 +47,7 @@ public class InGameManager : SingletonMono<InGameManager>
             chiStrenght[i] = Instantiate((CharacterInfo)Resources.Load(resourceGo));
             // Difficulty 0 raises the player's max HP by 20 percent, truncated toward zero: 100
             // becomes 120, 99 becomes 118.
-            if ((int)SingletonMono<DataManager>.I.saveData.gameDifficult == 0)
+            if (SingletonMono<DataManager>.I.saveData.gameDifficult == GameDifficult.EASY)
             {
                 chiStrenght[i].maxHP = (int)(chiStrenght[i].maxHP * 1.2f);
             }
