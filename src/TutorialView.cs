@@ -23,8 +23,8 @@ public class TutorialView : View
 
     private void ShowTutorial()
     {
-        int ilen = tutorialStep.Length;
-        for (int i = 0; i < ilen; i++)
+        int count = tutorialStep.Length;
+        for (int i = 0; i < count; i++)
         {
             // Exactly one page is active: the one whose index equals step.
             tutorialStep[i].SetActive(i == step);

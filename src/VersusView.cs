@@ -88,7 +88,7 @@ public class VersusView : View
         var records = ConfigDataManager.configFighter.records;
         // Slots come from the scene's fighterList, not the config. Slots past the record count are
         // blacked out and disabled.
-        for (int i = 0, ilen = fighterList.Length; i < ilen; i++)
+        for (int i = 0, count = fighterList.Length; i < count; i++)
         {
             // Copy of i so that each click handler keeps its own slot index rather than the shared
             // loop variable.
