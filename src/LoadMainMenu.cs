@@ -10,14 +10,14 @@ public class LoadMainMenu : MonoBehaviour
     public Text progressTx;
     public Image LoadingImage;
 
-    public void ShowBackground(int _insceneIndex)
+    public void ShowBackground(int _sceneIndex)
     {
         gameObject.SetActive(true);
         LoadingImage.DOFade(1, 0.3f);
         // Loading starts once the screen is fully opaque.
         canv.DOFade(1, 0.3f).OnComplete(() =>
         {
-            StartCoroutine(LoadScene(_insceneIndex));
+            StartCoroutine(LoadScene(_sceneIndex));
         });
     }
 
