@@ -85,7 +85,6 @@ public class VersusView : View
 
     void ShowData()
     {
-        var records = ConfigDataManager.configFighter.records;
         // Slots come from the scene's fighterList, not the config. Slots past the record count are
         // blacked out and disabled.
         for (int i = 0, count = fighterList.Length; i < count; i++)
@@ -243,8 +242,7 @@ public class VersusView : View
 
         SingletonMono<GameManager>.Instance.map = mapIndex;
 
-        ConfigBattleMapRecord battleMapRecord = ConfigDataManager.configBattleMap.records[mapIndex];
-        stageName.text = battleMapRecord.name;
+        stageName.text = ConfigDataManager.configBattleMap.records[mapIndex].name;
 
         SingletonMono<AudioManager>.Instance.PlaySound(MenuSoundIndex.CLICK);
     }
