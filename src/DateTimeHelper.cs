@@ -12,8 +12,7 @@ public class DateTimeHelper
 
         var endOfday = new DateTime(nowTime.Year, nowTime.Month, nowTime.Day, 23, 59, 59, 999);
 
-        TimeSpan ts = endOfday - nowTime;
-        return (int)ts.TotalSeconds;
+        return (int)(endOfday - nowTime).TotalSeconds;
     }
 
     public static DateTime GetTimeNow()
