@@ -480,11 +480,11 @@ public class GameSaveData
         // Requires ConfigDataManager.configFighter to be loaded first. Every fighter with
         // unlock_price 0 starts unlocked, in config order, and earlier unlocks are dropped with
         // the old list.
-        List<ConfigFighterRecord> configFighterBase =
+        List<ConfigFighterRecord> fighterRecords =
             ConfigDataManager.configFighter.records;
-        for (int i = 0; i < configFighterBase.Count; i++)
+        for (int i = 0; i < fighterRecords.Count; i++)
         {
-            if (configFighterBase[i].unlock_price == 0)
+            if (fighterRecords[i].unlock_price == 0)
                 _unlockCharacter.Add(ConfigDataManager.configFighter
                 .records[i].name);
         }
@@ -505,11 +505,11 @@ public class GameSaveData
         _starterPackTime = DateTime.Now;
 
         _unlockCharacter = new List<string>();
-        List<ConfigFighterRecord> configFighterBase =
+        List<ConfigFighterRecord> fighterRecords =
             ConfigDataManager.configFighter.records;
-        for (int i = 0; i < configFighterBase.Count; i++)
+        for (int i = 0; i < fighterRecords.Count; i++)
         {
-            if (configFighterBase[i].unlock_price == 0)
+            if (fighterRecords[i].unlock_price == 0)
                 _unlockCharacter.Add(ConfigDataManager.configFighter
                 .records[i].name);
         }
