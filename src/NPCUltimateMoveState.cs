@@ -50,21 +50,21 @@ public class NPCUltimateMoveState : BasicState
     {
         if (reloadData != null)
         {
-            SuperSkillReloadParam _reloadData = reloadData as SuperSkillReloadParam;
+            SuperSkillReloadParam skillParam = reloadData as SuperSkillReloadParam;
             // A lost push contest hides the push button and applies the lose hit; it returns
             // before the end or hit flags are read.
-            if (_reloadData.isLosehitFight)
+            if (skillParam.isLosehitFight)
             {
                 SingletonMono<InGameGUI>.I.pushBtn.SetActive(false);
                 _parent.OnGetHit(_parent.GetHitData(HitDataIndexName.ULTIMATE_MOVE_LOSE),Vector3.zero);
                 return;
             }
-            if (_reloadData.isEndSkill)
+            if (skillParam.isEndSkill)
             {
                 _parent.ChangeState(_parent.idleState);
                 return;
             }
-            if (_reloadData.isHitSuperSkill)
+            if (skillParam.isHitSuperSkill)
             {
                 hitUltimateMove = true;
             }

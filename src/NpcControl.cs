@@ -45,7 +45,7 @@ public class NpcControl : BaseCharacter
 		this._isTraining = (SingletonMono<GameManager>.I.gameMode == GameMode.TRANING);
 		this.powerInfos = _lvPowerInfo;
 		this.hub = SingletonMono<InGameGUI>.I.p2Hub;
-		this.inchargeBeam();
+		this.initComponents();
 		this.adjustComponents();
 		// The AI reads the map and its owner, so it starts once the fighter is complete.
 		this.aiControl = base.GetComponentInChildren<AIControl>();
@@ -55,16 +55,16 @@ public class NpcControl : BaseCharacter
 	/// <summary>
 	/// The same children and components as the player's fighter.
 	/// </summary>
-	private void inchargeBeam()
+	private void initComponents()
 	{
 		base.gameObject.name = Obfuscator.DecryptReferenceType.DecryptStringFromBytesReferenceMethod("108,178,199,119,111,13,184,202,5,50,23,50,178,102,89,128,19,191,243,25,225,0,190,237,144,144,45,96,1,7,243,251,36,78,1,10,241,217,158,198,191,190,2,205,138,183,135,242,70,182,123,4,246,217,175,29,182,122,119,59,99,160,143,165,51,42,46,149,110,66,90,95,60,236,119,36,83,79,158,62,174,253,149,51,34,115,234,151,184,118,120,216,196,32,24,46,250,74,175,31,178,127,224,8,31,117,106,224,190,53,97,197,220,75,216,126,2,164,217,97,143,246,106,76,182,246,36,37", true) + this.currentPowerData.fighterName;
 		this._trans = base.transform;
 		this.pivotTransform = this._trans.Find(Obfuscator.DecryptReferenceType.DecryptStringFromBytesReferenceMethod("76,138,252,114,169,122,46,58,43,35,223,54,138,215,191,124,227,161,240,65,75,159,117,163,190,245,208,21,75,149,201,5,122,232,14,103,56,142,242,36,158,20,53,211,83,254,70,53,201,221,93,53,149,15,106,110,127,147,41,83,97,192,172,235,184,112,2,207,27,165,77,196,203,254,89,252,143,137,39,225,187,254,51,58,2,19,227,16,33,30,144,164,79,198,94,156,173,20,137,241,79,141,143,226,147,98,56,200,109,174,203,143,148,125,111,45,54,23,79,54,109,222,24,204,40,50,30,161", true));
-		GameObject rootObject = new GameObject();
-		rootObject.transform.SetParent(this.pivotTransform);
-		rootObject.transform.localPosition = Vector3.zero;
-		rootObject.transform.localScale = Vector3.one;
-		this.rootTransform = rootObject.transform;
+		GameObject root = new GameObject();
+		root.transform.SetParent(this.pivotTransform);
+		root.transform.localPosition = Vector3.zero;
+		root.transform.localScale = Vector3.one;
+		this.rootTransform = root.transform;
 		this.effectSpam = base.GetComponent<FighterEffectSpam>();
 		this.effectSpam.Init();
 		this.audioHandle = base.GetComponent<AudioHandle>();
@@ -322,8 +322,8 @@ public class NpcControl : BaseCharacter
 		{
 			if (hitData.hitFx != null)
 			{
-				Transform fx = this.effectSpam.SpawnPrefab(hitData.hitFx);
-				fx.position = position + this.GetOpDirection() * 10f;
+				Transform hitFx = this.effectSpam.SpawnPrefab(hitData.hitFx);
+				hitFx.position = position + this.GetOpDirection() * 10f;
 			}
 			this.audioHandle.PlaySound(hitData.hitSound);
 			if (this.stateID == StateID.AtkComboStateID)
@@ -414,8 +414,8 @@ public class NpcControl : BaseCharacter
 			this.currentState.ReloadState(null);
 			if (hitData.hitFx != null)
 			{
-				Transform fx = this.effectSpam.SpawnPrefab(hitData.hitFx);
-				fx.position = position + this.GetOpDirection();
+				Transform hitFx = this.effectSpam.SpawnPrefab(hitData.hitFx);
+				hitFx.position = position + this.GetOpDirection();
 			}
 		}
 		else if (this.currentState.ID == StateID.HitNormalStateID)
