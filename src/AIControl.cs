@@ -16,7 +16,7 @@ public class AIControl : MonoBehaviour
 
     private bool isInactive;
 
-    private IEnumerator acter;
+    private IEnumerator delayRoutine;
 
     private bool isAlertUltimateMove;
 
@@ -95,7 +95,7 @@ public class AIControl : MonoBehaviour
 
     /// <summary>
     /// While the wait runs, isInactive makes every thinking method that checks it return early.
-    /// ForceStopTask uses acter to cancel it, so acter must always hold the coroutine that was
+    /// ForceStopTask uses delayRoutine to cancel it, so delayRoutine must always hold the coroutine that was
     /// started last.
     /// </summary>
     private IEnumerator DelayState(BasicState nextState, float delay)
@@ -146,8 +146,8 @@ public class AIControl : MonoBehaviour
                 }
                 else
                 {
-                    this.acter = this.DelayState(this._owner.atkComboState[comboIndex + 1], 0.05f);
-                    base.StartCoroutine(this.acter);
+                    this.delayRoutine = this.DelayState(this._owner.atkComboState[comboIndex + 1], 0.05f);
+                    base.StartCoroutine(this.delayRoutine);
                 }
             }
             else if (this.WillActive(this._mapInfo.stop_atk_rate))
@@ -156,14 +156,14 @@ public class AIControl : MonoBehaviour
             }
             else
             {
-                this.acter = this.DelayState(this._owner.atkComboState[comboIndex + 1], 0.1f);
-                base.StartCoroutine(this.acter);
+                this.delayRoutine = this.DelayState(this._owner.atkComboState[comboIndex + 1], 0.1f);
+                base.StartCoroutine(this.delayRoutine);
             }
         }
         else if (isHitOp && this._owner.dashState.CanEnterState() && this.WillActive(this._mapInfo.dash_atk_combo_rate))
         {
-            this.acter = this.DelayState(this._owner.dashState, 0.2f);
-            base.StartCoroutine(this.acter);
+            this.delayRoutine = this.DelayState(this._owner.dashState, 0.2f);
+            base.StartCoroutine(this.delayRoutine);
         }
         else
         {
@@ -408,8 +408,8 @@ public class AIControl : MonoBehaviour
             {
                 if (distance < this._mapInfo.melee_range)
                 {
-                    this.acter = this.DelayState(this._owner.atkComboState[0], this._mapInfo.action_delay);
-                    base.StartCoroutine(this.acter);
+                    this.delayRoutine = this.DelayState(this._owner.atkComboState[0], this._mapInfo.action_delay);
+                    base.StartCoroutine(this.delayRoutine);
                 }
                 else
                 {
@@ -420,8 +420,8 @@ public class AIControl : MonoBehaviour
             {
                 if (distance < this._mapInfo.strong_atk_range)
                 {
-                    this.acter = this.DelayState(this._owner.superMoveState, this._mapInfo.action_delay);
-                    base.StartCoroutine(this.acter);
+                    this.delayRoutine = this.DelayState(this._owner.superMoveState, this._mapInfo.action_delay);
+                    base.StartCoroutine(this.delayRoutine);
                 }
                 else
                 {
@@ -432,8 +432,8 @@ public class AIControl : MonoBehaviour
             {
                 if (distance < this._mapInfo.melee_range)
                 {
-                    this.acter = this.DelayState(this._owner.counterState, this._mapInfo.action_delay);
-                    base.StartCoroutine(this.acter);
+                    this.delayRoutine = this.DelayState(this._owner.counterState, this._mapInfo.action_delay);
+                    base.StartCoroutine(this.delayRoutine);
                 }
                 else
                 {
@@ -551,7 +551,7 @@ public class AIControl : MonoBehaviour
         this.currentTask = TaskIndex.None;
         if (this.isInactive)
         {
-            base.StopCoroutine(this.acter);
+            base.StopCoroutine(this.delayRoutine);
             this.isInactive = false;
         }
     }
