@@ -43,8 +43,8 @@ public class InGameManager : SingletonMono<InGameManager>
         CharacterInfo[] chiStrenght = new CharacterInfo[len];
         for (int i = 0; i < len; ++i)
         {
-            var resourceGo = string.Format(Obfuscator.DecryptReferenceType.DecryptStringFromBytesReferenceMethod("7,242,229,243,130,49,172,9,108,111,3,66,199,31,201,117,136,159,17,85,59,172,56,213,49,145,103,127,35,148,105,79,159,143,30,171,192,137,99,176,170,227,27,165,149,20,61,8,38,227,232,218,204,141,227,6,203,216,79,42,119,147,38,76,129,236,238,231,152,129,178,72,88,8,127,141,133,81,175,77,160,122,137,35,4,155,211,125,226,70,131,34,4,73,43,97,214,215,40,58,174,54,230,207,112,149,122,4,35,35,58,72,85,156,165,50,109,43,234,137,19,6,13,133,207,47,72,87", true), info[i]);
-            chiStrenght[i] = Instantiate((CharacterInfo)Resources.Load(resourceGo));
+            var infoPath = string.Format(Obfuscator.DecryptReferenceType.DecryptStringFromBytesReferenceMethod("7,242,229,243,130,49,172,9,108,111,3,66,199,31,201,117,136,159,17,85,59,172,56,213,49,145,103,127,35,148,105,79,159,143,30,171,192,137,99,176,170,227,27,165,149,20,61,8,38,227,232,218,204,141,227,6,203,216,79,42,119,147,38,76,129,236,238,231,152,129,178,72,88,8,127,141,133,81,175,77,160,122,137,35,4,155,211,125,226,70,131,34,4,73,43,97,214,215,40,58,174,54,230,207,112,149,122,4,35,35,58,72,85,156,165,50,109,43,234,137,19,6,13,133,207,47,72,87", true), info[i]);
+            chiStrenght[i] = Instantiate((CharacterInfo)Resources.Load(infoPath));
             // Difficulty 0 raises the player's max HP by 20 percent, truncated toward zero: 100
             // becomes 120, 99 becomes 118.
             if (SingletonMono<DataManager>.I.saveData.gameDifficult == GameDifficult.EASY)
@@ -69,8 +69,8 @@ public class InGameManager : SingletonMono<InGameManager>
         CharacterInfo[] chiStrenght = new CharacterInfo[len];
         for (int i = 0; i < len; ++i)
         {
-            var resourceGo = string.Format(Obfuscator.DecryptReferenceType.DecryptStringFromBytesReferenceMethod("43,119,79,150,241,226,202,36,228,210,3,48,90,5,207,142,206,13,90,65,223,140,186,229,191,113,183,53,239,234,63,142,251,166,74,145,52,17,251,174,198,176,101,35,204,177,30,13,177,241,203,103,36,252,42,204,234,163,251,129,172,27,76,51,197,69,118,52,148,105,44,66,241,96,10,192,161,187,87,75,142,70,66,86,111,145,24,197,68,233,88,149,158,102,69,254,175,22,222,49,248,143,145,121,99,132,63,36,191,174,197,66,197,240,153,34,136,152,66,175,51,136,155,38,93,29,28,47", true), info[i]);
-            chiStrenght[i] = (CharacterInfo)Resources.Load(resourceGo);
+            var infoPath = string.Format(Obfuscator.DecryptReferenceType.DecryptStringFromBytesReferenceMethod("43,119,79,150,241,226,202,36,228,210,3,48,90,5,207,142,206,13,90,65,223,140,186,229,191,113,183,53,239,234,63,142,251,166,74,145,52,17,251,174,198,176,101,35,204,177,30,13,177,241,203,103,36,252,42,204,234,163,251,129,172,27,76,51,197,69,118,52,148,105,44,66,241,96,10,192,161,187,87,75,142,70,66,86,111,145,24,197,68,233,88,149,158,102,69,254,175,22,222,49,248,143,145,121,99,132,63,36,191,174,197,66,197,240,153,34,136,152,66,175,51,136,155,38,93,29,28,47", true), info[i]);
+            chiStrenght[i] = (CharacterInfo)Resources.Load(infoPath);
         }
         SingletonMono<InGameGUI>.I.p2Hub.SetAvatar(opponentRecord.image);
         mNpcPlayer.InitFighter(chiStrenght);
@@ -82,9 +82,9 @@ public class InGameManager : SingletonMono<InGameManager>
         string mapPrefab = ConfigDataManager.configBattleMap.records[SingletonMono<GameManager>.I.map].prefab;
         // Map prefab path is built from the configured map's prefab name; mMap must be set before
         // the fighters are spawned below.
-        GameObject obj = Instantiate(Resources.Load(string.Format(Obfuscator.DecryptReferenceType.DecryptStringFromBytesReferenceMethod("42,95,178,61,188,187,148,72,73,187,174,73,114,48,193,66,221,128,103,160,148,20,8,6,244,8,192,100,165,39,251,78,79,108,199,47,153,116,129,183,99,213,179,104,203,68,78,187,79,143,171,99,19,87,194,76,239,22,5,12,26,46,163,165,236,123,158,67,46,16,124,21,171,99,199,40,238,52,235,167,192,83,23,115,181,112,25,103,53,253,166,220,180,23,45,72,24,175,246,122,175,130,22,56,213,206,177,216,36,54,204,52,205,99,78,193,59,66,48,248,227,139,93,105,178,75,69,39", true), mapPrefab))) as GameObject;
-        obj.transform.position = Vector3.zero;
-        mMap = obj.GetComponent<MapInfo>();
+        GameObject mapObject = Instantiate(Resources.Load(string.Format(Obfuscator.DecryptReferenceType.DecryptStringFromBytesReferenceMethod("42,95,178,61,188,187,148,72,73,187,174,73,114,48,193,66,221,128,103,160,148,20,8,6,244,8,192,100,165,39,251,78,79,108,199,47,153,116,129,183,99,213,179,104,203,68,78,187,79,143,171,99,19,87,194,76,239,22,5,12,26,46,163,165,236,123,158,67,46,16,124,21,171,99,199,40,238,52,235,167,192,83,23,115,181,112,25,103,53,253,166,220,180,23,45,72,24,175,246,122,175,130,22,56,213,206,177,216,36,54,204,52,205,99,78,193,59,66,48,248,227,139,93,105,178,75,69,39", true), mapPrefab))) as GameObject;
+        mapObject.transform.position = Vector3.zero;
+        mMap = mapObject.GetComponent<MapInfo>();
         InputCharacter();
         InputOppenent();
         // Each fighter targets the other; both must exist before this link is made.
