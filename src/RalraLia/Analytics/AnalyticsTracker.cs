@@ -24,19 +24,13 @@ namespace RalraLia.Analytics
 
         /// <summary>
         /// Only a resume (Paused false) with the SDK already initialized reports an activation.
-        /// Pauses and calls made before SDK init do nothing. The loop body runs at most once.
+        /// Pauses and calls made before SDK init do nothing.
         /// </summary>
         public void ApplicationOnPause(bool Paused)
         {
-            while (true)
+            if (!Paused && FB.IsInitialized)
             {
-                if (Paused || !FB.IsInitialized)
-                {
-                    return;
-                }
-
                 FB.ActivateApp();
-                break;
             }
         }
 
