@@ -95,8 +95,8 @@ public class AIControl : MonoBehaviour
 
     /// <summary>
     /// While the wait runs, isInactive makes every thinking method that checks it return early.
-    /// ForceStopTask uses delayRoutine to cancel it, so delayRoutine must always hold the coroutine that was
-    /// started last.
+    /// ForceStopTask uses delayRoutine to cancel it, so delayRoutine must always hold the
+    /// coroutine that was started last.
     /// </summary>
     private IEnumerator DelayState(BasicState nextState, float delay)
     {
